@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using Assets.Scripts.Record;
+
+namespace Assets.Scripts.Config
+{
+    /// <summary>
+    /// Config record for a calculation entry.
+    /// </summary>
+    class CalculateConfig
+    {
+	    public int id;
+	    public int calType;
+	    public int calId;
+	    public String description;
+	    public Single factor;
+	    public int value;
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ChangeObjAlpha : MonoBehaviour {
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void OnGUI()
+    {
+        if (GUI.Button(new Rect(0, 0, 50, 50), "transparent"))
+        {
+            // Only the color alpha changes. The material's shader decides whether that shows as
+            // transparency.
+            renderer.material.color = new Color(0.1f, 0.1f, 0.1f, 0.1f);
+        }
+    }
+}

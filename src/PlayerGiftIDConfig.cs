@@ -1,0 +1,6 @@
+public class PlayerGiftIDConfig
+{
+    public int id;
+    public string name;
+    public string description;
+}

@@ -1,0 +1,4 @@
+public class PlayerIDConfig
+{
+    public int id;
+}

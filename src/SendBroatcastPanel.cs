@@ -1,0 +1,41 @@
+using UnityEngine;
+using Assets.Scripts.Common.Mall;
+using Assets.Scripts.Common.ResNew;
+using Assets.Scripts.Config;
+using Assets.Scripts.Common.Resource;
+using Assets.Scripts.Common.Util;
+using Assets.Scripts.UI;
+using Assets.Scripts.Network;
+using Assets.Scripts.Character;
+using Assets.Scripts.CharacterModel;
+using Assets.Scripts.LevelComponent._CircularRound._Meter;
+
+using CodeStage.AntiCheat.ObscuredTypes;
+using Holoville.HOTween;
+using Holoville.HOTween.Path;
+using PathologicalGames;
+using Assets.Scripts.PlayerComponent._Util;
+
+/// <summary>
+/// Broadcast tool; the labels are found in Start, so onSendMessge must not be called before Start
+/// has run.
+/// </summary>
+class SendBroatcastPanel : TSingletonM<SendBroatcastPanel>
+{
+    UILabel message_lab;
+    UILabel messageNum_lab;
+
+    void Start()
+    {
+        TSingletonM<SendBroatcastPanel>.Instance = this;
+        message_lab = CoreUtility.findTransform(transform, "message").GetComponent<UIInput>().label;
+        messageNum_lab = CoreUtility.findTransform(transform, "messageNum").GetComponent<UIInput>().label;
+	}
+
+    public void onSendMessge()
+    {
+        // int.Parse throws on an empty or non-numeric count.
+        int num = int.Parse(messageNum_lab.text);
+        string message = message_lab.text;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component, holding no fields or behaviour.
+/// </summary>
+public class testAdroid : MonoBehaviour {
+
+}
