@@ -5,5 +5,6 @@ public enum AnimalAppearType
 {
 	Brick,
 	Tree,
-	Watting
+	Watting,
+	Balloon
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.UI.Panel;
-using Assets.Scripts.UI.NGUICustom;
 using Assets.Scripts.Config;
 
 /// <summary>

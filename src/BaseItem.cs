@@ -1,7 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.User;
 using Assets.Scripts.Config;
-using Assets.Scripts.Libs;
 
 public class BaseItem
 {

@@ -1,6 +1,4 @@
-using Assets.Scripts.Common.Utils;
 using Assets.Scripts.Config;
-using Assets.Scripts.Record;
 using System.Linq;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.Utils;
 using Assets.Scripts.Config;
 using Assets.Scripts.Record;
 using System;

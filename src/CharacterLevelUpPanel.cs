@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using Assets.Scripts.Config;
 using Assets.Scripts.Character;
-using Assets.Scripts.PlayerInfo;
-using Assets.Scripts.SocialSystem;
-using Assets.Scripts.PlayerComponent._Base;
 using Assets.Scripts.PlayerComponent._Util;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Character;
 using Assets.Scripts.Config;
-using Assets.Scripts.DataCenter;
 using Assets.Scripts.PlayerComponent._Util;
 using Assets.Scripts.Record;
 using UnityEngine;

@@ -1,7 +1,4 @@
 using Assets.Scripts.Character;
-using Assets.Scripts.Common;
-using Assets.Scripts.GUI;
-using Assets.Scripts.Model;
 using Assets.Scripts.PlayerComponent._Util;
 using UnityEngine;
 using Assets.Scripts.Record;

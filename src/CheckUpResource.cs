@@ -606,7 +606,7 @@ public class CheckUpResource
     {
         if (localInfo == null)
         {
-            if (server._operate == AssetBundleOperateInfo.Operate.Add)
+            if (server._operate == AssetBundleOperate.Op_Update)
             { 
                 return true;
             }

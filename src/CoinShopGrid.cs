@@ -1,5 +1,4 @@
 using Assets.Scripts.Config;
-using Assets.Scripts.NetWork;
 using Assets.Scripts.Record;
 using UnityEngine;
 

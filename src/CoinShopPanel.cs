@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Assets.Scripts.Config;
-using Assets.Scripts.PlayerInfo;
-using Assets.Scripts.PlayerComponent._Base;
 using Assets.Scripts.PlayerComponent._Util;
 
 public class CoinShopPanel : PanelBase

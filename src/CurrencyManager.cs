@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Record;
 
 /// <summary>
 /// 货币管理

@@ -1,16 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// Holds where an effect goes back to when its time runs out, and how many seconds it has left.
-/// </summary>
-internal class DepositInfo
-{
-    public Transform parentTran;
-    public float duration;
-    public Vector3 localPos;
-}
-
 public class EffectPlayDeposit : TSingletonM<EffectPlayDeposit>
 {
 

@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
 using Assets.Scripts.Config;
-using Assets.Scripts.NetWork;
-using Assets.Scripts.Record;
 using UnityEngine;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Config;
-using Assets.Scripts.ItemComponent;
-using Assets.Scripts.NetWork;
 using UnityEngine;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Assets.Scripts.Common;
-using Assets.Scripts.Common.Util;
 
 /// <summary>
 /// Sends mail requests and parses the JSON replies.

@@ -1,6 +1,5 @@
 using Assets.Scripts.Config;
 using Assets.Scripts.EnergyManager;
-using Assets.Scripts.NetWork;
 using Assets.Scripts.Record;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Config;
 using Assets.Scripts.EnergyManager;
-using Assets.Scripts.NetWork;
 using UnityEngine;
 
 /// <summary>

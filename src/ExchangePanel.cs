@@ -1,6 +1,4 @@
 using Assets.Scripts.Config;
-using Assets.Scripts.Record;
-using Assets.Scripts.GameSystem.Guide;
 using UnityEngine;
 
 internal class ExchangePanel : PanelBase

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Common.Util;
-using segs = Assets.Scripts.GameSystem.CommonSystem;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Static entry points that apply item and pet effects to the GamePlayer singleton; each effect is
@@ -56,14 +53,14 @@ class ExcuteEffect
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
         gamePlayer.SetAutoCollectAll(-1, distace, true, false);
-        segs.GameSound.Instance.PlayRoleBuffSound();
+        GameSound.Instance.PlayRoleBuffSound();
     }
 
     public static void SetAutoCollectAllDuration(float duration)
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
         gamePlayer.SetAutoCollectAll(duration, -1, true, false);
-        segs.GameSound.Instance.PlayRoleBuffSound();
+        GameSound.Instance.PlayRoleBuffSound();
     }
 
     public static void SetAutoCollectTargetMeter(float distance)
@@ -96,13 +93,13 @@ class ExcuteEffect
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
         gamePlayer.SetChangeScale(distance, -1);
-        segs.GameSound.Instance.PlayRoleBuffSound();
+        GameSound.Instance.PlayRoleBuffSound();
     }
     public static void SetGiantDuration(float duration)
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
         gamePlayer.SetChangeScale(duration, -1);
-        segs.GameSound.Instance.PlayRoleBuffSound();
+        GameSound.Instance.PlayRoleBuffSound();
     }
 
     /// <summary>
@@ -134,14 +131,14 @@ class ExcuteEffect
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
         gamePlayer.SetFloatingPlateMeter(value);
-        segs.GameSound.Instance.PlayRoleBuffSound();
+        GameSound.Instance.PlayRoleBuffSound();
     }
 
     public static void SetFloatingPlateDuration(float value)
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
         gamePlayer.SetFloatingPlateDuration(value);
-        segs.GameSound.Instance.PlayRoleBuffSound();
+        GameSound.Instance.PlayRoleBuffSound();
     }
 
     public static void SetAfterUsePropDead(float value)

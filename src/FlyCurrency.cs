@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using Game;
 
 /// <summary>
 /// Pooled coin: flies ahead of the player, then bobs around a random height until collected by

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 using Assets.Scripts.PlayerComponent._Util;
-using Assets.Scripts.Record;
 
 public class GameCenterSDK
 {

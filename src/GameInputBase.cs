@@ -101,6 +101,12 @@ internal class GameInputBase : MonoBehaviour
         return ret;
     }
 
+    //游戏控制器每帧调用:跑道是2D运动,不计算转向
+    public float update()
+    {
+        return update(false);
+    }
+
 	
     /// <summary>
     /// Returns 0 here, so the base class never steers; subclasses supply a sensor value.

@@ -7,7 +7,6 @@ using Assets.Scripts.Effect;
 using Assets.Scripts.Item;
 using Assets.Scripts.PlayerComponent._Util;
 using UnityEngine;
-using Log = MobaGameUtil.Log;
 
 internal class GamePlayer : MonoBehaviour
 {
@@ -1982,6 +1981,12 @@ internal class GamePlayer : MonoBehaviour
 				}
 			}
 		}
+	}
+
+	//拾取类的一次性特效:显示一秒后自动关闭,连续拾取会延长
+	public void PlayEffect(EffectType effectType)
+	{
+		PlayEffect(effectType, true, Vector3.zero, 1f);
 	}
 
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Ui;
 using Assets.Scripts.Config;
 using Assets.Scripts.Record;
 

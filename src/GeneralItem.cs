@@ -2,8 +2,6 @@ using Assets.Scripts.Character;
 using Assets.Scripts.Config;
 using Assets.Scripts.Effect;
 using Assets.Scripts.Record;
-using Assets.Scripts.UnityPlugin;
-using AssetsLib;
 using LitJson;
 using System;
 using System.Collections;

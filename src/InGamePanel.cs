@@ -1,14 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Common.Tools;
-using Assets.Scripts.Common.Base;
-using Assets.Scripts.Configs;
-using Assets.Scripts.Common;
-using Assets.Scripts.Entity;
-using Assets.Scripts.Common.Resource;
 using Assets.Scripts.Config;
-using Assets.Scripts.Gacha;
 using Assets.Scripts.Record;
 
 class InGamePanel : PanelBase

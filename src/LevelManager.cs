@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SelriRex;
 using Assets.Scripts.Config;
 using Assets.Scripts.Network.Message;
 using Assets.Scripts.PlayerComponent._Util;
-using QuameTix;
 using System.Linq;
 
 /// <summary>
@@ -508,7 +506,7 @@ internal class LevelManager : TSingleton<LevelManager>
     public void SendFightRequest()
     {
         int playerId = (int)TSingleton<EntityManager>.Instance.MainPlayerID;
-        TSingleton<FightMsg>.Instance.FightRequest(level, playerId, QuameTix.MissionType.TRADITIONAL_TYPE);
+        TSingleton<FightMsg>.Instance.FightRequest(level, playerId, MissionType.TRADITIONAL_TYPE);
     }
     /// <summary>
     /// 请求通关奖励

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.GameCommon;
 using Assets.Scripts.Config;
 using Assets.Scripts.Record;
 

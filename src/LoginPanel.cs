@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CoreURL;
 using Assets.Scripts.Config;
 /// <summary>
 /// 登录界面

@@ -5,7 +5,6 @@ using Assets.Scripts.PlayerComponent._Util;
 using Assets.Scripts.Record;
 using Assets.Scripts.Config;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 class MainMenuHandler : BaseHandler
 {

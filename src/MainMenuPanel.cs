@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Config;

@@ -34,7 +34,7 @@ public class MarkManager : TSingleton<MarkManager>
 			InGamePanel.Instance.setMarkLab(score);
 			
 			//生成动画物品
-			if(itemType > ItemDefine.ItemType.AnimalStart && itemType < ItemDefine.ItemType.AnimalEnd)
+			if(itemType > ItemDefine.ItemType.AnimalItemStart && itemType < ItemDefine.ItemType.AnimalItemEnd)
 			{
 				// Bricks show 50, other animals 20, star materials and time effects 10; all other
 				// types show none.
@@ -48,11 +48,11 @@ public class MarkManager : TSingleton<MarkManager>
 					FloatMarkPanel.Instance.createFloatMark(20);
 				}
 			}
-			else if(itemType > ItemDefine.ItemType.StarMaterialStart && itemType < ItemDefine.ItemType.StarMaterialEnd)
+			else if(itemType > ItemDefine.ItemType.FootMaterialSubclassStart && itemType < ItemDefine.ItemType.FootMaterialSubclassEnd)
 			{
 				FloatMarkPanel.Instance.createFloatMark(10);
 			}
-			else if(itemType > ItemDefine.ItemType.TimeEffectStart && itemType < ItemDefine.ItemType.TimeEffectEnd)
+			else if(itemType > ItemDefine.ItemType.PropSubclassStart && itemType < ItemDefine.ItemType.PropSubclassEnd)
 			{
 				FloatMarkPanel.Instance.createFloatMark(10);
 			}

@@ -1,5 +1,4 @@
 using Assets.Scripts.Config;
-using Assets.Scripts.Gameplay.Network;
 using UnityEngine;
 
 //PVP界面，用于完成PVP对战时的房间数，和玩家信息显示

@@ -132,13 +132,21 @@ internal class PanelManager : MonoBehaviour
     }
 
     //把panel具体的类型
-    public bool ShowPanel<T>(PanelType pType, bool visbible = true , bool isPlayTween = false , int tweengroup = -1 , bool isCloseOtherUI = false) where T : PanelBase
+    public bool ShowPanel<T>(PanelType pType, bool visbible = true , bool isPlayTween = false , int tweengroup = -1 , bool isCloseOtherUI = false, bool isDelay = false) where T : PanelBase
     {
         PanelBase panel = GetPanel(pType);
 
         if (panel == null)
             return false;
         
+        //延迟显示:等待一会儿再显示,期间对同一界面的其它调用会取消它
+        m_delayPanel = isDelay && visbible ? pType : (m_delayPanel == pType ? PanelType.Invalid : m_delayPanel);
+        if (m_delayPanel == pType)
+        {
+            StartCoroutine(DelayShowPanel<T>(pType, isPlayTween, tweengroup, isCloseOtherUI));
+            return true;
+        }
+
 
         // NotifyPanel can pop up over anything without closing other panels, and hiding a panel
         // never closes the others.
@@ -167,6 +175,17 @@ internal class PanelManager : MonoBehaviour
        // Throws InvalidCastException if the panel registered under pType is not a T.
        return ((T)panel).ShowPanel(visbible, isPlayTween, tweengroup);
      
+    }
+
+    PanelType m_delayPanel = PanelType.Invalid;
+    IEnumerator DelayShowPanel<T>(PanelType pType, bool isPlayTween, int tweengroup, bool isCloseOtherUI) where T : PanelBase
+    {
+        yield return new WaitForSeconds(0.5f);
+        if (m_delayPanel == pType)
+        {
+            m_delayPanel = PanelType.Invalid;
+            ShowPanel<T>(pType, true, isPlayTween, tweengroup, isCloseOtherUI);
+        }
     }
 
     //获取界面的层级

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Assets.Scripts.Config;
-using Assets.Scripts.Record;
 
 class PetManager : TSingleton<PetManager> {
 	private SpawnPool petSpawnpool;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Packet;
-using Assets.Scripts.Message;
 using Assets.Scripts.Config;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core;
 
 /// <summary>
 /// Empty base for player movement; subclasses override Update and the move and jump hooks.

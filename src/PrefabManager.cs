@@ -548,7 +548,7 @@ internal class PrefabManager : TSingleton<PrefabManager>
                 GameObject.DontDestroyOnLoad(prefabItem);
                 PrefabPool pool = new PrefabPool(prefabItem.transform);
                 int preLoadAmount = 1;
-                if (itemConfig.type == (int)ItemDefine.ItemType.Gold)
+                if (itemConfig.type == (int)ItemDefine.ItemType.Coins)
                 {
                     // Gold preloads 30 instances; everything else preloads 1.
                     preLoadAmount = 30;
@@ -571,19 +571,19 @@ internal class PrefabManager : TSingleton<PrefabManager>
         if (coinTex != null)
         {
             // Each coin sheet is cut into a 4 by 4 grid, giving 16 frames keyed by item type.
-            coinTextureDic.Add((int)ItemDefine.ItemType.Gold, AnimationHelper.UnPackTexture(coinTex, 4, 4));
+            coinTextureDic.Add((int)ItemDefine.ItemType.Coins, AnimationHelper.UnPackTexture(coinTex, 4, 4));
         }
 
         coinTex = Resources.Load("Texture/Coin/sliver_coin") as Texture2D;
         if (coinTex != null)
         {
-            coinTextureDic.Add((int)ItemDefine.ItemType.SliverCoin, AnimationHelper.UnPackTexture(coinTex, 4, 4));
+            coinTextureDic.Add((int)ItemDefine.ItemType.SliverCoins, AnimationHelper.UnPackTexture(coinTex, 4, 4));
         }
 
         coinTex = Resources.Load("Texture/Coin/copper_coin") as Texture2D;
         if (coinTex != null)
         {
-            coinTextureDic.Add((int)ItemDefine.ItemType.CupperCoin, AnimationHelper.UnPackTexture(coinTex, 4, 4));
+            coinTextureDic.Add((int)ItemDefine.ItemType.CopperCoins, AnimationHelper.UnPackTexture(coinTex, 4, 4));
         }
     }
 

@@ -331,7 +331,7 @@ internal class PropsStorePanel : PanelBase
             PanelManager.Instance.ShowPanel<WaitingPanel>(PanelType.WaitingPanel, false, false, -1, false);
             // The AI info mode asks the server for computer opponents with request argument 3;
             // otherwise a real match connection is requested.
-            if (PVPManager.Instance.AIMode == PVPManager.PVPModeType.AIInfo)
+            if (PVPManager.Instance.AIMode == PVPAIMode.AIInfo)
             {
                 HttpMsgMgr.Instance.SendRequest(HttpMsgMgr.RequestType.GetComputerInfo, 3, PVPManager.Instance.network.OnGetComputerResponse);
             }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Ranking;
 using Assets.Scripts.PlayerComponent._Util;
 using Assets.Scripts.Record;
 using Assets.Scripts.Config;

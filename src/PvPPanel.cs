@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using logic;
 using SelriRex;
-using Assets.Scripts.Ranking;
 using Assets.Scripts.Config;
 
 /// <summary>

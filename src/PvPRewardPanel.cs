@@ -1,12 +1,9 @@
 using UnityEngine;
-using logic;
 using System.Collections.Generic;
 using SelriRex;
-using Assets.Scripts.Ranking;
 using Assets.Scripts.Config;
 using Assets.Scripts.Record;
 using Assets.Scripts.Network.Message;
-using Assets.Scripts.PlayerComponent._NetWork;
 using Assets.Scripts.PlayerComponent._Util;
 using System;
 

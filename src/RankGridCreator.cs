@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using Assets.Scripts.Ranking;
-using Assets.Scripts.GUIScripts.Ranking;
 using Assets.Scripts.PlayerComponent._Util;
-using Assets.Scripts.Record;
 
 /// <summary>
 /// Builds leaderboard rows, reusing cached rows and adding an extra NS header row for the fight

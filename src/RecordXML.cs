@@ -85,4 +85,15 @@ using UnityEngine;
 		        return null;
 		    }
 		} 
+		/// <summary>
+		/// 读取档案,把记录加入传入的集合
+		/// </summary>
+		public static void ReadFromXML<TRECORD>(string path, List<TRECORD> listRecord, string rootName, string recordName)
+		{
+			List<TRECORD> read = ReadFromXM<TRECORD>(path, rootName, recordName);
+			if (read != null)
+			{
+				listRecord.AddRange(read);
+			}
+		}
 	}

@@ -22,7 +22,7 @@ internal class ResourceLoader : MonoBehaviour
 	/// Returns null both when the resource is already loaded and when nothing was started, so null
 	/// does not mean failure.
 	/// </summary>
-	public Coroutine RequestLoadResourceEx(ResType resType, string resName, OnResouceLoaded on_load, object userData)
+	public Coroutine RequestLoadResourceEx(ResType resType, string resName, OnResouceLoaded on_load = null, object userData = null)
 	{
 		ResourceStore resourceStore = TSingleton<ResourceDatabase>.Instance.GetResourceStore(resType, true);
 		if (resourceStore == null)

@@ -111,7 +111,7 @@ public class ResourceManagerEx : MonoBehaviour
         string strFullName = assetBundleMager.GetBundleAssetAllName(bundle);
         StartCoroutine(assetBundleMager.LoadAssetBundle(strFullName, listenig));
     }
-    public Coroutine IEAsynLoadAssetBundle(string bundle, ILoadResourceListening listenig)
+    public Coroutine IEAsynLoadAssetBundle(string bundle, ILoadResourceListening listenig = null)
     {
         // Outside bundle mode nothing is loaded: the listener is told loading has ended right away
         // and null is returned, so callers that yield on the result do not wait.

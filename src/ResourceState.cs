@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Assets.Scripts.UI;
 
 public class ResourceState
 {

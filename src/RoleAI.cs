@@ -1,7 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.Record;
 using System.Collections.Generic;
-using SelriRex;
 
 /// <summary>
 /// Base runner for a rival: a state machine chooses actions, while this class integrates jump, fly

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Config;
 using Assets.Scripts.Record;
-using Assets.Scripts.GUIScripts;
 
 /// <summary>
 /// One room choice showing reward, entry cost and enter button.

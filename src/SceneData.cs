@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Map;
-using Assets.Scripts.GameSystem;
 
 /// <summary>
 /// A snapshot of track, item, obstacle, player and camera state used to restore a scene.

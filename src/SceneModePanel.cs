@@ -1,9 +1,6 @@
-using Assets.Scripts.Common;
 using Assets.Scripts.Config;
 using Assets.Scripts.Globel;
-using Assets.Scripts.Animation;
 using UnityEngine;
-using Assets.Scripts.Record;
 
 /// <summary>
 /// Singleton panel whose mode buttons switch the menu UI over to the prop and player-select view

@@ -1,20 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Common.Mall;
-using Assets.Scripts.Common.ResNew;
 using Assets.Scripts.Config;
-using Assets.Scripts.Common.Resource;
-using Assets.Scripts.Common.Util;
-using Assets.Scripts.UI;
 using Assets.Scripts.Character;
-using Assets.Scripts.CharacterModel;
-using Assets.Scripts.LevelComponent._CircularRound._Meter;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-using Assets.Scripts.Common.Mail;
-using Holoville.HOTween;
-using Holoville.HOTween.Path;
-using PathologicalGames;
 using Assets.Scripts.PlayerComponent._Util;
 
 /// <summary>

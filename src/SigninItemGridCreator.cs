@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Config;
-using Assets.Scripts.Record;
 /// <summary>
 /// Builds the fixed seven sign-in days from config ids 1 to 7, reusing existing grids by index.
 /// </summary>

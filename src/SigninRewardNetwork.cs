@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LitJson;
-using Assets.Scripts.Record;
 
 public class SigninRewardNetwork : TSingleton<SigninRewardNetwork>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Core;
 using Assets.Scripts.Config;
 
 /// <summary>

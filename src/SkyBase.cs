@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core;
 
 /// <summary>
 /// Holds the play or pause flag for UV scrolling; subclasses decide what DoUVAnim moves.

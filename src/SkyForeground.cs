@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core;
 using Assets.Scripts.Config;
 
 /// <summary>

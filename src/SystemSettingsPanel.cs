@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System;
 using UnityEngine;
-using Common.Utils;
 
 /// <summary>
 /// Settings that are stored as a single SystemSettingData element under Root in SystemSetting.xml.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Config;
-using Assets.Scripts.UI;
 using Assets.Scripts.Network.Message;
 using System.Collections.Generic;
 using Assets.Scripts.Record;

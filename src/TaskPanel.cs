@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Assets.Scripts.Record;
 using Assets.Scripts.Config;
 
 /// <summary>
@@ -90,7 +89,7 @@ class TaskPanel : PanelBase
             }
             if (title != null)
             {
-                title.text = Assets.Scripts.Common.LocalTextController.GetLocalString(dailyTask.LocalData.description);
+                title.text = LocalTextController.GetLocalString(dailyTask.LocalData.description);
             }
             if (level != null)
             {
@@ -125,7 +124,7 @@ class TaskPanel : PanelBase
                 isRefreshSprite = false;
                 // The sprite name is a localized key lookup, so each language needs a matching
                 // sprite; isRefreshSprite=false stops SetTaskRefreshBtnStatus from overwriting it.
-                taskBtnSprite.spriteName = Assets.Scripts.Common.LocalTextController.GetLocalString("UI_task_collect");
+                taskBtnSprite.spriteName = LocalTextController.GetLocalString("UI_task_collect");
                 taskBtnSprite.MakePixelPerfect();
             }
         }
@@ -142,7 +141,7 @@ class TaskPanel : PanelBase
             // 2.如果当前日期今天所有日常任务都已经完成
             if (TaskManager.Instance.GetLeftNum() > 5)
             {
-                dailyTaskCompleteNotice.text = Assets.Scripts.Common.LocalTextController.GetLocalString("DailyTaskComplteNoticeText");
+                dailyTaskCompleteNotice.text = LocalTextController.GetLocalString("DailyTaskComplteNoticeText");
                 isTaskEnable = false;
 
                 if (taskCount != null)
@@ -153,7 +152,7 @@ class TaskPanel : PanelBase
             // 3.如果当前玩家没有日常任务也没有其他未完成的任务，则通知玩家在完成当前任务的升级条件之后，自动获得可以完成的任务
             else if (TaskManager.Instance.GetLeftNum() > 0)
             {
-                dailyTaskCompleteNotice.text = Assets.Scripts.Common.LocalTextController.GetLocalString("GetDailyTaskFailedNoticeText");
+                dailyTaskCompleteNotice.text = LocalTextController.GetLocalString("GetDailyTaskFailedNoticeText");
             }
         }
 
@@ -190,7 +189,7 @@ class TaskPanel : PanelBase
 
         if (changeSprite)
         {
-            taskBtnSprite.spriteName = Assets.Scripts.Common.LocalTextController.GetLocalString("UI_task_refresh");
+            taskBtnSprite.spriteName = LocalTextController.GetLocalString("UI_task_refresh");
             taskBtnSprite.MakePixelPerfect();
         }
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Util;
-using Main;
 
 /// <summary>
 /// Track block builder.

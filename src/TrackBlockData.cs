@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Util;
 
 /// <summary>
 /// 轨道段数据类

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Linq;
 using System;
 using Assets.Scripts.Config;
-using Message;
-using ConfigTable;
 
 class TrackBlockManager : TSingleton<TrackBlockManager>
 {
@@ -624,9 +622,6 @@ class TrackBlockManager : TSingleton<TrackBlockManager>
     /// </summary>
     public List<int> GetDifficultyWithEnvironmenStyle(EnvironmentDefine.EnvironmentStyle style)
     {
-        if (style == EnvironmentDefine.EnvironmentStyle.Normal)
-            return null;
-
         if (difficultyListWithStyle.ContainsKey(style))
             return difficultyListWithStyle[style];
 
@@ -649,9 +644,6 @@ class TrackBlockManager : TSingleton<TrackBlockManager>
 
     public List<int> GetLoopDifficultyWithStyle(EnvironmentDefine.EnvironmentStyle style)
     {
-        if (style == EnvironmentDefine.EnvironmentStyle.Normal)
-            return null;
-
         if (difficultyLoopListWithStyle.ContainsKey(style))
             return difficultyLoopListWithStyle[style];
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 class WaitingPanel : PanelBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
-using Assets.Scripts.Packet;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.Scripts.Record;
 
 namespace Assets.Scripts.Config
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.Record;
 using System;
 
 namespace Assets.Scripts.Config

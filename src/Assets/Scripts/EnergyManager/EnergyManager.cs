@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Assets.Scripts.EnergyManager;
 using Assets.Scripts.Config;
-using Assets.Scripts.Record;
 
 namespace Assets.Scripts.EnergyManager
 {

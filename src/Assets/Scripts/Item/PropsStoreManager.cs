@@ -110,7 +110,7 @@ namespace Assets.Scripts.Item
         /// </summary>
         /// <param name="id">道具id</param>
         /// <param name="count">道具数量.</param>
-        public void AddUsePropID(int id, int count)
+        public void AddUsePropID(int id, int count = 1)
         {
             // Records the use for this run and lowers the stored record count by the same amount.
             // PropItem.amount is not changed here; GetEffectConfig decrements it separately.

@@ -63,7 +63,7 @@ namespace Assets.Scripts.Network.Message
                 else
                 {
                     // N-choose-1 spends no energy here; it first asks the server for PVP status.
-                    TSingleton<Assets.Scripts.Network.PVPManager>.Instance.network.OnPVPCheckServerStatusRequest();
+                    TSingleton<PVPManager>.Instance.network.OnPVPCheckServerStatusRequest();
                 }
             }
         }

@@ -1,0 +1,8 @@
+/// <summary>
+/// 单个资源包下载的监听
+/// </summary>
+public interface IDownloadListening
+{
+    void BeginDownload(AssetBundleOperateState state);
+    void EndDownload();
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 登录方式:正式玩家或游客
+/// </summary>
+public enum LoginMode
+{
+    Player,
+    Visitor,
+}

@@ -1,0 +1,18 @@
+// Stand-in for NGUI's UIAnchor (the NGUI plug-in is not available here): an object anchored to the
+// UI camera's view. The game reads the camera it anchors to; nothing is drawn, so it is not moved.
+using UnityEngine;
+
+public class UIAnchor : MonoBehaviour
+{
+    public Camera uiCamera = null;
+
+    void Awake()
+    {
+        if (uiCamera == null) uiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
+    }
+
+    void Start()
+    {
+        if (uiCamera == null) uiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
+    }
+}

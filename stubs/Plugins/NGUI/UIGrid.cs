@@ -1,0 +1,93 @@
+// Stand-in for NGUI's UIGrid (the NGUI plug-in is not available here): lays its children out in
+// rows (or columns) of cellWidth × cellHeight, on Start and whenever repositionNow is set.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+    public delegate void OnReposition();
+
+    public enum Arrangement { Horizontal, Vertical }
+    public enum Sorting { None, Alphabetic, Horizontal, Vertical }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public Sorting sorting = Sorting.None;
+    /// <summary>Cells per row (per column when vertical); 0 = all on one line.</summary>
+    public int maxPerLine = 0;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    /// <summary>Inactive children take no cell.</summary>
+    public bool hideInactive = true;
+    public OnReposition onReposition;
+
+    bool mReposition = false;
+    bool mStarted = false;
+
+    /// <summary>Setting it lays the grid out again on the next update.</summary>
+    public bool repositionNow
+    {
+        set
+        {
+            if (value)
+            {
+                mReposition = true;
+                enabled = true;
+            }
+        }
+    }
+
+    void Start()
+    {
+        mStarted = true;
+        Reposition();
+        enabled = false;
+    }
+
+    void Update()
+    {
+        if (mReposition) Reposition();
+        enabled = false;
+    }
+
+    /// <summary>The children that take a cell, in layout order.</summary>
+    public List<Transform> GetChildList()
+    {
+        List<Transform> list = new List<Transform>();
+        Transform myTrans = transform;
+        for (int i = 0; i < myTrans.childCount; ++i)
+        {
+            Transform t = myTrans.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
+        }
+        if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+        else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
+        else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
+        return list;
+    }
+
+    /// <summary>Places the children in their cells now.</summary>
+    public void Reposition()
+    {
+        if (!mStarted && gameObject.activeInHierarchy)
+        {
+            // Before Start the layout waits for it.
+            mReposition = true;
+            return;
+        }
+        mReposition = false;
+        int x = 0, y = 0;
+        foreach (Transform t in GetChildList())
+        {
+            float depth = t.localPosition.z;
+            t.localPosition = arrangement == Arrangement.Horizontal
+                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
+                : new Vector3(cellWidth * y, -cellHeight * x, depth);
+            if (++x >= maxPerLine && maxPerLine > 0)
+            {
+                x = 0;
+                ++y;
+            }
+        }
+        if (onReposition != null) onReposition();
+    }
+}

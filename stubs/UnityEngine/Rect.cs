@@ -1,0 +1,58 @@
+// Stand-in for Unity's UnityEngine.Rect (engine not available here): 2D rectangle (x, y, width, height).
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        private float m_XMin;
+        private float m_YMin;
+        private float m_Width;
+        private float m_Height;
+
+        public Rect(float left, float top, float width, float height)
+        {
+            m_XMin = left;
+            m_YMin = top;
+            m_Width = width;
+            m_Height = height;
+        }
+
+        public float x { get { return m_XMin; } set { m_XMin = value; } }
+        public float y { get { return m_YMin; } set { m_YMin = value; } }
+        public float width { get { return m_Width; } set { m_Width = value; } }
+        public float height { get { return m_Height; } set { m_Height = value; } }
+        public float xMin { get { return m_XMin; } set { float xMax = this.xMax; m_XMin = value; m_Width = xMax - m_XMin; } }
+        public float yMin { get { return m_YMin; } set { float yMax = this.yMax; m_YMin = value; m_Height = yMax - m_YMin; } }
+        public float xMax { get { return m_Width + m_XMin; } set { m_Width = value - m_XMin; } }
+        public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
+        public Vector2 center { get { return new Vector2(x + m_Width / 2f, y + m_Height / 2f); } }
+        public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+
+        public bool Contains(Vector3 point) { return Contains(new Vector2(point.x, point.y)); }
+
+        public static bool operator ==(Rect lhs, Rect rhs)
+        {
+            return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
+        }
+
+        public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
+
+        public override bool Equals(object other)
+        {
+            return other is Rect && this == (Rect)other;
+        }
+
+        public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.RequireComponent (engine not available here): AddComponent of a class carrying it first adds the components it names, if missing.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type m_Type0, m_Type1, m_Type2;
+
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
+            : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.SendMessageOptions (engine not available here): whether a
+// message without a receiver is an error.
+namespace UnityEngine
+{
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+}

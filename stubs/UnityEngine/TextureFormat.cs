@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.TextureFormat (engine not available here): pixel formats of a Texture2D.
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        ARGB4444 = 2,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5,
+        RGB565 = 7,
+        DXT1 = 10,
+        DXT5 = 12
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.WaitForSeconds (engine not available here): a coroutine that
+// yields it resumes after that many seconds of scaled game time.
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float m_Seconds;
+
+        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+    }
+}
