@@ -147,7 +147,6 @@ internal class PanelManager : MonoBehaviour
             return true;
         }
 
-
         // NotifyPanel can pop up over anything without closing other panels, and hiding a panel
         // never closes the others.
         if (visbible && !(panel is NotifyPanel))

@@ -1,8 +1,10 @@
 // Stand-in for Unity's UnityEngine.LayerMask (engine not available here): a 32-bit layer mask, and the
 // project's layer names. Unity keeps the names in the project's tag manager, which is not in the
 // repository; the table below gives Unity's built-in layers their usual numbers and the names the
-// game asks for (LayerMask.NameToLayer) fixed numbers from 8 up. Layer 16 is the one GamePlayer's
-// OnTriggerEnter treats as the start trigger (mask 65536); the code never names it.
+// game asks for (LayerMask.NameToLayer) the numbers its code also uses for them: GeneralItem tests
+// a brick's faces as layers 22 (top), 23 (left, the side the runner meets) and 24 (bottom), and
+// pets shown in panels go to layer 8. Layer 16 is the one GamePlayer's OnTriggerEnter treats as
+// the start trigger (mask 65536), 29/30 the raccoon's triggers; the code never names those.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,11 +25,11 @@ namespace UnityEngine
             names[5] = "UI";
             names[8] = "Player";
             names[9] = "Item";
-            names[10] = "ObstacleBottom";
-            names[11] = "ObstacleLeft";
-            names[12] = "ObstacleTop";
             names[13] = "CliffCollider";
             names[14] = "TrackBlockBorder";
+            names[22] = "ObstacleTop";
+            names[23] = "ObstacleLeft";
+            names[24] = "ObstacleBottom";
             return names;
         }
 

@@ -526,35 +526,54 @@ namespace UnityEngine
         static void Bind(GameObject go)
         {
             foreach (Component c in go.m_Components.ToArray())
+                if (!(c is Transform || c is ViewTap)) BindFields(go, c);
+        }
+
+        // A component's fields, or those of a plain [Serializable] object (c) that it holds.
+        static void BindFields(GameObject go, object c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
-                if (c is Transform || c is ViewTap) continue;
-                for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                // Only the game's own fields may get made-up children; the engine's and the
+                // plug-ins' fields take a named descendant or stay as they are.
+                bool own = !TypeFinder.IsEngineOrPlugin(t.Assembly);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    // Only the game's own fields may get made-up children; the engine's and the
-                    // plug-ins' fields take a named descendant or stay as they are.
-                    bool own = !TypeFinder.IsEngineOrPlugin(t.Assembly);
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), true)) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    Type ft = f.FieldType;
+                    if (IsPlainSerializable(ft))
                     {
-                        if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), true)) continue;
-                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-                        Type ft = f.FieldType;
-                        if (IsObjectRef(ft))
-                        {
-                            if ((object)(f.GetValue(c) as Object) == null) BindOne(go, c, f, ft, own);
-                            continue;
-                        }
-                        Type et = ElementType(ft);
-                        if (et != null && IsObjectRef(et))
-                        {
-                            ICollection current = f.GetValue(c) as ICollection;
-                            if (current == null || current.Count == 0) BindMany(go, c, f, ft, et);
-                        }
+                        // Unity makes the instance itself; its fields bind from the object named like the field.
+                        object inner = f.GetValue(c);
+                        if (inner == null) f.SetValue(c, inner = Activator.CreateInstance(ft, true));
+                        GameObject holder = FindDescendant(go, f.Name);
+                        if ((object)holder != null) BindFields(holder, inner);
+                        continue;
+                    }
+                    if (IsObjectRef(ft))
+                    {
+                        if ((object)(f.GetValue(c) as Object) == null) BindOne(go, c, f, ft, own);
+                        continue;
+                    }
+                    Type et = ElementType(ft);
+                    if (et != null && IsObjectRef(et))
+                    {
+                        ICollection current = f.GetValue(c) as ICollection;
+                        if (current == null || current.Count == 0) BindMany(go, c, f, ft, et);
                     }
                 }
             }
         }
 
-        static void BindOne(GameObject go, Component c, FieldInfo f, Type ft, bool own)
+        static bool IsPlainSerializable(Type t)
+        {
+            return t.IsClass && !t.IsAbstract && !t.IsGenericType && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                && TypeFinder.IsProjectAssembly(t.Assembly) && t.IsDefined(typeof(SerializableAttribute), false)
+                && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+        }
+
+        static void BindOne(GameObject go, object c, FieldInfo f, Type ft, bool own)
         {
             GameObject found = FindDescendant(go, f.Name);
             object value = null;
@@ -564,7 +583,7 @@ namespace UnityEngine
                 if (value == null && own && TypeFinder.IsEngineOrPlugin(ft.Assembly) && !ft.IsAbstract)
                     value = PlayerLoop.AddComponent(found, ft);
             }
-            else if (!own) { }
+            else if (!own || !(c is Component)) { }
             else if (ft != typeof(Transform) && (object)go.GetComponent(ft) != null && (object)go.GetComponent(ft) != c)
                 value = go.GetComponent(ft);
             else if (ft == typeof(GameObject) || ft == typeof(Transform) || (TypeFinder.IsEngineOrPlugin(ft.Assembly) && !ft.IsAbstract))
@@ -576,7 +595,7 @@ namespace UnityEngine
             if (value != null) f.SetValue(c, value);
         }
 
-        static void BindMany(GameObject go, Component c, FieldInfo f, Type ft, Type et)
+        static void BindMany(GameObject go, object c, FieldInfo f, Type ft, Type et)
         {
             List<KeyValuePair<int, GameObject>> numbered = new List<KeyValuePair<int, GameObject>>();
             Regex pattern = new Regex("^" + Regex.Escape(f.Name) + "([0-9]+)$", RegexOptions.IgnoreCase);

@@ -4,14 +4,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The config tables are read through the game's own loader (ConfigManager -> RecordCSV).
+    // The config tables, as the boot loaded them through the game's own loader (ConfigManager -> RecordCSV).
+    [Collection("game")]
     public class ConfigTests
     {
-        public ConfigTests()
-        {
-            ConfigManager.LoadAllConfig();
-        }
-
         [Fact]
         public void A_table_row_is_read_by_its_key_with_its_columns()
         {

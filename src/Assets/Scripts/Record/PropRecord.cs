@@ -357,7 +357,7 @@ namespace Assets.Scripts.Record
         }
 
         /// <summary>
-        /// 云备份下载的回应:内容是上传过的存档JSON(也可以包在"data"字段里),空串表示没有备份。
+        /// 云备份下载的回应:上传过的存档JSON放在"data"字段里(也接受存档JSON本身),空串表示没有备份。
         /// 收到后替换本地存档,并刷新主角的货币、体力、角色、宠物和昵称属性
         /// </summary>
         public static void Response_GetRecordData(string data)
@@ -371,6 +371,11 @@ namespace Assets.Scripts.Record
             {
                 return;
             }
+            //{"status":"1","data":"<存档JSON>"};status不是"1"表示没有备份
+            if (json.Keys.Contains("status") && (json["status"].ToString() != "1" || !json.Keys.Contains("data")))
+            {
+                return;
+            }
             if (json.Keys.Contains("data"))
             {
                 json = json["data"].IsString ? JsonMapper.ToObject((string)json["data"]) : json["data"];
@@ -379,6 +384,7 @@ namespace Assets.Scripts.Record
                     return;
                 }
             }
+            Load();
             FromJson(json);
             Save();
 

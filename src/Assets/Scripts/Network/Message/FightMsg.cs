@@ -81,6 +81,7 @@ namespace Assets.Scripts.Network.Message
                     break;
                 case MissionType.ENDLESS_TYPE:
                     data = FightResult_Endless(itemCollection, usePropsCollection, miles);
+                    TSingleton<Assets.Scripts.Ranking.RankNetwork>.Instance.UpdateRankScoreRequest(data.score);
                     break;
                 case MissionType.NS_TYPE:
                     data = new FightRewardNotify();
