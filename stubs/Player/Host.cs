@@ -162,9 +162,17 @@ namespace Startup
             return exact ?? suffix;
         }
 
+        /// <summary>The text of the active label at that path (as Find), or null.</summary>
+        public static string Text(string path)
+        {
+            GameObject go = Find(path);
+            UILabel label = go == null ? null : (UILabel)go.GetComponent(typeof(UILabel));
+            return label == null ? null : label.text;
+        }
+
         /// <summary>What the screen shows: each visible panel (an object with one of the game's
-        /// panels, or an NGUI panel outside them), then indented its visible labels' text and its
-        /// buttons' paths.</summary>
+        /// panels, or an NGUI panel outside them), then indented its visible labels (name: text), its
+        /// inputs (path: text) and its buttons' paths in brackets.</summary>
         public static string Screen()
         {
             List<GameObject> panels = new List<GameObject>();
@@ -187,8 +195,10 @@ namespace Startup
                 }
                 UILabel label = (UILabel)go.GetComponent(typeof(UILabel));
                 if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
-                    list.Add("  " + label.text.Replace("\n", " / "));
-                if (IsTapTarget(go)) list.Add("  [" + PathOf(go) + "]");
+                    list.Add("  " + go.name + ": " + label.text.Replace("\n", " / "));
+                UIInput input = (UIInput)go.GetComponent(typeof(UIInput));
+                if (input != null) list.Add("  input " + PathOf(go) + ": " + input.value);
+                else if (IsTapTarget(go)) list.Add("  [" + PathOf(go) + "]");
             }
             StringBuilder sb = new StringBuilder();
             foreach (GameObject panel in panels)

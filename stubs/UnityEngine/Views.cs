@@ -15,6 +15,8 @@
 // such descendant takes such a component of the object itself, or else, if it is a
 // GameObject/Transform or an engine/plug-in type, a blank child of that name made for it; the
 // game's own components are never made up. Arrays and lists take children named field0, field1...
+// A field of a plain [Serializable] class gets a new instance, as Unity's serializer makes one; its
+// fields bind the same way from the descendant named like the field, with no blank children.
 using System;
 using System.Collections;
 using System.Collections.Generic;
