@@ -1,11 +1,14 @@
 // Stand-in for the game's servers (they can't be had here): the HTTP game API that HttpUrl names
 // (sign-in, mail, ranks, cloud backup, PvP player and room calls) and the resource server of the
-// hot update, on 127.0.0.1:80. It keeps what it is sent in memory and answers from that; the mail
-// it hands out and the resource files come from folders it is given.
+// hot update, on 127.0.0.1:80, and the PvP match server of P2PMgr on 127.0.0.1:60000 (see
+// MatchServer.cs). It keeps what it is sent in memory and answers from that; the mail it hands out
+// and the resource files come from folders it is given. The rank board closes every
+// GAME_RANK_PERIOD seconds (default a day, from midnight) and rewards its players by rank.
 //   dotnet run --project stubs/GameServer [mail folder] [resource folder]
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
@@ -32,7 +35,11 @@ namespace GameServer
             builder.Logging.ClearProviders();
             WebApplication app = builder.Build();
             app.Urls.Add(url);
-            new GameApi(new Mailbox(mailFolder)).Map(app);
+            string period = Environment.GetEnvironmentVariable("GAME_RANK_PERIOD");
+            string table = Path.Combine(AppContext.BaseDirectory, "Config", "TrackBlockSegmentDifficulty.txt");
+            var api = new GameApi(new Mailbox(mailFolder), GameApi.PvpMaps(table),
+                TimeSpan.FromSeconds(string.IsNullOrEmpty(period) ? 86400 : double.Parse(period, CultureInfo.InvariantCulture)));
+            api.Map(app);
             if (Directory.Exists(resourceFolder))
                 app.UseStaticFiles(new StaticFileOptions
                 {
@@ -40,6 +47,9 @@ namespace GameServer
                     ServeUnknownFileTypes = true,
                 });
             app.Start();
+            var match = new MatchServer(api, "match-server.example", 60000, 60001);
+            match.Start();
+            app.Lifetime.ApplicationStopping.Register(match.Stop);
             return app;
         }
     }
@@ -75,8 +85,56 @@ namespace GameServer
         private readonly Dictionary<string, Dictionary<string, object>> scores = new Dictionary<string, Dictionary<string, object>>();
         // cloud backup: uid -> the save game and its time
         private readonly Dictionary<string, string[]> backups = new Dictionary<string, string[]>();
+        // the rank board's periods, from midnight of the day the server started; the period the
+        // scores are of; uid -> rank rewards of closed boards not yet handed out
+        private readonly TimeSpan boardPeriod;
+        private readonly DateTime boardOrigin = DateTime.Today;
+        private long boardIndex;
+        private readonly Dictionary<string, List<Dictionary<string, object>>> rankRewards = new Dictionary<string, List<Dictionary<string, object>>>();
+        // PvP: uid -> what the player sent at login; token -> uid; the uid that logged in last
+        private readonly Dictionary<ulong, PvpPlayer> pvpPlayers = new Dictionary<ulong, PvpPlayer>();
+        private readonly Dictionary<string, ulong> tokens = new Dictionary<string, ulong>();
+        private ulong lastLogin;
+        // PvP rooms the match server formed, by each of their players' tokens and by uid (the latest)
+        private readonly Dictionary<string, PvpRoom> roomByToken = new Dictionary<string, PvpRoom>();
+        private readonly Dictionary<ulong, PvpRoom> roomByUid = new Dictionary<ulong, PvpRoom>();
+        private readonly List<int> pvpMaps;
+        private int roomSerial;
+        private readonly Random random = new Random();
 
-        public GameApi(Mailbox mailbox) { this.mailbox = mailbox; }
+        // The board's top ranks are rewarded with silver when it closes: rank 1 gets the most.
+        private const int RewardedRanks = 10;
+        private const int SilverPerRank = 100;
+        // The board is the endless runs' (ranks/score comes from them): MissionType 1 in the
+        // reward's "type", as RankRewardPanel names the modes ("AdMode", "FarmMode", "NSMode").
+        private const int BoardMissionType = 1;
+        // EnvironmentDefine.EnvironmentStyle.PVP, the environmentType of the PvP maps
+        private const int PvpEnvironment = 9;
+
+        public GameApi(Mailbox mailbox, List<int> pvpMaps, TimeSpan boardPeriod)
+        {
+            this.mailbox = mailbox;
+            this.pvpMaps = pvpMaps;
+            this.boardPeriod = boardPeriod;
+        }
+
+        // The ids of the PvP maps: the rows of the game's TrackBlockSegmentDifficulty table whose
+        // environmentType is the PvP style.
+        public static List<int> PvpMaps(string table)
+        {
+            var maps = new List<int>();
+            string[] lines = File.ReadAllLines(table);
+            string[] header = lines[0].Split(',');
+            int id = Array.IndexOf(header, "id");
+            int environment = Array.IndexOf(header, "environmentType");
+            foreach (string line in lines.Skip(1))
+            {
+                string[] cells = line.Split(',');
+                if (cells.Length > environment && cells[environment] == PvpEnvironment.ToString())
+                    maps.Add(int.Parse(cells[id]));
+            }
+            return maps;
+        }
 
         public void Map(WebApplication app)
         {
@@ -91,6 +149,10 @@ namespace GameServer
                 IFormCollection form = await r.ReadFormAsync();
                 return Reply(BackupUpload(form["uid"], form["data"], form["time"]));
             });
+            app.MapGet("/player/login", (HttpRequest r) => Reply(PlayerLogin(r.Query)));
+            app.MapGet("/player/user", (ulong uid) => Reply(PlayerUser(uid)));
+            app.MapGet("/rooms/clear", (double time, double length, string token) => Reply(RoomsClear(time, length, token)));
+            app.MapGet("/rooms/randPlayer", (int count) => Reply(RandPlayer(count)));
         }
 
         private static IResult Reply(object body)
@@ -158,6 +220,7 @@ namespace GameServer
         {
             lock (gate)
             {
+                RollBoard();
                 string uid = q["uid"];
                 int score = int.Parse(q["score"]);
                 if (!scores.TryGetValue(uid, out var best) || (int)best["score"] < score)
@@ -177,13 +240,47 @@ namespace GameServer
         {
             lock (gate)
             {
-                var list = scores.Values.OrderByDescending(s => (int)s["score"]).ToList();
+                RollBoard();
+                var list = Board();
                 for (int i = 0; i < list.Count; i++)
                     list[i]["rank"] = i + 1;
                 var reply = Status("1");
                 reply["data"] = list;
+                DateTime next = boardOrigin + TimeSpan.FromTicks(boardPeriod.Ticks * (boardIndex + 1));
+                reply["refresh"] = (int)Math.Ceiling((next - DateTime.Now).TotalSeconds);
+                // each reward is handed out once
+                reply["reward"] = rankRewards.TryGetValue(uid, out var rewards) ? rewards : new List<Dictionary<string, object>>();
+                rankRewards.Remove(uid);
                 return reply;
             }
+        }
+
+        private List<Dictionary<string, object>> Board()
+        {
+            return scores.Values.OrderByDescending(s => (int)s["score"]).ToList();
+        }
+
+        // When the board's period is over, its top players get their rank rewards and the next
+        // period's board starts empty.
+        private void RollBoard()
+        {
+            long index = (DateTime.Now - boardOrigin).Ticks / boardPeriod.Ticks;
+            if (index == boardIndex)
+                return;
+            boardIndex = index;
+            var list = Board();
+            for (int i = 0; i < list.Count && i < RewardedRanks; i++)
+            {
+                string uid = (string)list[i]["uid"];
+                if (!rankRewards.TryGetValue(uid, out var rewards))
+                    rankRewards[uid] = rewards = new List<Dictionary<string, object>>();
+                rewards.Add(new Dictionary<string, object>
+                {
+                    { "type", BoardMissionType }, { "ranking", i + 1 }, { "silver", SilverPerRank * (RewardedRanks - i) },
+                    { "gold", 0 }, { "hp", 0 }, { "item", new List<Dictionary<string, object>>() },
+                });
+            }
+            scores.Clear();
         }
 
         public Dictionary<string, object> BackupDown(string uid)
@@ -209,5 +306,156 @@ namespace GameServer
                 return Status("1");
             }
         }
+
+        // PvP sign-in before a match: records the player and gives a new token for the match
+        // server. "model" is PVPAIMode.TruePerson: the rivals are the players the match server
+        // matched, their runs relayed from their own games.
+        public Dictionary<string, object> PlayerLogin(IQueryCollection q)
+        {
+            lock (gate)
+            {
+                if (!ulong.TryParse(q["uid"], out ulong uid))
+                {
+                    var failed = Status("0");
+                    failed["msg"] = "unknown user";
+                    return failed;
+                }
+                if (pvpPlayers.TryGetValue(uid, out var old))
+                    tokens.Remove(old.Token);
+                var player = new PvpPlayer
+                {
+                    Uid = uid, AppId = (string)q["appid"], Name = (string)q["name"] ?? string.Empty,
+                    Role = (string)q["role"], Level = (string)q["level"], Token = Guid.NewGuid().ToString("N"),
+                };
+                pvpPlayers[uid] = player;
+                tokens[player.Token] = uid;
+                lastLogin = uid;
+                var reply = Status("1");
+                reply["fight"] = "1";
+                reply["token"] = player.Token;
+                reply["model"] = "1";
+                return reply;
+            }
+        }
+
+        // What a matched player sent at login, and the map of that player's room.
+        public Dictionary<string, object> PlayerUser(ulong uid)
+        {
+            lock (gate)
+            {
+                if (!pvpPlayers.TryGetValue(uid, out var player))
+                    return Status("0");
+                var reply = Status("1");
+                reply["uid"] = uid.ToString();
+                reply["name"] = Uri.EscapeDataString(player.Name);
+                reply["role"] = player.Role;
+                reply["level"] = player.Level;
+                reply["map"] = (roomByUid.TryGetValue(uid, out var room) ? room.Map : pvpMaps[0]).ToString();
+                return reply;
+            }
+        }
+
+        // A player of a room reached the finish (the token names both): the room's finishers so
+        // far, the fastest first.
+        public Dictionary<string, object> RoomsClear(double time, double length, string token)
+        {
+            lock (gate)
+            {
+                if (!roomByToken.TryGetValue(token, out var room))
+                    return new Dictionary<string, object> { { "status", 0 } };
+                ulong uid = room.Tokens[token];
+                if (!room.Finished.Any(f => f.Uid == uid))
+                    room.Finished.Add(new PvpFinish { Uid = uid, Time = time, Length = (int)length });
+                var ranks = new Dictionary<string, object>();
+                var order = room.Finished.OrderBy(f => f.Time).ThenByDescending(f => f.Length).ToList();
+                for (int i = 0; i < order.Count; i++)
+                {
+                    ranks[(i + 1).ToString()] = new Dictionary<string, object>
+                    {
+                        { "uid", order[i].Uid.ToString() }, { "time", order[i].Time }, { "length", order[i].Length },
+                    };
+                }
+                return new Dictionary<string, object> { { "status", 1 }, { "ranks", ranks } };
+            }
+        }
+
+        // Rivals for a race against the computer: up to count players the server knows, other than
+        // the one who logged in last (the asker: the game signs in right before it asks). The game
+        // pads the list to three itself. Death and prop rates take the range the game gives its own
+        // made-up rivals (10..30): a higher level errs less and uses props more.
+        public Dictionary<string, object> RandPlayer(int count)
+        {
+            lock (gate)
+            {
+                var others = pvpPlayers.Values.Where(p => p.Uid != lastLogin).OrderBy(p => random.Next()).Take(count);
+                var data = new List<Dictionary<string, object>>();
+                foreach (var p in others)
+                {
+                    int level = int.TryParse(p.Level, out int l) ? l : 1;
+                    data.Add(new Dictionary<string, object>
+                    {
+                        { "uid", p.Uid.ToString() }, { "nickname", Uri.EscapeDataString(p.Name) }, { "role", p.Role },
+                        { "level", p.Level }, { "death", Math.Clamp(30 - level / 2, 10, 30) }, { "prop", Math.Clamp(10 + level / 2, 10, 30) },
+                    });
+                }
+                var reply = Status("1");
+                reply["data"] = data;
+                reply["map"] = pvpMaps[random.Next(pvpMaps.Count)];
+                // no boosted start for the computer rivals (the game's own default)
+                reply["start"] = "0|0";
+                return reply;
+            }
+        }
+
+        // The match server's sign-in: the token must be the one player/login gave that uid last.
+        public bool CheckToken(ulong uid, string token)
+        {
+            lock (gate)
+            {
+                return tokens.TryGetValue(token, out ulong u) && u == uid;
+            }
+        }
+
+        // The match server matched these players: their room, on one of the PvP maps, known by
+        // each player's current token.
+        public PvpRoom OpenRoom(List<ulong> uids)
+        {
+            lock (gate)
+            {
+                var room = new PvpRoom { Id = (++roomSerial).ToString(), Map = pvpMaps[random.Next(pvpMaps.Count)] };
+                foreach (ulong uid in uids)
+                {
+                    roomByUid[uid] = room;
+                    if (pvpPlayers.TryGetValue(uid, out var player))
+                    {
+                        room.Tokens[player.Token] = uid;
+                        roomByToken[player.Token] = room;
+                    }
+                }
+                return room;
+            }
+        }
+    }
+
+    public class PvpPlayer
+    {
+        public ulong Uid;
+        public string AppId, Name, Role, Level, Token;
+    }
+
+    public class PvpFinish
+    {
+        public ulong Uid;
+        public double Time;
+        public int Length;
+    }
+
+    // One match: its id, its map, its players' tokens (token -> uid) and who reached the finish.
+    public class PvpRoom
+    {
+        public string Id;
+        public int Map;
+        public Dictionary<string, ulong> Tokens = new Dictionary<string, ulong>();
+        public List<PvpFinish> Finished = new List<PvpFinish>();
     }
 }

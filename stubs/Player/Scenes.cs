@@ -106,6 +106,14 @@ namespace Startup
                 Obj(pool + "Pool", (Transform)null, "SpawnPool");
 
             Obj("TrackRoot", (Transform)null);
+            // Where the runner, landed on the root block (at x -26), is ready: passing it starts
+            // the run (GamePlayer.OnTriggerEnter answers layer 16, which the code never names).
+            GameObject ready = Obj("ReadyTrigger", (Transform)null);
+            ready.layer = 16;
+            ready.transform.position = new Vector3(-22f, 9.5f, 0f);
+            BoxCollider readyBox = ready.AddComponent<BoxCollider>();
+            readyBox.isTrigger = true;
+            readyBox.size = new Vector3(0.5f, 20f, 10f);
 
             // The runner.
             GameObject player = new GameObject("Player");
@@ -121,6 +129,13 @@ namespace Startup
             Set(gamePlayer, "playerMesh", mesh.transform);
             Set(gamePlayer, "playerShadow", shadow.transform);
             Set(gamePlayer, "slideWallLayerMask", 1 << LayerMask.NameToLayer("ObstacleTop"));
+            // The fall into the scene; its events start the run.
+            Animator enterScene = player.AddComponent<Animator>();
+            enterScene.enabled = false;
+            Set(enterScene, "states", "PlayerEnterScene:1:OnPlayFallInSceneStart@0,OnPlayerEnterScene@1");
+            Set(gamePlayer, "playerEnterSceneAnimator", enterScene);
+            // The dust puff cloned where the runner lands.
+            Set(gamePlayer, "jumpPre", Obj("EffectJump", (Transform)null, "ParticleSystem"));
 
             GameObject goldFish = Obj("GoldFish", (Transform)null);
             Obj("FishModel", goldFish, "Animation");
@@ -130,6 +145,10 @@ namespace Startup
             // The camera that follows the runner.
             GameObject camera = MainCamera();
             camera.AddComponent<Animation>();
+            // The camera's move out from the runner at the start; its events hand over to following.
+            Animator moveOut = camera.AddComponent<Animator>();
+            moveOut.enabled = false;
+            Set(moveOut, "states", "CameraBegin:1.5:OnCameraMoveSmooth@1,OnCameraMoveOutEnd@1.5");
             GameObject focus = Obj("FocusTarget", (Transform)null);
             GameObject foreground = Obj("CameraForeground", camera, "Camera");
             GameObject background = Obj("CameraBackground", camera, "Camera");
@@ -141,6 +160,7 @@ namespace Startup
             Set(cameraController, "FullScreenEffectContent", fullScreen);
             Set(cameraController, "player", gamePlayer);
             Set(cameraController, "focusTarget", focus.transform);
+            Set(cameraController, "cameraMoveOutAnimator", moveOut);
 
             // The sky behind the track and the foreground before it.
             GameObject skyRoot = Obj("Sky", (Transform)null);

@@ -19,6 +19,9 @@ namespace Game.Tests
 
         private readonly WebApplication server;
 
+        // What the top bar showed once the main menu came up.
+        public readonly string CoinsShown, EnergyShown;
+
         public GameFixture()
         {
             Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
@@ -26,6 +29,8 @@ namespace Game.Tests
             // The phone already holds a save game with these coins.
             PropRecord.setPropCount("Coin", SavedCoins);
             Assert.True(Host.Boot(), Host.Screen());
+            CoinsShown = Host.Text("TopBarPanel(Clone)/Currency/Coin/coinValue");
+            EnergyShown = Host.Text("TopBarPanel(Clone)/Currency/Energy/energyValue");
         }
 
         public void Dispose()
@@ -40,7 +45,8 @@ namespace Game.Tests
             return (T)go.GetComponent(typeof(T));
         }
 
-        // Closes every panel opened over the main menu, as the phone's back key does.
+        // Closes every panel opened over the main menu, as the phone's back key does. The day's
+        // sign-in offer may stand over it: the main menu asks the server for it each time it shows.
         public static void BackToMainMenu()
         {
             for (int i = 0; i < 5 && !OnlyMainMenu(); i++)
@@ -51,7 +57,7 @@ namespace Game.Tests
         private static bool OnlyMainMenu()
         {
             return Host.MainMenuShown() && !Host.Shown("CharacterSelectPanel") && !Host.Shown("TaskPanel")
-                && !Host.Shown("SystemSettingsPanel") && !Host.Shown("EmailPanel") && !Host.Shown("SigninRewardPanel")
+                && !Host.Shown("SystemSettingsPanel") && !Host.Shown("EmailPanel")
                 && !Host.Shown("CoinShopPanel") && !Host.Shown("DiamondShopPanel");
         }
     }

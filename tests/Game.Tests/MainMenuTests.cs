@@ -7,12 +7,18 @@ namespace Game.Tests
     [Collection("game")]
     public class MainMenuTests
     {
+        private readonly GameFixture game;
+
+        public MainMenuTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
         [Fact]
         public void The_boot_reaches_the_main_menu_showing_the_save_games_coins_and_energy()
         {
-            Assert.True(Host.MainMenuShown(), Host.Screen());
-            Assert.Equal(PropRecord.getPropCount("Coin").ToString(), GameFixture.Find<UILabel>("TopBarPanel(Clone)/Currency/Coin/coinValue").text);
-            Assert.Equal(PropRecord.getPropCount("Energy").ToString(), GameFixture.Find<UILabel>("TopBarPanel(Clone)/Currency/Energy/energyValue").text);
+            Assert.Equal(GameFixture.SavedCoins.ToString(), game.CoinsShown);
+            Assert.Equal(PropRecord.getPropCount("Energy").ToString(), game.EnergyShown);
         }
 
         [Theory]
