@@ -19,8 +19,9 @@ namespace Game.Tests
 
         private readonly WebApplication server;
 
-        // What the top bar showed once the main menu came up.
+        // What the top bar showed once the main menu came up, and the save game's energy then.
         public readonly string CoinsShown, EnergyShown;
+        public readonly int SavedEnergy;
 
         public GameFixture()
         {
@@ -31,6 +32,7 @@ namespace Game.Tests
             Assert.True(Host.Boot(), Host.Screen());
             CoinsShown = Host.Text("TopBarPanel(Clone)/Currency/Coin/coinValue");
             EnergyShown = Host.Text("TopBarPanel(Clone)/Currency/Energy/energyValue");
+            SavedEnergy = PropRecord.getPropCount("Energy");
         }
 
         public void Dispose()

@@ -1,4 +1,3 @@
-using Assets.Scripts.Record;
 using Startup;
 using Xunit;
 
@@ -18,7 +17,7 @@ namespace Game.Tests
         public void The_boot_reaches_the_main_menu_showing_the_save_games_coins_and_energy()
         {
             Assert.Equal(GameFixture.SavedCoins.ToString(), game.CoinsShown);
-            Assert.Equal(PropRecord.getPropCount("Energy").ToString(), game.EnergyShown);
+            Assert.Equal(game.SavedEnergy.ToString(), game.EnergyShown);
         }
 
         [Theory]
