@@ -60,7 +60,7 @@ namespace Game.Tests
         {
             return Host.MainMenuShown() && !Host.Shown("CharacterSelectPanel") && !Host.Shown("TaskPanel")
                 && !Host.Shown("SystemSettingsPanel") && !Host.Shown("EmailPanel")
-                && !Host.Shown("CoinShopPanel") && !Host.Shown("DiamondShopPanel");
+                && !Host.Shown("CoinShopPanel") && !Host.Shown("DiamondShopPanel") && !Host.Shown("NotifyPanel");
         }
     }
 
