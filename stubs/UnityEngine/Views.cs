@@ -8,7 +8,8 @@
 // or r,g,b[,a] colours; an object-typed value names an object of the view (path or name) or a
 // Resources path; a callback field (NGUI's EventDelegate, or a list of them) takes method names,
 // bound to the nearest component on or above the object that has the method, as the editor
-// would. "-> Method" adds a ViewTap. "field = path" sets that field of the object's
+// would. "-> Method" goes into the object's button onClick list, or else adds a ViewTap.
+// "field = path" sets that field of the object's
 // components to the view at path. Then each component's null public (or [SerializeField])
 // GameObject/Transform/component fields take the descendant named like the field (exact name
 // first, then ignoring case), as that type. For the game's own components only, a field with no
@@ -134,7 +135,7 @@ namespace UnityEngine
                 stack.Add(new KeyValuePair<int, GameObject>(level, go));
                 view.Objects.Add(go);
                 AddComponents(view, go, rest, n + 1);
-                if (!string.IsNullOrEmpty(method))
+                if (!string.IsNullOrEmpty(method) && !AddToOnClick(view, go, method, n + 1))
                     ((ViewTap)PlayerLoop.AddComponent(go, typeof(ViewTap))).method = method;
                 if (inactive) go.m_ActiveSelf = false;
             }
@@ -404,6 +405,19 @@ namespace UnityEngine
         {
             if (t == null || !t.IsClass || typeof(Object).IsAssignableFrom(t) || t == typeof(string)) return null;
             return t.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) });
+        }
+
+        // A button's onClick list (NGUI's UIButton) takes the tapped method as the editor would set it.
+        static bool AddToOnClick(View view, GameObject go, string method, int line)
+        {
+            foreach (Component c in go.m_Components)
+            {
+                MemberInfo m = FindMember(c.GetType(), "onClick");
+                if (m == null || CallbackConstructor(ElementType(MemberType(m)) ?? MemberType(m)) == null) continue;
+                view.Deferred.Add(new Deferred { Target = c, Member = m, Value = method, Owner = go, Line = line, Callback = true });
+                return true;
+            }
+            return false;
         }
 
         // The nearest component, on the object or above it, that has the method.
