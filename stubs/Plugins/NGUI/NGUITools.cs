@@ -7,7 +7,17 @@ public static class NGUITools
     /// <summary>Instantiates prefab under parent with a reset local transform and the parent's layer.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        return Attach(Object.Instantiate(prefab) as GameObject, parent);
+    }
+
+    /// <summary>Adds an empty child object.</summary>
+    public static GameObject AddChild(GameObject parent)
+    {
+        return Attach(new GameObject(), parent);
+    }
+
+    static GameObject Attach(GameObject go, GameObject parent)
+    {
         if (go != null && parent != null)
         {
             Transform t = go.transform;
@@ -20,20 +30,16 @@ public static class NGUITools
         return go;
     }
 
-    /// <summary>Adds an empty child object.</summary>
-    public static GameObject AddChild(GameObject parent)
+    /// <summary>The children a grid or table lays out, in order: all of them, or the active ones.</summary>
+    internal static System.Collections.Generic.List<Transform> LayoutChildren(Transform parent, bool hideInactive)
     {
-        GameObject go = new GameObject();
-        if (parent != null)
+        var list = new System.Collections.Generic.List<Transform>();
+        for (int i = 0; i < parent.childCount; ++i)
         {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
+            Transform t = parent.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
         }
-        return go;
+        return list;
     }
 
     /// <summary>Unparents and destroys the object (the destroy itself happens at the end of the frame).</summary>

@@ -8,10 +8,7 @@ public class UIGrid : MonoBehaviour
     public delegate void OnReposition();
 
     public enum Arrangement { Horizontal, Vertical }
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical }
-
     public Arrangement arrangement = Arrangement.Horizontal;
-    public Sorting sorting = Sorting.None;
     /// <summary>Cells per row (per column when vertical); 0 = all on one line.</summary>
     public int maxPerLine = 0;
     public float cellWidth = 200f;
@@ -49,22 +46,6 @@ public class UIGrid : MonoBehaviour
         enabled = false;
     }
 
-    /// <summary>The children that take a cell, in layout order.</summary>
-    public List<Transform> GetChildList()
-    {
-        List<Transform> list = new List<Transform>();
-        Transform myTrans = transform;
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
-        if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-        else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-        else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-        return list;
-    }
-
     /// <summary>Places the children in their cells now.</summary>
     public void Reposition()
     {
@@ -76,7 +57,7 @@ public class UIGrid : MonoBehaviour
         }
         mReposition = false;
         int x = 0, y = 0;
-        foreach (Transform t in GetChildList())
+        foreach (Transform t in NGUITools.LayoutChildren(transform, hideInactive))
         {
             float depth = t.localPosition.z;
             t.localPosition = arrangement == Arrangement.Horizontal

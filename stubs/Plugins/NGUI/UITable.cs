@@ -8,12 +8,9 @@ public class UITable : MonoBehaviour
     public delegate void OnReposition();
 
     public enum Direction { Down, Up }
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical }
-
     /// <summary>Children per row; 0 = one row.</summary>
     public int columns = 0;
     public Direction direction = Direction.Down;
-    public Sorting sorting = Sorting.None;
     public bool hideInactive = true;
     public Vector2 padding = Vector2.zero;
     public OnReposition onReposition;
@@ -44,7 +41,7 @@ public class UITable : MonoBehaviour
     {
         // While enabled the table follows its children: it lays them out again when one is added,
         // removed, shown or hidden.
-        if (mReposition || !SameChildren(GetChildList())) Reposition();
+        if (mReposition || !SameChildren(NGUITools.LayoutChildren(transform, hideInactive))) Reposition();
     }
 
     bool SameChildren(List<Transform> list)
@@ -53,21 +50,6 @@ public class UITable : MonoBehaviour
         for (int i = 0; i < list.Count; ++i)
             if (list[i] != mLast[i]) return false;
         return true;
-    }
-
-    public List<Transform> GetChildList()
-    {
-        List<Transform> list = new List<Transform>();
-        Transform myTrans = transform;
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
-        if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-        else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-        else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-        return list;
     }
 
     /// <summary>Places the children now.</summary>
@@ -79,7 +61,7 @@ public class UITable : MonoBehaviour
             return;
         }
         mReposition = false;
-        List<Transform> children = GetChildList();
+        List<Transform> children = NGUITools.LayoutChildren(transform, hideInactive);
         mLast.Clear();
         mLast.AddRange(children);
         if (children.Count > 0) RepositionVariableSize(children);
