@@ -20,15 +20,15 @@ namespace Game.Tests
             Assert.Equal(game.SavedEnergy.ToString(), game.EnergyShown);
         }
 
-        [Theory]
-        [InlineData("BtnCharacter", "CharacterSelectPanel")]
-        [InlineData("BtnTask", "TaskPanel")]
-        [InlineData("BtnSetting", "SystemSettingsPanel")]
-        public void A_main_menu_button_opens_its_panel_and_the_back_key_closes_it(string button, string panel)
+        [Fact]
+        public void The_main_menu_buttons_open_their_panels_and_the_back_key_closes_them()
         {
-            GameFixture.BackToMainMenu();
-            Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/" + button);
-            Assert.True(Host.Shown(panel), Host.Screen());
+            foreach (var (button, panel) in new[] { ("BtnCharacter", "CharacterSelectPanel"), ("BtnTask", "TaskPanel"), ("BtnSetting", "SystemSettingsPanel") })
+            {
+                GameFixture.BackToMainMenu();
+                Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/" + button);
+                Assert.True(Host.Shown(panel), button + "\n" + Host.Screen());
+            }
             GameFixture.BackToMainMenu();
         }
     }
