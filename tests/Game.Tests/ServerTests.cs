@@ -96,5 +96,26 @@ namespace Game.Tests
             PropRecord.setPropCount("Diamond", diamonds);
             GameFixture.BackToMainMenu();
         }
+
+        [Fact]
+        public void A_phone_without_a_save_game_restores_the_cloud_backup_taken_at_boot()
+        {
+            GameFixture.BackToMainMenu();
+            // The main menu uploaded the save game it booted with.
+            Assert.True(Engine.RunUntil(() => Ask("backup/down?").Contains("\"status\":\"1\""), 5f));
+            string local = PropRecord.getRecordJsonData();
+            try
+            {
+                PropRecord.Clear();
+                Assert.Equal(0, PropRecord.getPropCount("Coin"));
+                HttpMsgMgr.Instance.SendRequest(HttpMsgMgr.RequestType.GetRecordData, null, PropRecord.Response_GetRecordData);
+                Assert.True(Engine.RunUntil(() => PropRecord.getPropCount("Coin") == GameFixture.SavedCoins, 5f), "coins " + PropRecord.getPropCount("Coin"));
+            }
+            finally
+            {
+                PropRecord.Response_GetRecordData(local);
+            }
+            GameFixture.BackToMainMenu();
+        }
     }
 }
