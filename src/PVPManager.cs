@@ -301,7 +301,7 @@ internal class PvPNetwork
             return;
         }
 
-        NotifyPanel.Instance.ShowPanel();
+        PanelManager.Instance.ShowPanel<WaitingPanel>(PanelType.WaitingPanel);
         HttpMsgMgr.Instance.SendRequest(HttpMsgMgr.RequestType.CheckPVPServerStatus, null, P2PMgr.Instance.CheckServerStatusResponse);
     }
 
