@@ -53,7 +53,7 @@ public class CreateRolePanel : PanelBase
             if (SensitiveWordControl.self.isNameOk(name))
             {
 			    PropRecord.SetString("NickName", name);
-			    gameObject.SetActive(false);
+			    ShowPanel(false);
 			    SystemSettingsPanel.Instance.playerName.text = name;
             }
             else
@@ -73,7 +73,7 @@ public class CreateRolePanel : PanelBase
 	
 	public void OnGoBack()
 	{
-		gameObject.SetActive(false);
+		ShowPanel(false);
 	}
 	
 	public void OnClose()
