@@ -126,12 +126,6 @@ namespace UnityEngine
             if (m_Object != null) Invoke(m_Type, m_Object, methodName, args);
         }
 
-        public ReturnType Call<ReturnType>(string methodName, params object[] args)
-        {
-            if (m_Object == null) return default(ReturnType);
-            return As<ReturnType>(Invoke(m_Type, m_Object, methodName, args));
-        }
-
         public void CallStatic(string methodName, params object[] args)
         {
             Invoke(m_Type, null, methodName, args);
@@ -145,19 +139,6 @@ namespace UnityEngine
         public FieldType GetStatic<FieldType>(string fieldName)
         {
             return As<FieldType>(GetStaticValue(m_Type, fieldName));
-        }
-
-        public void SetStatic<FieldType>(string fieldName, FieldType val)
-        {
-            if (m_Type == null) return;
-            FieldInfo f = m_Type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
-            if (f != null)
-            {
-                f.SetValue(null, val);
-                return;
-            }
-            PropertyInfo p = m_Type.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static);
-            if (p != null && p.CanWrite) p.SetValue(null, val);
         }
 
         public void Dispose() { }

@@ -20,20 +20,6 @@ namespace UnityEngine
         private bool m_Listed;
         private bool m_PlayAutomatically = true;
 
-        public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
-
-        public bool playAutomatically { get { return m_PlayAutomatically; } set { m_PlayAutomatically = value; } }
-
-        public WrapMode wrapMode
-        {
-            get { return m_WrapMode; }
-            set
-            {
-                m_WrapMode = value;
-                foreach (AnimationState s in States()) s.m_WrapMode = value;
-            }
-        }
-
         // The view's list of clips (see the file comment).
         private string clips
         {
@@ -121,12 +107,6 @@ namespace UnityEngine
             States().Add(s);
         }
 
-        public void RemoveClip(string clipName)
-        {
-            AnimationState s = Find(clipName);
-            if (s != null) States().Remove(s);
-        }
-
         public AnimationClip GetClip(string name)
         {
             AnimationState s = FindOrMake(name);
@@ -135,11 +115,7 @@ namespace UnityEngine
 
         public int GetClipCount() { return States().Count; }
 
-        public bool Play() { return m_Clip != null && Play(m_Clip.name, PlayMode.StopSameLayer); }
-
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-
-        public bool Play(PlayMode mode) { return m_Clip != null && Play(m_Clip.name, mode); }
 
         // Starts the clip (from its start unless it is already playing) and stops the others.
         public bool Play(string animation, PlayMode mode)
@@ -153,14 +129,11 @@ namespace UnityEngine
             }
             if (!s.m_Enabled) s.m_Time = 0f;
             s.m_Enabled = true;
-            s.m_Weight = 1f;
             return true;
         }
 
         // Without blending, a cross-fade switches to the clip at once.
         public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
-
-        public void CrossFade(string animation, float fadeLength) { Play(animation, PlayMode.StopSameLayer); }
 
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
@@ -185,15 +158,10 @@ namespace UnityEngine
 
         public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
 
-        public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-
         private static void StopState(AnimationState s)
         {
             s.m_Enabled = false;
             s.m_Time = 0f;
-            s.m_Weight = 0f;
         }
 
         public void Stop()
@@ -202,24 +170,10 @@ namespace UnityEngine
             foreach (AnimationState s in States()) StopState(s);
         }
 
-        public void Stop(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null) StopState(s);
-        }
-
         public void Rewind()
         {
             foreach (AnimationState s in States()) s.m_Time = 0f;
         }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null) s.m_Time = 0f;
-        }
-
-        public void Sample() { }
 
         public IEnumerator GetEnumerator() { return new List<AnimationState>(States()).GetEnumerator(); }
 

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public float length { get { return m_Length; } }
 
-        public float frameRate { get { return 30f; } }
-
         public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
     }
 }

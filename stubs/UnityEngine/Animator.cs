@@ -25,8 +25,6 @@ namespace UnityEngine
         private int m_Fired;
         private Dictionary<string, State> m_States = new Dictionary<string, State>();
 
-        public float speed { get { return m_Speed; } set { m_Speed = value; } }
-
         // The view's list of states (see the file comment).
         private string states
         {
@@ -53,8 +51,6 @@ namespace UnityEngine
         }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
-
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
 
         public void Play(string stateName, int layer, float normalizedTime)
         {

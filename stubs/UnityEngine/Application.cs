@@ -17,10 +17,6 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
 
-        public static bool isPlaying { get { return true; } }
-
-        public static bool isMobilePlatform { get { return true; } }
-
         public static string persistentDataPath
         {
             get
@@ -36,43 +32,19 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string dir = Path.Combine(persistentDataPath, "cache");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
-
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 
         public static string streamingAssetsPath { get { return "file://" + dataPath + "/StreamingAssets"; } }
 
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.Chinese;
 
-        public static string version { get { return Engine.Version; } }
-
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
 
         public static int loadedLevel { get { return PlayerLoop.s_LoadedLevel; } }
 
-        public static string loadedLevelName { get { return PlayerLoop.s_LoadedLevelName; } }
-
-        public static int levelCount { get { return PlayerLoop.SceneCount; } }
-
-        public static bool isLoadingLevel { get { return PlayerLoop.IsLoading; } }
-
         public static void LoadLevel(int index) { PlayerLoop.RequestLoad(index); }
 
-        public static void LoadLevel(string name) { PlayerLoop.RequestLoad(PlayerLoop.SceneIndex(name)); }
-
         public static AsyncOperation LoadLevelAsync(int index) { return PlayerLoop.RequestLoadAsync(index); }
-
-        public static AsyncOperation LoadLevelAsync(string levelName) { return PlayerLoop.RequestLoadAsync(PlayerLoop.SceneIndex(levelName)); }
 
         public static void Quit()
         {
@@ -80,7 +52,5 @@ namespace UnityEngine
             PlayerPrefs.Save();
             Engine.s_QuitRequested = true;
         }
-
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
     }
 }

@@ -75,8 +75,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool Contains(string name) { return !m_Unloaded && FindEntry(name) != null; }
-
         public Object Load(string name) { return Load(name, typeof(Object)); }
 
         public Object Load(string name, Type type)

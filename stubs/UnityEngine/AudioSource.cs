@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.AudioSource (engine not available here): plays nothing aloud,
 // keeps the state: clip, playing/paused, time (advanced in Update in real time, as sound is not
-// slowed by Time.timeScale; a clip that does not loop stops at its length), volume, pitch, loop,
-// mute; plays on Awake when playOnAwake and a clip is set.
+// slowed by Time.timeScale; a clip that does not loop stops at its length), volume, pitch, loop;
+// plays on Awake when playOnAwake and a clip is set.
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
@@ -13,17 +13,14 @@ namespace UnityEngine
         private float m_Volume = 1f;
         private float m_Pitch = 1f;
         private bool m_Loop;
-        private bool m_Mute;
         private bool m_PlayOnAwake = true;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public float time { get { return m_Time; } set { m_Time = value; } }
 
         public void Play()
         {
@@ -32,8 +29,6 @@ namespace UnityEngine
             m_Paused = false;
             m_Playing = true;
         }
-
-        public void Play(ulong delay) { Play(); }
 
         public void Stop()
         {
@@ -49,8 +44,6 @@ namespace UnityEngine
 
         // A one-shot plays over whatever is playing and changes no state.
         public void PlayOneShot(AudioClip clip) { }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
         private void Awake()
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Bounds (engine not available here): axis-aligned box (center, extents), as Collider.bounds returns.
+// Stand-in for Unity's UnityEngine.Bounds (engine not available here): axis-aligned box (center, extents).
 namespace UnityEngine
 {
     public struct Bounds
@@ -22,18 +22,6 @@ namespace UnityEngine
         {
             m_Extents = (max - min) * 0.5f;
             m_Center = min + m_Extents;
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public bool Intersects(Bounds other)
-        {
-            Vector3 a0 = min, a1 = max, b0 = other.min, b1 = other.max;
-            return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
         }
 
         public void Encapsulate(Vector3 point)

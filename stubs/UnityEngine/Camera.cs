@@ -17,18 +17,12 @@ namespace UnityEngine
         private float m_Depth;
         private int m_CullingMask = -1;
         private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
-        private Color m_BackgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-        private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
 
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
         public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
-        public float depth { get { return m_Depth; } set { m_Depth = value; } }
         public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
-        public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
-        public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
 
         // The viewport rect, in fractions of the screen.
         public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
@@ -38,9 +32,6 @@ namespace UnityEngine
             get { return new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height); }
             set { m_Rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         }
-
-        public float pixelWidth { get { return pixelRect.width; } }
-        public float pixelHeight { get { return pixelRect.height; } }
 
         public float aspect
         {
@@ -73,8 +64,6 @@ namespace UnityEngine
                 return list.ToArray();
             }
         }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // Half the view's height and width at distance 1 (perspective) or in world units (orthographic).
         private void HalfExtents(out float halfW, out float halfH)

@@ -34,27 +34,6 @@ namespace UnityEngine
             }
         }
 
-        // World-space axis-aligned box around the collider.
-        public Bounds bounds
-        {
-            get
-            {
-                PhysicsShape s = GetShape();
-                return new Bounds((s.min + s.max) * 0.5f, s.max - s.min);
-            }
-        }
-
-        public Vector3 ClosestPointOnBounds(Vector3 position)
-        {
-            PhysicsShape s = GetShape();
-            return Vector3.Min(Vector3.Max(position, s.min), s.max);
-        }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return PhysicsShape.Cast(this, GetShape(), ray.origin, ray.direction, maxDistance, out hitInfo);
-        }
-
         // A collider of no particular shape is a point at its transform.
         internal virtual PhysicsShape GetShape()
         {

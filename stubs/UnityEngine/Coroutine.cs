@@ -165,21 +165,10 @@ namespace UnityEngine
 
         internal static void Compact() { s_All.RemoveAll(c => c.m_Done || c.m_Owner.m_Destroyed); }
 
-        internal static void Stop(Coroutine c)
-        {
-            if ((object)c != null) c.m_Done = true;
-        }
-
         internal static void Stop(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine c in s_All)
                 if ((object)c.m_Owner == owner && c.m_MethodName == methodName && methodName != null) c.m_Done = true;
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_All)
-                if ((object)c.m_Owner == owner && ReferenceEquals(c.m_Routine, routine)) c.m_Done = true;
         }
 
         internal static void StopAll(MonoBehaviour owner)

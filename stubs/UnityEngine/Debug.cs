@@ -15,36 +15,10 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(string.Empty, message); }
 
-        public static void Log(object message, Object context) { Write(string.Empty, message); }
-
         public static void LogWarning(object message) { Write("Warning: ", message); }
 
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
+        public static void LogError(object message) { Write("Error: ", message); }
 
-        public static void LogError(object message) { Engine.s_ErrorCount++; Write("Error: ", message); }
-
-        public static void LogError(object message, Object context) { LogError(message); }
-
-        public static void LogException(Exception exception) { Engine.s_ErrorCount++; Write("Exception: ", exception); }
-
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-
-        public static void Break() { }
-
-        public static bool isDebugBuild { get { return true; } }
+        public static void LogException(Exception exception) { Write("Exception: ", exception); }
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         static string s_ResourcesRoot;
         internal static bool s_QuitRequested;
-        internal static int s_ErrorCount;
 
         /// <summary>Real time of one frame, in seconds (1/30).</summary>
         public const float FrameTime = Time.Step;
@@ -43,12 +42,6 @@ namespace UnityEngine
         }
 
         static TextWriter s_Log;
-
-        /// <summary>The number of errors and exceptions logged so far.</summary>
-        public static int ErrorCount { get { return s_ErrorCount; } }
-
-        /// <summary>Application.version.</summary>
-        public static string Version { get; set; } = "1.0";
 
         /// <summary>True once the game has called Application.Quit.</summary>
         public static bool QuitRequested { get { return s_QuitRequested; } }
@@ -98,14 +91,6 @@ namespace UnityEngine
             Input.At(1).Up.Add(key);
         }
 
-        /// <summary>A tap at a screen point (pixels, origin bottom left): a touch and the left
-        /// mouse button, down in the next frame and up in the one after.</summary>
-        public static void Tap(Vector2 position)
-        {
-            Touch(0, position, position, TouchPhase.Began);
-            Touch(1, position, position, TouchPhase.Ended);
-        }
-
         /// <summary>A swipe from one screen point to another over that many frames (at least 2):
         /// a touch Began, Moved ..., Ended, and the left mouse button dragged the same way.</summary>
         public static void Swipe(Vector2 from, Vector2 to, int frames = 5)
@@ -127,46 +112,14 @@ namespace UnityEngine
             Input.Step s = Input.At(step);
             s.Touches.Add(new Touch
             {
-                m_FingerId = 0,
                 m_Position = position,
                 m_PositionDelta = new Vector2(position.x - previous.x, position.y - previous.y),
-                m_TimeDelta = FrameTime,
-                m_TapCount = 1,
                 m_Phase = phase
             });
             s.HasMousePosition = true;
             s.MousePosition = position;
             if (phase == TouchPhase.Began) s.MouseDown = true;
             if (phase == TouchPhase.Ended) s.MouseUp = true;
-        }
-
-        /// <summary>The device's tilt, read by Input.acceleration (default 0,0,-1: lying flat).</summary>
-        public static Vector3 Acceleration
-        {
-            get { return Input.s_Acceleration; }
-            set { Input.s_Acceleration = value; }
-        }
-
-        /// <summary>The screen size in pixels (default 1280x720).</summary>
-        public static void SetScreenSize(int width, int height)
-        {
-            Screen.s_Width = width;
-            Screen.s_Height = height;
-        }
-
-        /// <summary>Application.systemLanguage (default Chinese).</summary>
-        public static SystemLanguage Language
-        {
-            get { return Application.systemLanguage; }
-            set { Application.systemLanguage = value; }
-        }
-
-        /// <summary>The phone pauses or resumes the app: OnApplicationPause and
-        /// OnApplicationFocus to every active component that declares them.</summary>
-        public static void SetPaused(bool paused)
-        {
-            PlayerLoop.Broadcast("OnApplicationPause", paused);
-            PlayerLoop.Broadcast("OnApplicationFocus", !paused);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Input (engine not available here): keys, mouse, touches and
-// tilt as fed by the start's commands through Engine (PressKey, Tap, Swipe, Acceleration). Each
+// tilt as fed by the start's commands through Engine (PressKey, Swipe; the tilt stays flat). Each
 // queued input step is applied at the start of one frame, so GetKeyDown / TouchPhase.Began are
 // seen for exactly one frame.
 using System;
@@ -86,12 +86,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-
-        public static bool anyKey { get { return s_Held.Count > 0 || s_MouseHeld[0]; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0 || s_MouseDown[0]; } }
 
         public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_MouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_MouseDown[button]; }
@@ -101,17 +96,11 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_Touches.Length; } }
 
-        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-
         public static Touch GetTouch(int index)
         {
             if (index < 0 || index >= s_Touches.Length) throw new ArgumentException("Index out of bounds.");
             return s_Touches[index];
         }
-
-        public static bool multiTouchEnabled { get; set; } = true;
-
-        public static bool touchSupported { get { return true; } }
 
         public static Vector3 acceleration { get { return s_Acceleration; } }
 
@@ -129,7 +118,5 @@ namespace UnityEngine
                     throw new ArgumentException("Input Axis " + axisName + " is not setup.");
             }
         }
-
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
     }
 }

@@ -22,19 +22,6 @@ namespace UnityEngine
             s_Entries.Add(new Entry { Target = target, Method = method, Due = Time.time + delay, Rate = rate });
         }
 
-        internal static void Cancel(MonoBehaviour target, string method)
-        {
-            foreach (Entry e in s_Entries)
-                if ((object)e.Target == target && (method == null || e.Method == method)) e.Dead = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            foreach (Entry e in s_Entries)
-                if (!e.Dead && (object)e.Target == target && (method == null || e.Method == method)) return true;
-            return false;
-        }
-
         internal static void Run()
         {
             float now = Time.time + 1e-5f;

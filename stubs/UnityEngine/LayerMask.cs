@@ -5,7 +5,6 @@
 // a brick's faces as layers 22 (top), 23 (left, the side the runner meets) and 24 (bottom), and
 // pets shown in panels go to layer 8. Layer 16 is the one GamePlayer's OnTriggerEnter treats as
 // the start trigger (mask 65536), 29/30 the raccoon's triggers; the code never names those.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -33,12 +32,6 @@ namespace UnityEngine
             return names;
         }
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 
         public static implicit operator LayerMask(int intVal)
@@ -48,28 +41,11 @@ namespace UnityEngine
             return mask;
         }
 
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= 32) return string.Empty;
-            return s_Names[layer] ?? string.Empty;
-        }
-
         public static int NameToLayer(string layerName)
         {
             for (int i = 0; i < 32; i++)
                 if (s_Names[i] != null && s_Names[i] == layerName) return i;
             return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

@@ -74,8 +74,6 @@ namespace UnityEngine
             if (m != null) Call(target, m, null);
         }
 
-        internal static bool HasMethod(object target, string name) { return Find(target.GetType(), name) != null; }
-
         // SendMessage: every live component of the object that has the method receives it.
         internal static bool Send(GameObject go, string name, object value)
         {

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object (engine not available here): the base of every engine
 // object. A destroyed object compares equal to null ("fake null"), as in Unity; Instantiate,
 // Destroy, DestroyImmediate and DontDestroyOnLoad work on the stand-in's object model.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -76,34 +75,12 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { PlayerLoop.DestroyNow(obj); }
-
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (IsNull(target)) return;
             GameObject go = target as GameObject;
             if ((object)go == null && target is Component) go = ((Component)target).gameObject;
             if ((object)go != null) go.transform.root.gameObject.m_KeepOnLoad = true;
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in PlayerLoop.FindObjects(type)) return o;
-            return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(PlayerLoop.FindObjects(type)).ToArray();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object

@@ -10,9 +10,7 @@ namespace UnityEngine
 {
     public class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 1 << 2;
 
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
@@ -49,11 +47,7 @@ namespace UnityEngine
                 PhysicsShape s = c.GetShape();
                 if (radius > 0f) s = s.Inflate(radius);
                 RaycastHit hit;
-                if (PhysicsShape.Cast(c, s, origin, dir, maxDistance, out hit))
-                {
-                    if (radius > 0f) hit.m_Point -= hit.m_Normal * radius;
-                    hits.Add(hit);
-                }
+                if (PhysicsShape.Cast(c, s, origin, dir, maxDistance, out hit)) hits.Add(hit);
             }
             hits.Sort((x, y) => x.m_Distance.CompareTo(y.m_Distance));
             return hits;
@@ -70,31 +64,6 @@ namespace UnityEngine
             return false;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            return CastAll(origin, 0f, direction, float.PositiveInfinity, DefaultRaycastLayers).Count > 0;
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-        {
-            return CastAll(origin, 0f, direction, distance, layerMask).Count > 0;
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-        {
-            return First(CastAll(origin, 0f, direction, distance, layerMask), out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return First(CastAll(ray.origin, 0f, ray.direction, float.PositiveInfinity, DefaultRaycastLayers), out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-        {
-            return First(CastAll(ray.origin, 0f, ray.direction, distance, DefaultRaycastLayers), out hitInfo);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
             return First(CastAll(ray.origin, 0f, ray.direction, distance, layerMask), out hitInfo);
@@ -103,17 +72,6 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask)
         {
             return CastAll(origin, 0f, direction, distance, layerMask).ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-        {
-            return CastAll(ray.origin, 0f, ray.direction, distance, layerMask).ToArray();
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
-        {
-            RaycastHit hit;
-            return Linecast(start, end, out hit, layerMask);
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
@@ -204,9 +162,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Vector3 va = VelocityOf(c.a), vb = VelocityOf(c.b);
-                    Deliver(e.Key, c.a, new Collision(c.b, va - vb));
-                    Deliver(e.Key, c.b, new Collision(c.a, vb - va));
+                    Deliver(e.Key, c.a, new Collision(c.b));
+                    Deliver(e.Key, c.b, new Collision(c.a));
                 }
             }
         }
@@ -254,12 +211,6 @@ namespace UnityEngine
         private static bool IsLive(Collider c)
         {
             return c != null && c.m_Enabled && c.gameObject.activeInHierarchy;
-        }
-
-        private static Vector3 VelocityOf(Collider c)
-        {
-            Rigidbody rb = c.attachedRigidbody;
-            return rb == null ? Vector3.zero : rb.velocity;
         }
 
         // The message goes to the collider's object and, when the body is on another object, to that one too.

@@ -157,29 +157,23 @@ namespace UnityEngine
             hit = new RaycastHit();
             if (s.Contains(origin)) return false;
             float t;
-            Vector3 normal;
             if (s.isBox)
             {
-                if (!RayBox(origin, dir, s.min, s.max, out t, out normal)) return false;
+                if (!RayBox(origin, dir, s.min, s.max, out t)) return false;
             }
             else
             {
                 if (!RayCapsule(origin, dir, s.a, s.b, s.r, out t)) return false;
-                Vector3 p = origin + dir * t;
-                normal = (p - ClosestOnSegment(p, s.a, s.b)).normalized;
             }
             if (t < 0f || t > maxDistance) return false;
             hit.m_Collider = collider;
             hit.m_Distance = t;
-            hit.m_Point = origin + dir * t;
-            hit.m_Normal = normal;
             return true;
         }
 
-        private static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tHit, out Vector3 normal)
+        private static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tHit)
         {
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            normal = Vector3.zero;
             tHit = 0f;
             for (int i = 0; i < 3; i++)
             {
@@ -190,18 +184,11 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
-                float sign = -1f;
                 if (t1 > t2)
                 {
                     float tmp = t1; t1 = t2; t2 = tmp;
-                    sign = 1f;
                 }
-                if (t1 > tmin)
-                {
-                    tmin = t1;
-                    normal = Vector3.zero;
-                    normal[i] = sign;
-                }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }

@@ -24,7 +24,6 @@ namespace UnityEngine
         static bool s_Dirty;
 
         internal static int s_LoadedLevel;
-        internal static string s_LoadedLevelName = string.Empty;
 
         // ---- objects ----
 
@@ -49,18 +48,6 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components.ToArray())
                     if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
             }
-        }
-
-        internal static int RootIndex(GameObject go)
-        {
-            int i = 0;
-            foreach (GameObject o in LiveObjects())
-            {
-                if ((object)o.m_Transform.m_Parent != null) continue;
-                if ((object)o == go) return i;
-                i++;
-            }
-            return -1;
         }
 
         // A template subtree put under a scene object becomes part of the scene.
@@ -92,8 +79,8 @@ namespace UnityEngine
             if (type == typeof(Transform)) return go.m_Transform;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && !t.IsAbstract && (object)go.GetComponent(t) == null) AddComponent(go, t);
+                Type t = req.m_Type0;
+                if (t != null && !t.IsAbstract && (object)go.GetComponent(t) == null) AddComponent(go, t);
             }
             Component c;
             try
@@ -262,17 +249,6 @@ namespace UnityEngine
             s_Scenes[index] = new KeyValuePair<string, Action>(name, build);
         }
 
-        internal static int SceneIndex(string name)
-        {
-            foreach (KeyValuePair<int, KeyValuePair<string, Action>> s in s_Scenes)
-                if (s.Value.Key == name) return s.Key;
-            return -1;
-        }
-
-        internal static bool HasScene(int index) { return s_Scenes.ContainsKey(index); }
-
-        internal static int SceneCount { get { return s_Scenes.Count; } }
-
         internal static void RequestLoad(int index)
         {
             if (!s_Scenes.ContainsKey(index))
@@ -299,8 +275,6 @@ namespace UnityEngine
             return op;
         }
 
-        internal static bool IsLoading { get { return s_PendingLevel >= 0 || s_AsyncLoads.Count > 0; } }
-
         // Destroys the roots not kept by DontDestroyOnLoad, then builds the scene registered for the
         // index. The new scene's objects wake (Awake/OnEnable) only once all of them exist.
         internal static void LoadLevelNow(int index)
@@ -317,8 +291,6 @@ namespace UnityEngine
                 foreach (GameObject go in new List<GameObject>(LiveObjects()))
                     if (!go.m_Destroyed && (object)go.m_Transform.m_Parent == null && !go.m_KeepOnLoad) DestroyGameObject(go);
                 s_LoadedLevel = index;
-                s_LoadedLevelName = scene.Key ?? string.Empty;
-                Time.LevelLoaded();
                 if (scene.Value != null)
                 {
                     try { scene.Value(); }
@@ -399,17 +371,6 @@ namespace UnityEngine
                 MethodInfo m = Messages.Find(c.GetType(), message);
                 if (m == null || !c.m_GameObject.activeInHierarchy) continue;
                 Messages.Call(c, m, null);
-            }
-        }
-
-        // Sends a message (e.g. OnApplicationPause) to every active component that declares it.
-        internal static void Broadcast(string message, object value)
-        {
-            foreach (Component c in s_Live.ToArray())
-            {
-                if (c.m_Destroyed || !c.m_GameObject.activeInHierarchy) continue;
-                MethodInfo m = Messages.Find(c.GetType(), message, value != null);
-                if (m != null) Messages.Call(c, m, value);
             }
         }
 

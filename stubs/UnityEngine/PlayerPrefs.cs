@@ -64,16 +64,6 @@ namespace UnityEngine
             return TryGet(key, 'i', out s) ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         }
 
-        public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string s;
-            return TryGet(key, 'f', out s) ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        }
-
         public static void SetString(string key, string value) { Set(key, 's', value ?? string.Empty); }
 
         public static string GetString(string key) { return GetString(key, string.Empty); }
@@ -82,19 +72,6 @@ namespace UnityEngine
         {
             string s;
             return TryGet(key, 's', out s) ? s : defaultValue;
-        }
-
-        public static bool HasKey(string key) { return key != null && Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            if (key != null && Values.Remove(key)) s_Dirty = true;
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            s_Dirty = true;
         }
 
         public static void Save()
@@ -113,13 +90,6 @@ namespace UnityEngine
         internal static void FlushIfDirty()
         {
             if (s_Dirty) Save();
-        }
-
-        // Forgets the values in memory, so they are read again from the file (Engine.Reset).
-        internal static void Forget()
-        {
-            s_Values = null;
-            s_Dirty = false;
         }
     }
 }

@@ -7,9 +7,5 @@ namespace UnityEngine
         private static int s_Level;
 
         public static int GetQualityLevel() { return s_Level; }
-
-        public static void SetQualityLevel(int index) { s_Level = index; }
-
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = index; }
     }
 }

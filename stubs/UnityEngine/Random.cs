@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random generator = new System.Random(12345);
 
-        public static int seed
-        {
-            set { generator = new System.Random(value); }
-        }
-
         // Max exclusive (or min when max <= min), as Unity's int Range.
         public static int Range(int min, int max)
         {

@@ -15,7 +15,6 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool castShadows { get { return m_CastShadows; } set { m_CastShadows = value; } }
         public bool receiveShadows { get { return m_ReceiveShadows; } set { m_ReceiveShadows = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
         public Material sharedMaterial
         {
@@ -45,11 +44,6 @@ namespace UnityEngine
                 m_Material = value;
                 m_InstancedFor = GetInstanceID();
             }
-        }
-
-        public Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
         }
     }
 }

@@ -63,38 +63,10 @@ namespace UnityEngine
             return As(asset, type);
         }
 
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            List<Object> list = new List<Object>();
-            string dir = ResolveDirectory((path ?? string.Empty).Replace('\\', '/').Trim('/'));
-            if (dir == null) return list.ToArray();
-            HashSet<string> seen = new HashSet<string>();
-            foreach (string f in Listing(dir))
-            {
-                string name = Path.GetFileNameWithoutExtension(f);
-                if (!seen.Add(name)) continue;
-                Object o = Load(string.IsNullOrEmpty(path) ? name : path.Trim('/') + "/" + name, systemTypeInstance);
-                if (o != null) list.Add(o);
-            }
-            return list.ToArray();
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            Object[] all = LoadAll(path, typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++) result[i] = (T)all[i];
-            return result;
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation { m_IsDone = true, m_Progress = 1f };
         }
-
-        public static void UnloadAsset(Object assetToUnload) { }
 
         // One file's content as an asset: a view template for .prefab, a TextAsset for text files,
         // else a blank placeholder (also used for the files of an AssetBundle).

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         private Vector3 m_Velocity;
-        private Vector3 m_AngularVelocity;
         private Vector3 m_PendingVelocityChange;
         private float m_Mass = 1f;
         private float m_Drag;
@@ -15,22 +14,12 @@ namespace UnityEngine
         private bool m_FreezeRotation;
 
         public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-        public Vector3 angularVelocity { get { return m_AngularVelocity; } set { m_AngularVelocity = value; } }
         public float mass { get { return m_Mass; } set { m_Mass = value; } }
-        public float drag { get { return m_Drag; } set { m_Drag = value; } }
         public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
         public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
         public bool freezeRotation { get { return m_FreezeRotation; } set { m_FreezeRotation = value; } }
 
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 
         // Force and Acceleration act over one fixed step; Impulse and VelocityChange at once.
         public void AddForce(Vector3 force, ForceMode mode)
@@ -46,12 +35,6 @@ namespace UnityEngine
                 default: m_PendingVelocityChange += force; break;
             }
         }
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
-
-        public void Sleep() { m_Velocity = Vector3.zero; }
-
-        public void WakeUp() { }
 
         // One fixed step of motion.
         internal void Integrate(float dt)

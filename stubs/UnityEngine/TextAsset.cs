@@ -12,8 +12,6 @@ namespace UnityEngine
 
         internal TextAsset(byte[] bytes) { m_Bytes = bytes ?? new byte[0]; }
 
-        public byte[] bytes { get { return m_Bytes; } }
-
         public string text
         {
             get

@@ -11,25 +11,17 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         private TextureFormat m_Format = TextureFormat.RGBA32;
-        private bool m_MipMap;
         private Color[] m_Pixels = new Color[0];
 
         public Texture2D() { }
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             m_Width = Math.Max(0, width);
             m_Height = Math.Max(0, height);
             m_Format = format;
-            m_MipMap = mipmap;
             m_Pixels = new Color[m_Width * m_Height];
         }
-
-        public TextureFormat format { get { return m_Format; } }
-
-        public int mipmapCount { get { return m_MipMap ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_Width, m_Height)), 2)) : 1; } }
 
         // Coordinates outside the texture are clamped to its edge.
         private int Index(int x, int y)
@@ -52,14 +44,6 @@ namespace UnityEngine
             m_Pixels[y * m_Width + x] = Stored(color);
         }
 
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            for (int i = 0; i < colors.Length; i++) m_Pixels[i] = Stored(colors[i]);
-        }
-
         // A format without alpha stores opaque pixels.
         private Color Stored(Color c)
         {
@@ -69,17 +53,7 @@ namespace UnityEngine
 
         public void Apply() { }
 
-        public void Apply(bool updateMipmaps) { }
-
         public void Compress(bool highQuality) { }
-
-        public bool Resize(int width, int height)
-        {
-            m_Width = Math.Max(0, width);
-            m_Height = Math.Max(0, height);
-            m_Pixels = new Color[m_Width * m_Height];
-            return true;
-        }
 
         // Copies a rectangle of the screen into the texture at (destX, destY). Nothing is drawn on
         // the screen, so what is read is the black it is cleared to.
@@ -90,8 +64,6 @@ namespace UnityEngine
                 for (int x = 0; x < w; x++)
                     SetPixel(destX + x, destY + y, new Color(0f, 0f, 0f, 1f));
         }
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 
         public byte[] EncodeToPNG()
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
         static double s_Unscaled;
         static double s_FixedTime;
         static double s_FixedAccumulator;
-        static double s_LevelLoadTime;
         static float s_DeltaTime;
         static float s_TimeScale = 1f;
         static float s_FixedDeltaTime = Step;
@@ -26,17 +25,11 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime { get { return s_FrameCount == 0 ? 0f : Step; } }
 
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
-
-        public static float fixedTime { get { return (float)s_FixedTime; } }
-
         public static float fixedDeltaTime
         {
             get { return s_FixedDeltaTime; }
             set { if (value > 0f) s_FixedDeltaTime = value; }
         }
-
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
 
         public static float timeScale
         {
@@ -47,8 +40,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 
         public static int frameCount { get { return s_FrameCount; } }
-
-        public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
 
         internal static void BeginFrame()
         {
@@ -67,7 +58,5 @@ namespace UnityEngine
             s_FixedTime += s_FixedDeltaTime;
             return true;
         }
-
-        internal static void LevelLoaded() { s_LevelLoadTime = s_Time; }
     }
 }

@@ -81,32 +81,6 @@ namespace UnityEngine
             set { rotation = RotationMath.LookRotation(value, new Vector3(0f, 1f, 0f)); }
         }
 
-        public Vector3 right
-        {
-            get { return RotationMath.Rotate(rotation, new Vector3(1f, 0f, 0f)); }
-            set { rotation = FromToRotation(new Vector3(1f, 0f, 0f), value); }
-        }
-
-        public Vector3 up
-        {
-            get { return RotationMath.Rotate(rotation, new Vector3(0f, 1f, 0f)); }
-            set { rotation = FromToRotation(new Vector3(0f, 1f, 0f), value); }
-        }
-
-        static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 a = RotationMath.Norm(from), b = RotationMath.Norm(to);
-            float dot = a.x * b.x + a.y * b.y + a.z * b.z;
-            Vector3 axis = RotationMath.Cross(a, b);
-            if (dot < -0.999999f)
-            {
-                axis = RotationMath.Cross(new Vector3(1f, 0f, 0f), a);
-                if (Math.Abs(axis.x) + Math.Abs(axis.y) + Math.Abs(axis.z) < 1e-6f) axis = RotationMath.Cross(new Vector3(0f, 1f, 0f), a);
-                return RotationMath.AngleAxis(180f, axis);
-            }
-            return RotationMath.Normalize(new Quaternion(axis.x, axis.y, axis.z, 1f + dot));
-        }
-
         Vector3 LocalToParent(Vector3 p)
         {
             return RotationMath.Add(m_LocalPosition, RotationMath.Rotate(m_LocalRotation, RotationMath.Scale(m_LocalScale, p)));
@@ -123,23 +97,13 @@ namespace UnityEngine
             return (object)m_Parent == null ? p : m_Parent.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = (object)m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
             return ParentToLocal(p);
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 TransformDirection(Vector3 direction) { return RotationMath.Rotate(rotation, direction); }
-
-        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-
-        public Vector3 InverseTransformDirection(Vector3 direction) { return RotationMath.Rotate(RotationMath.Inverse(rotation), direction); }
-
-        public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
         // ---- movement ----
 
@@ -151,21 +115,7 @@ namespace UnityEngine
             else position = RotationMath.Add(position, TransformDirection(translation));
         }
 
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-        public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            if ((object)relativeTo == null) Translate(translation, Space.World);
-            else position = RotationMath.Add(position, relativeTo.TransformDirection(translation));
-        }
-
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-
         public void Rotate(Vector3 eulerAngles, Space relativeTo) { ApplyRotation(RotationMath.Euler(eulerAngles), relativeTo); }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
 
@@ -188,8 +138,6 @@ namespace UnityEngine
 
         public void LookAt(Transform target) { LookAt(target.position, new Vector3(0f, 1f, 0f)); }
 
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, new Vector3(0f, 1f, 0f)); }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -206,8 +154,6 @@ namespace UnityEngine
             get { return m_Parent; }
             set { SetParent(value, true); }
         }
-
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -281,34 +227,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_Parent)
-                if ((object)t == (object)parent) return true;
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_Children.ToArray()) c.parent = null;
-        }
-
-        public int GetSiblingIndex() { return (object)m_Parent == null ? PlayerLoop.RootIndex(m_GameObject) : m_Parent.m_Children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)m_Parent == null) return;
-            List<Transform> list = m_Parent.m_Children;
-            list.Remove(this);
-            if (index < 0) index = 0;
-            if (index > list.Count) index = list.Count;
-            list.Insert(index, this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
     }

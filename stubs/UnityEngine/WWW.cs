@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.WWW (engine not available here): a download: HTTP GET, or POST with a
 // WWWForm, over System.Net.Http.HttpClient, and file:// (or plain path) reads from disk. A coroutine
-// that yields it waits until isDone. error is null on success, else the reason (a status such as
+// that yields it waits until it is done. error is null on success, else the reason (a status such as
 // "404 Not Found"); text and bytes are the body; assetBundle opens the body as an asset bundle.
 using System;
 using System.Collections.Generic;
@@ -25,13 +25,10 @@ namespace UnityEngine
         private long m_Received;
         private long m_Expected = -1;
         private AssetBundle m_AssetBundle;
-        private Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, null, null) { }
 
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -44,10 +41,6 @@ namespace UnityEngine
             }
             Task.Run(() => Fetch(url, postData, headers));
         }
-
-        public string url { get { return m_Url; } }
-
-        public bool isDone { get { return m_Done; } }
 
         bool IYieldWait.keepWaiting { get { return !m_Done; } }
 
@@ -62,10 +55,6 @@ namespace UnityEngine
             }
         }
 
-        public float uploadProgress { get { return m_Done ? 1f : 0f; } }
-
-        public int bytesDownloaded { get { return (int)Interlocked.Read(ref m_Received); } }
-
         public string error { get { return m_Done ? m_Error : null; } }
 
         public byte[] bytes
@@ -77,8 +66,6 @@ namespace UnityEngine
             }
         }
 
-        public int size { get { return bytes.Length; } }
-
         public string text
         {
             get
@@ -89,8 +76,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-
-        public Dictionary<string, string> responseHeaders { get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); } }
 
         // The body as an asset bundle (the same one on every read); null when it is not one.
         public AssetBundle assetBundle
@@ -114,11 +99,7 @@ namespace UnityEngine
 
         public static string EscapeURL(string s) { return s == null ? null : HttpUtility.UrlEncode(s, Encoding.UTF8); }
 
-        public static string EscapeURL(string s, Encoding e) { return s == null ? null : HttpUtility.UrlEncode(s, e); }
-
         public static string UnEscapeURL(string s) { return s == null ? null : HttpUtility.UrlDecode(s, Encoding.UTF8); }
-
-        public static string UnEscapeURL(string s, Encoding e) { return s == null ? null : HttpUtility.UrlDecode(s, e); }
 
         // A file:// URL (or a path without a scheme) as a local path; null for a network URL.
         private static string LocalPath(string url)
@@ -173,11 +154,6 @@ namespace UnityEngine
                 }
                 using (HttpResponseMessage response = await s_Client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, m_Cancel.Token).ConfigureAwait(false))
                 {
-                    Dictionary<string, string> rh = new Dictionary<string, string>();
-                    rh["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    m_ResponseHeaders = rh;
                     if (response.Content.Headers.ContentLength.HasValue) Interlocked.Exchange(ref m_Expected, response.Content.Headers.ContentLength.Value);
                     MemoryStream body = new MemoryStream();
                     using (Stream s = await response.Content.ReadAsStreamAsync(m_Cancel.Token).ConfigureAwait(false))

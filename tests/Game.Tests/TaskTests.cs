@@ -9,7 +9,7 @@ namespace Game.Tests
     public class TaskTests
     {
         [Fact]
-        public void Refreshing_the_daily_task_charges_300_coins_per_task_taken_and_gives_another_task()
+        public void Refreshing_the_daily_task_charges_300_coins_per_task_taken_and_rolls_another_task()
         {
             GameFixture.BackToMainMenu();
             var tasks = TSingleton<TaskManager>.Instance;
@@ -23,13 +23,15 @@ namespace Game.Tests
                 tasks.OnRefreshDailyTask(task);
                 PropRecord.setPropCount("Coin", 2000);
                 int cost = 300 * tasks.GetLeftNum();
+                int stored = UnityEngine.PlayerPrefs.GetInt("TaskId");
 
                 Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/BtnTask");
                 Host.Run("click TaskPanel(Clone)/TaskMainContent/taskBtn/taskBtnSprite");
                 Assert.True(Host.Shown("NotifyPanel"), Host.Screen());
                 Host.Run("click NotifyPanel(Clone)/mCanfirmBtn");
                 Assert.Equal(2000 - cost, PropRecord.getPropCount("Coin"));
-                Assert.NotEqual(1001, tasks.GetCurrentDailyTask().LocalData.id);
+                // The new task is rolled until it differs from the one stored for the day.
+                Assert.NotEqual(stored, tasks.GetCurrentDailyTask().LocalData.id);
             }
             finally
             {

@@ -2,11 +2,11 @@
 // UIPlayTween plays, in which direction, and what it does with disabled or finished targets.
 namespace AnimationOrTween
 {
-    public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse, OnActivate, OnActivateTrue, OnActivateFalse, OnDoubleClick, OnSelect, OnSelectTrue, OnSelectFalse }
+    public enum Trigger { OnClick, OnPress, OnPressTrue, OnPressFalse }
 
     public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
 
-    public enum EnableCondition { DoNothing = 0, EnableThenPlay, IgnoreDisabledState }
+    public enum EnableCondition { DoNothing = 0, EnableThenPlay }
 
-    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
+    public enum DisableCondition { DoNotDisable = 0, DisableAfterForward = 1 }
 }

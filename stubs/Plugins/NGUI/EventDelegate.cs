@@ -5,34 +5,24 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    /// <summary>An argument of a bound method: obj itself, or obj's field/property named field. One
-    /// left unset (obj null) takes the widget whose list is running (or its value), as the editor
-    /// binding of such a handler would.</summary>
+    /// <summary>An argument of a bound method: the widget whose list is running (or its value), as
+    /// the editor binding of such a handler would pass.</summary>
     [Serializable]
     public class Parameter
     {
-        public Object obj;
-        public string field;
         [NonSerialized] public Type expectedType = typeof(void);
 
         public Parameter() { }
-        public Parameter(Object obj, string field) { this.obj = obj; this.field = field; }
 
         public object value
         {
-            get
-            {
-                if (obj == null) return FromSender(expectedType);
-                if (string.IsNullOrEmpty(this.field)) return obj;
-                return ReadMember(obj, this.field);
-            }
+            get { return FromSender(expectedType); }
         }
     }
 
@@ -53,18 +43,6 @@ public class EventDelegate
     public EventDelegate(Callback call) { Set(call); }
 
     public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-    public MonoBehaviour target
-    {
-        get { return mTarget; }
-        set { mTarget = value; mCachedCallback = null; mMethod = null; mCached = false; }
-    }
-
-    public string methodName
-    {
-        get { return mMethodName; }
-        set { mMethodName = value; mCachedCallback = null; mMethod = null; mCached = false; }
-    }
 
     /// <summary>True when there is something to call.</summary>
     public bool isValid
@@ -92,16 +70,6 @@ public class EventDelegate
         mCachedCallback = null;
         mMethod = null;
         mCached = false;
-    }
-
-    /// <summary>The arguments of a bound method that takes some.</summary>
-    public Parameter[] parameters
-    {
-        get
-        {
-            if (!mCached) Cache();
-            return mParameters;
-        }
     }
 
     void Cache()
@@ -186,16 +154,6 @@ public class EventDelegate
         return true;
     }
 
-    public void Clear()
-    {
-        mTarget = null;
-        mMethodName = null;
-        mCachedCallback = null;
-        mMethod = null;
-        mParameters = null;
-        mCached = false;
-    }
-
     public override bool Equals(object obj)
     {
         if (obj == null) return !isValid;
@@ -255,27 +213,12 @@ public class EventDelegate
         }
     }
 
-    public static bool IsValid(List<EventDelegate> list)
-    {
-        if (list == null) return false;
-        foreach (EventDelegate del in list)
-            if (del != null && del.isValid) return true;
-        return false;
-    }
-
     /// <summary>Replaces the list's contents with this one callback.</summary>
     public static void Set(List<EventDelegate> list, Callback callback)
     {
         if (list == null) return;
         list.Clear();
         if (callback != null) list.Add(new EventDelegate(callback));
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        if (del != null) list.Add(del);
     }
 
     /// <summary>Appends the callback unless the list already holds it.</summary>
@@ -292,8 +235,6 @@ public class EventDelegate
         return ed;
     }
 
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
-
     public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
     {
         if (list == null || ev == null) return;
@@ -306,19 +247,5 @@ public class EventDelegate
         copy.mCached = ev.mCached;
         copy.oneShot = oneShot;
         list.Add(copy);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; ++i)
-        {
-            if (list[i] != null && list[i].Equals(callback))
-            {
-                list.RemoveAt(i);
-                return true;
-            }
-        }
-        return false;
     }
 }

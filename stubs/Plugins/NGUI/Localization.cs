@@ -54,12 +54,6 @@ public static class Localization
         return key;
     }
 
-    public static bool Exists(string key)
-    {
-        Load();
-        return mDictionary.ContainsKey(key);
-    }
-
     static void SelectSaved()
     {
         localizationHasBeenSet = true;

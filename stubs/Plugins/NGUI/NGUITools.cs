@@ -10,12 +10,6 @@ public static class NGUITools
         return Attach(Object.Instantiate(prefab) as GameObject, parent);
     }
 
-    /// <summary>Adds an empty child object.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        return Attach(new GameObject(), parent);
-    }
-
     static GameObject Attach(GameObject go, GameObject parent)
     {
         if (go != null && parent != null)
@@ -52,8 +46,6 @@ public static class NGUITools
     }
 
     public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-
-    public static bool GetActive(Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
 
     /// <summary>Activates or deactivates the object. Activating an object whose children are all
     /// inactive activates them too (the old nested scheme NGUI stays compatible with).</summary>

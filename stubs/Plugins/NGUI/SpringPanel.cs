@@ -5,13 +5,8 @@ using UnityEngine;
 
 public class SpringPanel : MonoBehaviour
 {
-    public delegate void OnFinished();
-
-    public static SpringPanel current;
-
     public Vector3 target = Vector3.zero;
     public float strength = 10f;
-    public OnFinished onFinished;
 
     UIPanel mPanel;
 
@@ -24,7 +19,6 @@ public class SpringPanel : MonoBehaviour
     {
         if (mPanel == null) mPanel = GetComponent<UIPanel>();
         float delta = Time.unscaledDeltaTime;
-        bool trigger = false;
         Transform t = transform;
         Vector3 before = t.localPosition;
         Vector3 after = NGUIMath.SpringLerp(before, target, strength, delta);
@@ -32,7 +26,6 @@ public class SpringPanel : MonoBehaviour
         {
             after = target;
             enabled = false;
-            trigger = true;
         }
         t.localPosition = after;
         if (mPanel != null)
@@ -43,23 +36,5 @@ public class SpringPanel : MonoBehaviour
             cr.y -= offset.y;
             mPanel.clipOffset = cr;
         }
-        if (trigger && onFinished != null)
-        {
-            current = this;
-            onFinished();
-            current = null;
-        }
-    }
-
-    /// <summary>Starts (or retargets) the spring on go.</summary>
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-    {
-        SpringPanel sp = go.GetComponent<SpringPanel>();
-        if (sp == null) sp = go.AddComponent<SpringPanel>();
-        sp.target = pos;
-        sp.strength = strength;
-        sp.onFinished = null;
-        sp.enabled = true;
-        return sp;
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
 {
-    public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+    public enum Type { Simple, Filled }
 
     [SerializeField] protected Type mType = Type.Simple;
     [SerializeField] protected float mFillAmount = 1f;

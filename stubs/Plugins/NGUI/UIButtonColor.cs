@@ -4,14 +4,12 @@ using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
 {
-    public enum State { Normal, Hover, Pressed, Disabled }
+    public enum State { Normal, Pressed, Disabled }
 
     /// <summary>The object whose widget shows the button's state (the button itself by default).</summary>
     public GameObject tweenTarget;
 
     protected State mState = State.Normal;
-
-    public State state { get { return mState; } }
 
     protected virtual void Awake()
     {

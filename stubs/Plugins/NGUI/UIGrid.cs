@@ -1,15 +1,12 @@
 // Stand-in for NGUI's UIGrid (the NGUI plug-in is not available here): lays its children out in
-// rows (or columns) of cellWidth × cellHeight, on Start and whenever repositionNow is set.
-using System.Collections.Generic;
+// rows of cellWidth × cellHeight, on Start and whenever repositionNow is set.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
     public delegate void OnReposition();
 
-    public enum Arrangement { Horizontal, Vertical }
-    public Arrangement arrangement = Arrangement.Horizontal;
-    /// <summary>Cells per row (per column when vertical); 0 = all on one line.</summary>
+    /// <summary>Cells per row; 0 = all on one line.</summary>
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -60,9 +57,7 @@ public class UIGrid : MonoBehaviour
         foreach (Transform t in NGUITools.LayoutChildren(transform, hideInactive))
         {
             float depth = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
-                : new Vector3(cellWidth * y, -cellHeight * x, depth);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, depth);
             if (++x >= maxPerLine && maxPerLine > 0)
             {
                 x = 0;

@@ -5,8 +5,6 @@ using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
-
     /// <summary>The label that shows the text.</summary>
     public UILabel label;
 

@@ -6,14 +6,11 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    public enum Clipping { None, TextureMask, AlphaClip, SoftClip, ConstrainButDontClip }
-
     /// <summary>Every enabled panel, sorted by depth.</summary>
     public static List<UIPanel> list = new List<UIPanel>();
 
     [SerializeField] float mAlpha = 1f;
     [SerializeField] int mDepth = 0;
-    [SerializeField] Clipping mClipping = Clipping.None;
     [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
     [SerializeField] Vector2 mClipOffset = Vector2.zero;
 
@@ -30,12 +27,6 @@ public class UIPanel : UIRect
     {
         get { return mDepth; }
         set { if (mDepth != value) { mDepth = value; SortList(); } }
-    }
-
-    public Clipping clipping
-    {
-        get { return mClipping; }
-        set { if (mClipping != value) { mClipping = value; SetDirty(); } }
     }
 
     /// <summary>Clip rectangle: centre x, centre y, width, height.</summary>

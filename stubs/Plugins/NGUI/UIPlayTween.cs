@@ -21,7 +21,6 @@ public class UIPlayTween : MonoBehaviour
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     UITweener[] mTweens;
-    bool mStarted = false;
     int mActive = 0;
 
     void Awake()
@@ -31,7 +30,6 @@ public class UIPlayTween : MonoBehaviour
 
     void Start()
     {
-        mStarted = true;
         if (tweenTarget == null) tweenTarget = gameObject;
     }
 

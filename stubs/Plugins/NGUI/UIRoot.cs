@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
+    public enum Scaling { PixelPerfect, FixedSize }
 
     public static List<UIRoot> list = new List<UIRoot>();
 
@@ -23,12 +23,6 @@ public class UIRoot : MonoBehaviour
                 return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
             return manualHeight;
         }
-    }
-
-    /// <summary>Scale from virtual pixels to world units (2 units = the screen's height).</summary>
-    public float pixelSizeAdjustment
-    {
-        get { return (float)activeHeight / Mathf.Max(1, Screen.height); }
     }
 
     void OnEnable() { list.Add(this); }

@@ -7,10 +7,8 @@ public class UITable : MonoBehaviour
 {
     public delegate void OnReposition();
 
-    public enum Direction { Down, Up }
     /// <summary>Children per row; 0 = one row.</summary>
     public int columns = 0;
-    public Direction direction = Direction.Down;
     public bool hideInactive = true;
     public Vector2 padding = Vector2.zero;
     public OnReposition onReposition;
@@ -18,18 +16,6 @@ public class UITable : MonoBehaviour
     bool mReposition = false;
     bool mStarted = false;
     readonly List<Transform> mLast = new List<Transform>();
-
-    public bool repositionNow
-    {
-        set
-        {
-            if (value)
-            {
-                mReposition = true;
-                enabled = true;
-            }
-        }
-    }
 
     void Start()
     {
@@ -97,16 +83,8 @@ public class UITable : MonoBehaviour
             Vector3 pos = t.localPosition;
             pos.x = xOffset + b.extents.x - b.center.x;
             pos.x += b.min.x - br.min.x + padding.x;
-            if (direction == Direction.Down)
-            {
-                pos.y = -yOffset - b.extents.y - b.center.y;
-                pos.y += (b.max.y - b.min.y - bc.max.y + bc.min.y) * 0.5f - padding.y;
-            }
-            else
-            {
-                pos.y = yOffset + b.extents.y - b.center.y;
-                pos.y -= (b.max.y - b.min.y - bc.max.y + bc.min.y) * 0.5f - padding.y;
-            }
+            pos.y = -yOffset - b.extents.y - b.center.y;
+            pos.y += (b.max.y - b.min.y - bc.max.y + bc.min.y) * 0.5f - padding.y;
             xOffset += br.max.x - br.min.x + padding.x * 2f;
             t.localPosition = pos;
             if (++x >= columns && columns > 0)

@@ -30,14 +30,6 @@ public class UIToggle : MonoBehaviour
         }
     }
 
-    /// <summary>The toggle that is on in the group.</summary>
-    public static UIToggle GetActiveToggle(int group)
-    {
-        foreach (UIToggle t in list)
-            if (t != null && t.group == group && t.mIsActive) return t;
-        return null;
-    }
-
     void OnEnable() { list.Add(this); }
     void OnDisable() { list.Remove(this); }
 

@@ -43,12 +43,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
 
     protected virtual void Start() { Update(); }
@@ -120,17 +114,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
 
-    public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
-
     public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
-    public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-
-    public void RemoveOnFinished(EventDelegate del)
-    {
-        if (onFinished != null) onFinished.Remove(del);
-        if (mTemp != null) mTemp.Remove(del);
-    }
 
     /// <summary>Shows the tween at factor (0..1), through its easing method.</summary>
     public void Sample(float factor, bool isFinished)

@@ -58,12 +58,6 @@ public class UIWidget : UIRect
         }
     }
 
-    /// <summary>Visible: active, and not fully transparent with its panels.</summary>
-    public bool isVisible
-    {
-        get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; }
-    }
-
     public virtual void MarkAsChanged() { mChanged = true; }
 
     /// <summary>Snaps the widget to whole pixels. There is no art here, so the size stays as it is.</summary>

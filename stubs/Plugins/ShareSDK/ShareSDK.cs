@@ -11,13 +11,11 @@ namespace cn.sharesdk.unity3d
 {
     public enum PlatformType
     {
-        SinaWeibo = 1, TencentWeibo = 2, DouBan = 5, QZone = 6, Renren = 7, Kaixin = 8, Facebook = 10,
-        Twitter = 11, YinXiang = 12, GooglePlus = 14, Instagram = 15, LinkedIn = 16, Tumblr = 17,
-        Mail = 18, SMS = 19, Print = 20, Copy = 21, WeChatSession = 22, WeChatTimeline = 23, QQ = 24,
-        Any = 99
+        QZone = 6,
+        WeChatSession = 22, WeChatTimeline = 23, QQ = 24
     }
 
-    public enum ResponseState { Begin = 0, Success = 1, Fail = 2, Cancel = 3 }
+    public enum ResponseState { Fail = 2, Cancel = 3 }
 
     public delegate void ShareResultEvent(ResponseState state, PlatformType type, Hashtable shareInfo, Hashtable error, bool end);
 
@@ -27,18 +25,10 @@ namespace cn.sharesdk.unity3d
         static string callbackObjectName = "Main Camera";
         static readonly Dictionary<PlatformType, Hashtable> platformConfigs = new Dictionary<PlatformType, Hashtable>();
 
-        /// <summary>The object the native SDK would message with its answers.</summary>
-        public static string CallbackObjectName { get { return callbackObjectName; } }
-
         /// <summary>Starts the service with the app key.</summary>
         public static void open(string key)
         {
             appKey = key;
-        }
-
-        public static void close()
-        {
-            appKey = null;
         }
 
         public static void setCallbackObjectName(string objectName)

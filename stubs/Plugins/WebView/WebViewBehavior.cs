@@ -7,11 +7,7 @@ namespace WebView
 {
     public class WebViewBehavior : MonoBehaviour
     {
-        public string url;
-
         bool mVisible;
-
-        public bool visible { get { return mVisible; } }
 
         /// <summary>Shows or hides the web view overlay.</summary>
         public void SetVisibility(bool visibility)

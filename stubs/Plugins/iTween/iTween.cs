@@ -26,7 +26,6 @@ public class iTween : MonoBehaviour
     public float delay;
     public EaseType easeType = EaseType.easeOutExpo;
     public LoopType loopType = LoopType.none;
-    public bool isRunning;
     public bool isPaused;
 
     Hashtable args;
@@ -56,7 +55,6 @@ public class iTween : MonoBehaviour
             if (other.type == "move" && !other.done)
             {
                 other.done = true;
-                other.isRunning = false;
                 Destroy(other);
             }
         }
@@ -152,7 +150,6 @@ public class iTween : MonoBehaviour
         }
         isLocal = args.Contains("islocal") && (bool)args["islocal"];
         delayLeft = delay;
-        isRunning = false;
         if (delayLeft <= 0f) TweenStart();
     }
 
@@ -172,7 +169,6 @@ public class iTween : MonoBehaviour
     void TweenStart()
     {
         started = true;
-        isRunning = true;
         runningTime = 0f;
         from = Position;
         if (method == "path")
@@ -273,7 +269,6 @@ public class iTween : MonoBehaviour
         else
         {
             done = true;
-            isRunning = false;
             Destroy(this);
         }
         SendCallback("oncomplete");

@@ -8,7 +8,6 @@ public class iTweenPath : MonoBehaviour
     public static Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
 
     public string pathName = "";
-    public Color pathColor = Color.cyan;
     public List<Vector3> nodes = new List<Vector3>();
 
     void OnEnable()
