@@ -1,3 +1,4 @@
+using Assets.Scripts.Config;
 using Assets.Scripts.Item;
 using Assets.Scripts.Record;
 using Startup;
@@ -6,12 +7,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // What a run does beyond running: the props bought before it, and the special stages of the
-    // endless mode.
+    // The endless mode, from the main menu through the prop store: the props bought before a run,
+    // the special stages, and the runner's death and the result.
     [Collection("game")]
     public class RunStageTests
     {
         private const int StartSprint = 2001; // sold for 500 coins, used at the start for 3 s (Config/shop.txt, Item.txt)
+        private const int Silver = 1005; // item_type 2, worth 50 (Config/Item.txt)
 
         // Opens the endless mode's prop store, lets buy run on it, then starts the run.
         private static void StartEndless(System.Action buy)
@@ -31,7 +33,7 @@ namespace Game.Tests
             bool passed = third.Pass, first = PropRecord.GetEndlessFirst(), fightFirst = PropRecord.GetFightFirst();
             string chosen = MainMenuPanel.Instance.getCurBigScrollItem().name;
             int coins = PropRecord.getPropCount("Coin"), energy = PropRecord.getPropCount("Energy");
-            int diamonds = PropRecord.getPropCount("Diamond"), sprints = PropRecord.GetItemCount(StartSprint);
+            int diamonds = PropRecord.getPropCount("Diamond"), sprints = PropRecord.GetItemCount(StartSprint), pet = PropRecord.getPropCount("Pet");
             try
             {
                 // The endless mode opens once level 3 is passed.
@@ -60,6 +62,7 @@ namespace Game.Tests
                 PropRecord.setPropCount("Coin", coins);
                 PropRecord.setPropCount("Energy", energy);
                 PropRecord.setPropCount("Diamond", diamonds);
+                PropRecord.setPropCount("Pet", pet);
                 GameFixture.BackToMainMenu();
                 // The main menu comes back on the endless mode; the mode chosen before is chosen again
                 // (a tap on the chosen mode would start it).
@@ -113,6 +116,40 @@ namespace Game.Tests
                 Assert.Equal(GamePlayer.PlayerStatus.Running, player.Status);
             });
             Assert.Null(Boss.Instance);
+        }
+
+        [Fact]
+        public void An_endless_run_that_ends_in_death_credits_its_coins_and_returns_to_the_main_menu()
+        {
+            RunWithSaveGameKept(() =>
+            {
+                // No pet adds its bonus to the coins.
+                PropRecord.setPropCount("Pet", 0);
+                StartEndless(() => { });
+                GamePlayer player = GamePlayer.Instance;
+                var storage = GameController.Instance.GetItemStorage(ItemDefine.ItemGeneralType.Currency);
+                for (int i = 0; i < 3; i++)
+                {
+                    Vector3 at = player.transform.position + new Vector3(6f + 2f * i, 1f, 0f);
+                    player.GetTrackBlockWithPosition(at).AddGeneralItem(Silver, at);
+                }
+                Assert.True(Engine.RunUntil(() => storage.GetNum(Silver) == 3, 5f), "the silver coins were not collected");
+
+                // The runner dies at the first obstacle and is offered a revive; giving up settles the run.
+                Assert.True(Engine.RunUntil(() => Host.Find("InGameNoticePanel(Clone)/reliveUIContent/BtnGiveUp") != null, 60f), Host.Screen());
+                int coins = PropRecord.getPropCount("Coin"), worth = 0;
+                foreach (var item in GameController.Instance.GetColletionList())
+                {
+                    int type = ConfigManager.GetItemConfig(item.id).item_type;
+                    worth += type == 0 ? item.num : type == 1 ? item.num * 5 : type == 2 ? item.num * 50 : 0;
+                }
+                Host.Run("click InGameNoticePanel(Clone)/reliveUIContent/BtnGiveUp");
+                Assert.True(Engine.RunUntil(() => Host.Find("InGameNoticePanel(Clone)/resultUIContent/BtnBack") != null, 10f), Host.Screen());
+                Assert.Equal(coins + (int)(worth * 0.05), PropRecord.getPropCount("Coin"));
+
+                Host.Run("click InGameNoticePanel(Clone)/resultUIContent/BtnBack");
+                Assert.True(Engine.RunUntil(Host.MainMenuShown, 30f), Host.Screen());
+            });
         }
     }
 }
