@@ -167,9 +167,7 @@ namespace Assets.Scripts.Record
 
         public static int addRoleLevel(int roleId, int delta)
         {
-            int old = getRoleLevel(roleId);
-            SetInt(ROLE, roleId.ToString(), old + delta, old);
-            return old + delta;
+            return AddInt(ROLE, roleId, getRoleLevel(roleId), delta);
         }
 
         /// <summary>
@@ -182,9 +180,7 @@ namespace Assets.Scripts.Record
 
         public static int addPetLevel(int petId, int delta)
         {
-            int old = GetInt(PET, petId);
-            SetInt(PET, petId.ToString(), old + delta, old);
-            return old + delta;
+            return AddInt(PET, petId, GetInt(PET, petId), delta);
         }
 
         /// <summary>
@@ -197,8 +193,7 @@ namespace Assets.Scripts.Record
 
         public static void addPetUseCount(int petId, int delta)
         {
-            int old = GetInt(PET_USE, petId);
-            SetInt(PET_USE, petId.ToString(), old + delta, old);
+            AddInt(PET_USE, petId, GetInt(PET_USE, petId), delta);
         }
 
         public static int getLevelStar(int levelId)
@@ -530,6 +525,12 @@ namespace Assets.Scripts.Record
         }
 
         //只有值变了才写入并落盘
+        static int AddInt(string section, int id, int old, int delta)
+        {
+            SetInt(section, id.ToString(), old + delta, old);
+            return old + delta;
+        }
+
         static void SetInt(string section, string key, int value, int oldValue)
         {
             if (value == oldValue)
