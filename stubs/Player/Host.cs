@@ -18,8 +18,8 @@ namespace Startup
         public static float SettleSeconds = 0.5f;
 
         /// <summary>Registers the scenes, launches scene 0 and runs frames until the main menu shows
-        /// or maxSeconds of game time have passed. Returns whether the main menu shows. A second
-        /// call does not launch again.</summary>
+        /// (and one frame more) or maxSeconds of game time have passed. Returns whether the main
+        /// menu shows. A second call does not launch again.</summary>
         public static bool Boot(float maxSeconds = 120f)
         {
             if (!s_Booted)
@@ -28,7 +28,10 @@ namespace Startup
                 Scenes.Register();
                 Engine.LoadScene(0);
             }
-            return Engine.RunUntil(MainMenuShown, maxSeconds);
+            if (!Engine.RunUntil(MainMenuShown, maxSeconds)) return false;
+            // A tap comes in a later frame than the one that showed the menu, after its Starts.
+            Engine.Run(0f);
+            return true;
         }
 
         /// <summary>True when the main menu panel is up and no loading screen covers it.</summary>
