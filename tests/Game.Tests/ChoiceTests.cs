@@ -34,5 +34,33 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void The_bird_chosen_in_the_pet_panel_revives_the_runner_in_the_next_endless_run()
+        {
+            const int bird = 2; // revives the runner; chosen in the panel at its top level, 5 (Config/Pet.txt)
+            int level = PropRecord.getPetLevel(bird);
+            RunStageTests.RunWithSaveGameKept(() =>
+            {
+                try
+                {
+                    PropRecord.addPetLevel(bird, 5 - level);
+                    Host.Run("click TopBarPanel(Clone)/rightPartContent/BtnPet");
+                    Host.Run("click PetSelectPanel(Clone)/gridContain/pet1/showButton");
+                    Host.Run("click PetSelectPanel(Clone)/BtnBack");
+                    Assert.Equal(bird, PropRecord.getPropCount("Pet"));
+                    RunStageTests.StartEndless(() => { });
+
+                    // By the time the run ends the bird has revived the runner.
+                    Assert.True(Engine.RunUntil(() => Host.Find("InGameNoticePanel(Clone)/reliveUIContent/BtnGiveUp") != null, 150f), Host.Screen());
+                    PetController pet = PetManager.Instance.curPet;
+                    Assert.True(pet != null && pet.UseTime > 0, "no revive by the bird");
+                }
+                finally
+                {
+                    PropRecord.addPetLevel(bird, level - PropRecord.getPetLevel(bird));
+                    TSingleton<PetManager>.Instance.GetPetListRequest();
+                }
+            });
+        }
     }
 }

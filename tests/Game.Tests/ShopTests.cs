@@ -102,6 +102,7 @@ namespace Game.Tests
                 Host.Run("click PropPanel(Clone)/GridParent/" + sprint);
                 Host.Run("click PropPanel(Clone)/BtnBuy");
                 Assert.Equal(300, PropRecord.getPropCount("Coin"));
+                Assert.Equal("300", Host.Text("TopBarPanel(Clone)/Currency/Coin/coinValue"));
                 Assert.Equal(count + 1, PropRecord.GetItemCount(sprint));
             }
             finally

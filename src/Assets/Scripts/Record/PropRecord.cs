@@ -68,9 +68,13 @@ namespace Assets.Scripts.Record
             return 0;
         }
 
+        /// <summary>
+        /// 主角身上同名的属性(金币、钻石、体力、角色、宠物)跟着改,顶栏等由属性变化刷新
+        /// </summary>
         public static void setPropCount(string key, int value)
         {
             SetInt(PROP, key, value, getPropCount(key));
+            EntityManager.Instance.SetPlayerProperty(key, value);
         }
 
         /// <summary>
