@@ -98,18 +98,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_phone_without_a_save_game_restores_the_cloud_backup_taken_at_boot()
+        public void A_new_phone_restores_the_cloud_backup_at_the_main_menus_first_show_and_leaves_it_unchanged()
         {
             GameFixture.BackToMainMenu();
             // The main menu uploaded the save game it booted with.
             Assert.True(Engine.RunUntil(() => Ask("backup/down?").Contains("\"status\":\"1\""), 5f));
-            string local = PropRecord.getRecordJsonData();
+            string local = PropRecord.getRecordJsonData(), backup = Ask("backup/down?");
             try
             {
+                // A new phone: no save game; the main menu shows, and a second after its first show
+                // it asks whether the phone holds a save game (MainMenuHandler.updateRecord).
                 PropRecord.Clear();
-                Assert.Equal(0, PropRecord.getPropCount("Coin"));
-                HttpMsgMgr.Instance.SendRequest(HttpMsgMgr.RequestType.GetRecordData, null, PropRecord.Response_GetRecordData);
+                Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/BtnTask");
+                GameFixture.BackToMainMenu();
+                MainMenuHandler.Instance.StartCoroutine("updateRecord");
                 Assert.True(Engine.RunUntil(() => PropRecord.getPropCount("Coin") == GameFixture.SavedCoins, 5f), "coins " + PropRecord.getPropCount("Coin"));
+                Assert.Equal(backup, Ask("backup/down?"));
             }
             finally
             {

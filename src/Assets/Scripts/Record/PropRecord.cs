@@ -339,11 +339,19 @@ namespace Assets.Scripts.Record
 
         #region 存档与云备份
         /// <summary>
-        /// 本地是否已有存档
+        /// 本地是否已有玩家的存档;只有首次标记的不算,新手机第一次进主菜单就会写下标记
         /// </summary>
         public static bool isHasRecord()
         {
-            return !string.IsNullOrEmpty(PlayerPrefs.GetString(RECORD_KEY, string.Empty));
+            Load();
+            foreach (string section in INT_SECTIONS)
+            {
+                if (section != FLAG && ints[section].Count > 0)
+                {
+                    return true;
+                }
+            }
+            return strings.Count > 0;
         }
 
         /// <summary>
