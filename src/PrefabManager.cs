@@ -308,36 +308,8 @@ internal class PrefabManager : TSingleton<PrefabManager>
     /// <param name="prefabType"></param>
     public void LoadResources(PrefabType prefabType)
     {
-         
-        switch (prefabType)
-        {
-            case PrefabType.Character:
-                LoadCharacter("Prefab/Character/{0}");
-                break;
-            case PrefabType.Boss:
-                LoadBoss("Prefab/Boss/{0}");
-                break;
-            case PrefabType.Effect:
-                LoadEffect("Prefab/Environment/Effect/{0}");
-                break;
-            case PrefabType.EnvrionmentItem:
-               LoadItem("Prefab/Environment/Item/Common/{0}");
-                break;
-            case PrefabType.TrackBlock:
-                LoadTrackBlock("Prefab/Environment/TrackBlock/{0}");
-                break;
-            case PrefabType.ItemBlock:
-                LoadItemBlock("Prefab/Environment/Item/ItemBlock/{0}");
-               break;
-            case PrefabType.Mount:
-                LoadMount(MountDefine.MOUNT_PREFAB_PATH);
-                break;
-            case PrefabType.Pet:
-                LoadPet(PetDefine.PET_PREFAB_PATH);
-                break;
-            default:
-                break;
-        }
+        // Through the coroutine form, so the type's bundle is loaded before its prefabs are read.
+        ResourceManagerEx.Singleton().StartCoroutine(IELoadResources(prefabType));
     }
 
     /// <summary>

@@ -44,6 +44,8 @@ public class ServerNewestAssetBundle
         {
             return false;
         }
+        // A list read again (a second check) replaces the one read before.
+        _assetBundleOp.Clear();
         StringReader sr = new StringReader(str);
         //读取版本內容
         _versions = sr.ReadLine();

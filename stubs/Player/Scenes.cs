@@ -21,6 +21,11 @@ namespace Startup
 
         internal static void LoginScene()
         {
+            // The hot update's manager, placed with isAseetBundleMode ticked when GAME_BUNDLE_MODE
+            // is 1: the game then checks, unpacks and downloads its bundles and loads from them.
+            if (System.Environment.GetEnvironmentVariable("GAME_BUNDLE_MODE") == "1")
+                Set(Get(Obj("ResourceManager", (Transform)null, "ResourceManagerEx"), "ResourceManagerEx"), "isAseetBundleMode", true);
+
             // The phone SDKs call back to these two objects by name (UnitySendMessage).
             Obj("JavaInterface", (Transform)null, "JavaInterface");
             Obj("SDKLinkUI", (Transform)null, "SDKLinkUI");
