@@ -3855,7 +3855,7 @@ internal class GamePlayer : MonoBehaviour
 		if (pVPDistance % 4 == 0 && pVPDistance > lastSyncDistance)
 		{
 			lastSyncDistance = pVPDistance;
-            if (TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.NightMare)
+            if (TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.NightMare || TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.AIInfo)
 			{
 			}
 			else if (P2PMgr.Instance.IsConnected())

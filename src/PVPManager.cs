@@ -503,8 +503,9 @@ internal class PvPNetwork
 
     public void OnPVPReadyRequest()
     {
-        // Computer matches need no round trip and are treated as ready immediately.
-        if (TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.Computer)
+        // Computer matches (and computer rivals the server named) need no round trip and are
+        // treated as ready immediately.
+        if (TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.Computer || TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.AIInfo)
         {
             OnPVPReadyResponse(true);
         }

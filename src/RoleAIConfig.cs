@@ -15,7 +15,7 @@ class RoleAIConfig : MonoBehaviour
 
     public RoleAI CreateRoleAI()
     {
-        if (TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.Computer)
+        if (TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.Computer || TSingleton<PVPManager>.Instance.AIMode == PVPAIMode.AIInfo)
         {
             mAI = this.gameObject.AddComponent<ComputerAI>();
         }

@@ -308,8 +308,9 @@ namespace GameServer
         }
 
         // PvP sign-in before a match: records the player and gives a new token for the match
-        // server. "model" is PVPAIMode.TruePerson: the rivals are the players the match server
-        // matched, their runs relayed from their own games.
+        // server. "model" is the PVPAIMode named by GAME_PVP_MODE, by default 1 (TruePerson: the
+        // rivals are the players the match server matched, their runs relayed from their own
+        // games); 3 (AIInfo) races computer rivals the game asks rooms/randPlayer for.
         public Dictionary<string, object> PlayerLogin(IQueryCollection q)
         {
             lock (gate)
@@ -333,7 +334,7 @@ namespace GameServer
                 var reply = Status("1");
                 reply["fight"] = "1";
                 reply["token"] = player.Token;
-                reply["model"] = "1";
+                reply["model"] = Environment.GetEnvironmentVariable("GAME_PVP_MODE") ?? "1";
                 return reply;
             }
         }
@@ -356,7 +357,7 @@ namespace GameServer
         }
 
         // A player of a room reached the finish (the token names both): the room's finishers so
-        // far, the fastest first.
+        // far, in the order they reached it, so each keeps the rank it was given.
         public Dictionary<string, object> RoomsClear(double time, double length, string token)
         {
             lock (gate)
@@ -367,7 +368,7 @@ namespace GameServer
                 if (!room.Finished.Any(f => f.Uid == uid))
                     room.Finished.Add(new PvpFinish { Uid = uid, Time = time, Length = (int)length });
                 var ranks = new Dictionary<string, object>();
-                var order = room.Finished.OrderBy(f => f.Time).ThenByDescending(f => f.Length).ToList();
+                var order = room.Finished;
                 for (int i = 0; i < order.Count; i++)
                 {
                     ranks[(i + 1).ToString()] = new Dictionary<string, object>
