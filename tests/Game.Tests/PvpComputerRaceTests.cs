@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Record;
+using Startup;
+using Xunit;
+
+namespace Game.Tests
+{
+    // A phone alone in a PvP room: the server stand-in answers the computer-rival mode at sign-in
+    // (GAME_PVP_MODE 3, AIInfo), the game asks it for rivals and races them run by its own AI.
+    [Collection("game")]
+    public class PvpComputerRaceTests
+    {
+        [Fact]
+        public void A_phone_alone_races_computer_rivals_to_the_finish_and_is_paid_for_its_rank()
+        {
+            var pvp = TSingleton<PVPManager>.Instance;
+            string mode = Environment.GetEnvironmentVariable("GAME_PVP_MODE");
+            Environment.SetEnvironmentVariable("GAME_PVP_MODE", "3");
+            try
+            {
+                PvpJobTests.InRoom(coins =>
+                {
+                    Host.Run("click TopBarPanel(Clone)/rightPartContent/StartGameBtnPanel/BtnStartGame");
+                    Assert.True(PvpJobTests.RunUntilOnline(() => GamePlayer.Instance != null && GamePlayer.Instance.Status == GamePlayer.PlayerStatus.Running, 60f), Host.Screen());
+                    Assert.Equal(3, pvp.Players.Count);
+                    Assert.Equal(coins - PvpJobTests.Fee, PropRecord.getPropCount("Coin"));
+
+                    Assert.True(PvpJobTests.RunUntilOnline(() => Host.Shown("PvPRewardPanel"), 90f), Host.Screen());
+                    Assert.All(pvp.Players.Keys, uid => Assert.True(pvp.playerDic[uid].Distance > 0, "a computer rival did not run"));
+                    // the phone's row is the highlighted one
+                    int rank = Enumerable.Range(1, 4).Single(r => Host.Find("PvPRewardPanel(Clone)/num" + r + "/container/highLight") != null);
+                    Assert.Equal(coins - PvpJobTests.Fee + PvpJobTests.Reward(rank), PropRecord.getPropCount("Coin"));
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_PVP_MODE", mode);
+            }
+        }
+    }
+}
