@@ -27,6 +27,6 @@ public class AboutPanel : PanelBase
 
     public void OnClose()
     {
-        this.gameObject.SetActive(false);
+        ShowPanel(false);
     }
 }

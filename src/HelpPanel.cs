@@ -23,7 +23,7 @@ public class HelpPanel : PanelBase {
 
     public void OnClose()
     {
-        this.gameObject.SetActive(false);
+        ShowPanel(false);
     }
 
 }

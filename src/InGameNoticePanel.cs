@@ -40,10 +40,6 @@ public class InGameNoticePanel : PanelBase
         base.Awake();
         Instance = this;
         HideAllContent();
-        if (cardUIContent != null)
-        {
-            cardUIContent.SetActive(false);
-        }
     }
 
     public override void OnDestroy()
@@ -77,7 +73,8 @@ public class InGameNoticePanel : PanelBase
 
     /// <summary>
     /// The result of the settled run (GamePlayer.SetResult). A score over the best one is kept as the
-    /// new best, and the high-score reward is offered for the difference.
+    /// new best, and the high-score reward is offered for the difference. The platform is asked
+    /// whether the player has the 16th puzzle card (SDKLinkUI.onGotPuzzlePiecesCB shows it).
     /// </summary>
     public void ShowResultUI(bool show)
     {
@@ -87,6 +84,7 @@ public class InGameNoticePanel : PanelBase
             return;
         }
         ShowContent(resultUIContent);
+        GameCenterSDK.Instance.GetPuzzlePiecesT();
         GamePlayer player = GamePlayer.Instance;
         if (player == null)
         {
@@ -189,10 +187,12 @@ public class InGameNoticePanel : PanelBase
     }
 
     /// <summary>
-    /// From the result back to the mode panel the run was started from.
+    /// From the result back to the mode panel the run was started from; the run's die log goes to
+    /// the platform, as the PvP result's does.
     /// </summary>
     public void OnBackClicked()
     {
+        GameCenterLogSender.Instance.sendDieLog(1);
         ShowResultUI(false);
         if (GameController.Instance != null)
         {
@@ -285,6 +285,7 @@ public class InGameNoticePanel : PanelBase
         if (reliveUIContent != null) reliveUIContent.SetActive(false);
         if (resultUIContent != null) resultUIContent.SetActive(false);
         if (pauseUIContent != null) pauseUIContent.SetActive(false);
+        if (cardUIContent != null) cardUIContent.SetActive(false);
     }
 
     private static bool IsActive(GameObject content)

@@ -1,6 +1,7 @@
 // Stand-in for the payment SDK's Java API (com.aldenia.PaymentSdkV2.PaymentJoy). There is no
 // billing service here: every charge answers unpaid ("2") to the handler object (JavaInterface
-// unless setHandleName named another). Only a test's own code may set ChargeResult.
+// unless setHandleName named another). Only a test's own code may set ChargeResult. The about and
+// help texts, which the carrier's SDK supplies on the phone, are plain texts of its own.
 using UnityEngine;
 
 namespace com.aldenia.PaymentSdkV2
@@ -40,12 +41,12 @@ namespace com.aldenia.PaymentSdkV2
 
         public static string gethelpstr()
         {
-            return string.Empty;
+            return "Swipe up or tap jump to jump, swipe down or tap roll to slide. Collect coins, dodge the obstacles and run as far as you can.";
         }
 
         public static string getaboutstr()
         {
-            return string.Empty;
+            return "A runner game. Purchases go through the carrier's payment SDK; this stand-in of it has no billing service, so no charge goes through.";
         }
 
         public static bool isMusicon()

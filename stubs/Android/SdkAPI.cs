@@ -1,6 +1,7 @@
 // Stand-in for the game-center SDK's Java API (com.aldenia.gamecenter.sdk.offline.api.SdkAPI):
 // the signed-in user id comes from the environment variable GAME_UID (default 10001); the log
-// switches and the puzzle-card query answer through UnitySendMessage to the SDKLinkUI object.
+// switches and the puzzle-card query answer through UnitySendMessage to the SDKLinkUI object; the
+// platform grants the 16th puzzle card when the environment variable GAME_PUZZLE_CARD is 1.
 using System;
 using UnityEngine;
 
@@ -41,10 +42,11 @@ namespace com.aldenia.gamecenter.sdk.offline.api
             Debug.Log("SdkAPI: activity page " + page + " " + json);
         }
 
-        // The platform holds no puzzle pieces for this user: the card is not granted.
+        // The card is granted (data 1) only with GAME_PUZZLE_CARD=1.
         public static string getPuzzlePiecesT(string callback)
         {
-            com.unity3d.player.UnityPlayer.UnitySendMessage(Receiver, callback, "{\"state\":1,\"data\":0}");
+            string card = Environment.GetEnvironmentVariable("GAME_PUZZLE_CARD") == "1" ? "1" : "0";
+            com.unity3d.player.UnityPlayer.UnitySendMessage(Receiver, callback, "{\"state\":1,\"data\":" + card + "}");
             return string.Empty;
         }
 

@@ -50,7 +50,7 @@ namespace Startup
             return false;
         }
 
-        /// <summary>Carries out one command line (click, type, key, swipe, wait, screen; quit and
+        /// <summary>Carries out one command line (click, type, key, home, swipe, wait, screen; quit and
         /// blank lines do nothing) and returns the screen text after it. A command that cannot be
         /// carried out returns a line starting with "error:" before the screen.</summary>
         public static string Run(string commandLine)
@@ -104,6 +104,10 @@ namespace Startup
                     Engine.Run(SettleSeconds);
                     return null;
                 }
+                case "home":
+                    Engine.LeaveAndReturn();
+                    Engine.Run(SettleSeconds);
+                    return null;
                 case "swipe":
                 {
                     float w = UnityEngine.Screen.width, h = UnityEngine.Screen.height;
@@ -132,7 +136,7 @@ namespace Startup
                 case "quit":
                     return null;
                 default:
-                    return "unknown command " + verb + " (click, type, key, swipe, wait, screen, quit)";
+                    return "unknown command " + verb + " (click, type, key, home, swipe, wait, screen, quit)";
             }
         }
 

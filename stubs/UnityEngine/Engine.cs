@@ -83,6 +83,14 @@ namespace UnityEngine
         /// <summary>Every live object of the scene (active or not), in creation order.</summary>
         public static IEnumerable<GameObject> SceneObjects { get { return new List<GameObject>(PlayerLoop.LiveObjects()); } }
 
+        /// <summary>The phone leaves the game (the Home key, a call) and comes back: every running
+        /// script gets OnApplicationPause(true), then OnApplicationPause(false).</summary>
+        public static void LeaveAndReturn()
+        {
+            PlayerLoop.Dispatch("OnApplicationPause", true);
+            PlayerLoop.Dispatch("OnApplicationPause", false);
+        }
+
         /// <summary>Presses and releases a key: down in the next frame, up in the one after
         /// (KeyCode.Escape is the phone's back key).</summary>
         public static void PressKey(KeyCode key)

@@ -362,15 +362,15 @@ namespace UnityEngine
             return false;
         }
 
-        static void Dispatch(string message)
+        internal static void Dispatch(string message, object value = null)
         {
             Component[] live = s_Live.ToArray();
             foreach (Component c in live)
             {
                 if (c.m_Destroyed || !c.m_Started || !IsEnabled(c)) continue;
-                MethodInfo m = Messages.Find(c.GetType(), message);
+                MethodInfo m = Messages.Find(c.GetType(), message, value != null);
                 if (m == null || !c.m_GameObject.activeInHierarchy) continue;
-                Messages.Call(c, m, null);
+                Messages.Call(c, m, value);
             }
         }
 
