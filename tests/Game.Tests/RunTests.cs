@@ -13,7 +13,7 @@ namespace Game.Tests
     {
         private const int Coin = 1001; // Config/Item.txt
 
-        private static void StartLevelOne()
+        internal static void StartLevelOne()
         {
             GameFixture.BackToMainMenu();
             Host.Run("click TopBarPanel(Clone)/rightPartContent/StartGameBtnPanel/BtnStartGame");
@@ -22,7 +22,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => GamePlayer.Instance != null && GamePlayer.Instance.Status == GamePlayer.PlayerStatus.Running, 30f), Host.Screen());
         }
 
-        private static void QuitToMainMenu()
+        internal static void QuitToMainMenu()
         {
             Host.Run("click InGamePanel(Clone)/inGameUI/ingameContent/pauseBtn");
             Host.Run("click InGameNoticePanel(Clone)/pauseUIContent/BtnQuit");
