@@ -2,8 +2,8 @@
 // (sign-in, mail, ranks, cloud backup, PvP player and room calls) and the resource server of the
 // hot update, on 127.0.0.1:80, and the PvP match server of P2PMgr on 127.0.0.1:60000 (see
 // MatchServer.cs). It keeps what it is sent in memory and answers from that; the mail it hands out
-// and the resource files come from folders it is given. The rank board closes every
-// GAME_RANK_PERIOD seconds (default a day, from midnight) and rewards its players by rank.
+// and the resource files come from folders it is given. The rank boards (one a mode) close every
+// GAME_RANK_PERIOD seconds (default a day, from midnight) and reward their players by rank.
 //   dotnet run --project stubs/GameServer [mail folder] [resource folder]
 using System;
 using System.Collections.Generic;
@@ -21,6 +21,9 @@ namespace GameServer
 {
     public class Program
     {
+        // The game API of the servers started last.
+        public static GameApi Api { get; private set; }
+
         public static void Main(string[] args)
         {
             string here = AppContext.BaseDirectory;
@@ -40,6 +43,7 @@ namespace GameServer
             var api = new GameApi(new Mailbox(mailFolder), GameApi.PvpMaps(table),
                 TimeSpan.FromSeconds(string.IsNullOrEmpty(period) ? 86400 : double.Parse(period, CultureInfo.InvariantCulture)));
             api.Map(app);
+            Api = api;
             if (Directory.Exists(resourceFolder))
                 app.UseStaticFiles(new StaticFileOptions
                 {
@@ -81,8 +85,11 @@ namespace GameServer
         private readonly Dictionary<string, DateTime> signDate = new Dictionary<string, DateTime>();
         // mail: uid -> ids taken
         private readonly Dictionary<string, HashSet<int>> mailTaken = new Dictionary<string, HashSet<int>>();
-        // ranks: uid -> best score and what was sent with it
-        private readonly Dictionary<string, Dictionary<string, object>> scores = new Dictionary<string, Dictionary<string, object>>();
+        // ranks: one board a mode, numbered as RankRewardPanel names the modes ("AdMode", "FarmMode",
+        // "NSMode"): the adventure's, the endless runs' and PvP's; on each, uid -> best score and what
+        // was sent with it
+        private readonly Dictionary<string, Dictionary<string, object>>[] boards =
+            { new Dictionary<string, Dictionary<string, object>>(), new Dictionary<string, Dictionary<string, object>>(), new Dictionary<string, Dictionary<string, object>>() };
         // cloud backup: uid -> the save game and its time
         private readonly Dictionary<string, string[]> backups = new Dictionary<string, string[]>();
         // the rank board's periods, from midnight of the day the server started; the period the
@@ -105,9 +112,8 @@ namespace GameServer
         // The board's top ranks are rewarded with silver when it closes: rank 1 gets the most.
         private const int RewardedRanks = 10;
         private const int SilverPerRank = 100;
-        // The board is the endless runs' (ranks/score comes from them): MissionType 1 in the
-        // reward's "type", as RankRewardPanel names the modes ("AdMode", "FarmMode", "NSMode").
-        private const int BoardMissionType = 1;
+        // ranks/score names no mode: only the endless result sends it, so its scores are the endless board's.
+        private const int EndlessBoard = 1;
         // EnvironmentDefine.EnvironmentStyle.PVP, the environmentType of the PvP maps
         private const int PvpEnvironment = 9;
 
@@ -223,6 +229,7 @@ namespace GameServer
                 RollBoard();
                 string uid = q["uid"];
                 int score = int.Parse(q["score"]);
+                var scores = boards[EndlessBoard];
                 if (!scores.TryGetValue(uid, out var best) || (int)best["score"] < score)
                 {
                     scores[uid] = new Dictionary<string, object>
@@ -241,11 +248,12 @@ namespace GameServer
             lock (gate)
             {
                 RollBoard();
-                var list = Board();
-                for (int i = 0; i < list.Count; i++)
-                    list[i]["rank"] = i + 1;
+                var data = boards.Select(Board).ToList();
+                foreach (var list in data)
+                    for (int i = 0; i < list.Count; i++)
+                        list[i]["rank"] = i + 1;
                 var reply = Status("1");
-                reply["data"] = list;
+                reply["data"] = data;
                 DateTime next = boardOrigin + TimeSpan.FromTicks(boardPeriod.Ticks * (boardIndex + 1));
                 reply["refresh"] = (int)Math.Ceiling((next - DateTime.Now).TotalSeconds);
                 // each reward is handed out once
@@ -255,32 +263,43 @@ namespace GameServer
             }
         }
 
-        private List<Dictionary<string, object>> Board()
+        private static List<Dictionary<string, object>> Board(Dictionary<string, Dictionary<string, object>> scores)
         {
             return scores.Values.OrderByDescending(s => (int)s["score"]).ToList();
         }
 
-        // When the board's period is over, its top players get their rank rewards and the next
-        // period's board starts empty.
+        // When the boards' period is over, they close.
         private void RollBoard()
         {
             long index = (DateTime.Now - boardOrigin).Ticks / boardPeriod.Ticks;
             if (index == boardIndex)
                 return;
             boardIndex = index;
-            var list = Board();
-            for (int i = 0; i < list.Count && i < RewardedRanks; i++)
+            CloseBoards();
+        }
+
+        // Each board's top players get their rank rewards, and the next period's boards start empty.
+        public void CloseBoards()
+        {
+            lock (gate)
             {
-                string uid = (string)list[i]["uid"];
-                if (!rankRewards.TryGetValue(uid, out var rewards))
-                    rankRewards[uid] = rewards = new List<Dictionary<string, object>>();
-                rewards.Add(new Dictionary<string, object>
+                for (int type = 0; type < boards.Length; type++)
                 {
-                    { "type", BoardMissionType }, { "ranking", i + 1 }, { "silver", SilverPerRank * (RewardedRanks - i) },
-                    { "gold", 0 }, { "hp", 0 }, { "item", new List<Dictionary<string, object>>() },
-                });
+                    var list = Board(boards[type]);
+                    for (int i = 0; i < list.Count && i < RewardedRanks; i++)
+                    {
+                        string uid = (string)list[i]["uid"];
+                        if (!rankRewards.TryGetValue(uid, out var rewards))
+                            rankRewards[uid] = rewards = new List<Dictionary<string, object>>();
+                        rewards.Add(new Dictionary<string, object>
+                        {
+                            { "type", type }, { "ranking", i + 1 }, { "silver", SilverPerRank * (RewardedRanks - i) },
+                            { "gold", 0 }, { "hp", 0 }, { "item", new List<Dictionary<string, object>>() },
+                        });
+                    }
+                    boards[type].Clear();
+                }
             }
-            scores.Clear();
         }
 
         public Dictionary<string, object> BackupDown(string uid)

@@ -6,10 +6,11 @@ namespace Assets.Scripts.Ranking
 {
     /// <summary>
     /// The leaderboard calls of the HTTP game API. ranks/view answers
-    /// {"status":"1","refresh":seconds,"data":[{"uid","name","score","role","level","petid","petlevel"},...],
+    /// {"status":"1","refresh":seconds,"data":[[{"uid","name","score","role","level","petid","petlevel"},...],...],
     ///  "reward":[{"type","ranking","silver","gold","hp","item":[{"id","num"}]},...]}
-    /// with the rows best first; "refresh" (seconds to the next update of the board) and "reward"
-    /// (rank rewards due to the player) may be left out.
+    /// with one board a mode, its rows best first; the boards, like a reward's "type", go in the
+    /// order of BoardModes. "refresh" (seconds to the next update of the boards) and "reward" (rank
+    /// rewards due to the player) may be left out.
     /// </summary>
     public class RankNetwork : TSingleton<RankNetwork>
     {
@@ -18,14 +19,16 @@ namespace Assets.Scripts.Ranking
         /// </summary>
         private const int DefaultRefreshSeconds = 300;
 
-        private MissionType requestType = MissionType.ENDLESS_TYPE;
+        /// <summary>
+        /// The modes of the boards, in the order RankRewardPanel names them.
+        /// </summary>
+        private static readonly MissionType[] BoardModes = { MissionType.TRADITIONAL_TYPE, MissionType.ENDLESS_TYPE, MissionType.NS_TYPE };
 
         /// <summary>
-        /// The server keeps one board; it is stored as the board of the mode asked for last.
+        /// The reply holds every mode's board; each is stored as the board of its own mode.
         /// </summary>
         public void GetRankListRequest(MissionType type)
         {
-            requestType = type;
             HttpMsgMgr.Instance.SendRequest(HttpMsgMgr.RequestType.GetRankData, null, GetRankListResponse);
         }
 
@@ -39,7 +42,10 @@ namespace Assets.Scripts.Ranking
                     JsonData jd = JsonMapper.ToObject(data);
                     if (jd["status"] + "" == "1")
                     {
-                        RankManager.Instance.SetRankList(requestType, ReadRankList(jd["data"], requestType));
+                        for (int i = 0; i < BoardModes.Length; i++)
+                        {
+                            RankManager.Instance.SetRankList(BoardModes[i], ReadRankList(jd["data"][i], BoardModes[i]));
+                        }
                         if (jd.ContainsKey("refresh"))
                         {
                             refresh = int.Parse(jd["refresh"].ToString());
