@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Assets.Scripts.Config;
 using Assets.Scripts.Network.Message;
+using Assets.Scripts.Record;
 using UnityEngine;
 
 public class RankRewardPanel : PanelBase
@@ -145,6 +146,12 @@ public class RankRewardPanel : PanelBase
     #region 脚本私有方法
     private void GetRankRewardRequest()
     {
+        LoginCheckRankRewardResponse reward = loginCheckRewardRep_List[0];
+        PropRecord.addPropCount("Coin", reward.silver);
+        foreach (Item i in reward.item)
+        {
+            PropRecord.AddItemCount(i.id, i.num);
+        }
     }
     #endregion
     #region 动画
