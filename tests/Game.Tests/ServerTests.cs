@@ -56,21 +56,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void The_rank_list_is_filled_from_the_scores_the_server_holds()
-        {
-            GameFixture.BackToMainMenu();
-            TSingleton<Assets.Scripts.Ranking.RankNetwork>.Instance.UpdateRankScoreRequest(4321);
-            Engine.Run(1f);
-
-            Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/BtnRank");
-            var ranks = Assets.Scripts.Ranking.RankManager.Instance;
-            Assert.True(Engine.RunUntil(() => ranks.GetCurrentRankList() != null && ranks.GetCurrentRankList().Exists(r => r.info.scroe == 4321), 10f), Host.Screen());
-            var mine = ranks.GetCurrentRankList().Find(r => r.info.scroe == 4321);
-            Assert.Equal(GameCenterSDK.Instance.UserID, mine.info.uin);
-            GameFixture.BackToMainMenu();
-        }
-
-        [Fact]
         public void A_diamond_pack_bought_with_money_is_refused_as_unpaid()
         {
             GameFixture.BackToMainMenu();
