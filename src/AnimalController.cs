@@ -97,6 +97,11 @@ public class AnimalController : MonoBehaviour
         this.currentVelocity = 0;
         this.inGround = true;
         this.emptyTrackCount = 0;
+        // A pooled animal comes back with its last intro clip index and spent triggers: they are
+        // reset before the intro clips are read.
+        this.curAnimationIndex = 0;
+        this.TriggerDistance = float.MinValue;
+        this.TriggerTime = float.MinValue;
         animation["jump"].speed = 1.3f;
 
         LoadAnisBeforeRun(type);
@@ -105,7 +110,6 @@ public class AnimalController : MonoBehaviour
         shadow = AnimalManager.Instance.CreateAnimalShadow();
         this.animalType = (ItemDefine.ItemType)id;
         this.appearType = type;
-        this.curAnimationIndex = 0;
     }
 
     void Update()

@@ -16,7 +16,7 @@ namespace Game.Tests
         private const int Silver = 1005; // item_type 2, worth 50 (Config/Item.txt)
 
         // Opens the endless mode's prop store, lets buy run on it, then starts the run.
-        private static void StartEndless(System.Action buy)
+        internal static void StartEndless(System.Action buy)
         {
             Host.Run("click MainMenuPanel(Clone)/mainUIContent/scroll/scrollGrid/GardenMode");
             Host.Run("click TopBarPanel(Clone)/rightPartContent/StartGameBtnPanel/BtnStartGame");
@@ -26,7 +26,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => GamePlayer.Instance != null && GamePlayer.Instance.Status == GamePlayer.PlayerStatus.Running, 30f), Host.Screen());
         }
 
-        private static void RunWithSaveGameKept(System.Action run)
+        internal static void RunWithSaveGameKept(System.Action run)
         {
             GameFixture.BackToMainMenu();
             Level third = LevelManager.Instance.LevelDic[3];
