@@ -21,14 +21,18 @@ namespace Game.Tests
             int star = PropRecord.getLevelStar(1);
             try
             {
-                // Level 2 opens only once level 1 has a star.
+                // Level 2, the second board, opens only once level 1 has a star.
                 PropRecord.setLevelStar(1, 0);
-                TSingleton<FightMsg>.Instance.FightRequest(2, 0);
+                Host.Run("click TopBarPanel(Clone)/rightPartContent/StartGameBtnPanel/BtnStartGame");
+                Host.Run("click LevelGrid1");
+                Host.Run("click LevelPanel(Clone)/mLevelTarget/BtnStartGame");
                 Engine.Run(2f);
                 Assert.Equal(MainScene, Application.loadedLevel);
                 Assert.Equal(energy, PropRecord.getPropCount("Energy"));
                 Assert.True(Host.Shown("NotifyPanel"), Host.Screen());
                 Host.Run("click NotifyPanel(Clone)/mCanfirmBtn");
+                Host.Run("click LevelPanel(Clone)/mLevelTarget/BtnBack");
+                Host.Run("click LevelPanel(Clone)/mLevelSelect/BtnSelectBack");
 
                 // Level 1 is always open, but not without its energy.
                 PropRecord.setPropCount("Energy", 0);

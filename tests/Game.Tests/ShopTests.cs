@@ -84,17 +84,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void The_prop_store_before_an_endless_run_sells_a_prop_for_its_coins()
+        public void The_prop_store_before_an_endless_run_sells_a_prop_for_its_coins_and_the_purchase_counts_for_the_daily_task()
         {
             GameFixture.BackToMainMenu();
             const int sprint = 2001; // sold for 500 coins (Config/shop.txt)
             Level third = LevelManager.Instance.LevelDic[3];
             bool passed = third.Pass;
             int coins = PropRecord.getPropCount("Coin"), count = PropRecord.GetItemCount(sprint);
+            var tasks = TSingleton<TaskManager>.Instance;
+            Task current = tasks.GetCurrentDailyTask();
+            int bought = UnityEngine.PlayerPrefs.GetInt("PropNum"), collected = UnityEngine.PlayerPrefs.GetInt("dailyTaskCollectCount");
             try
             {
                 // The endless mode opens once level 3 is passed.
                 third.Pass = true;
+                // A daily task of buying two props (Config/task.txt).
+                Task purchase = new Task();
+                Assert.True(purchase.Init(3002));
+                tasks.OnRefreshDailyTask(purchase);
                 PropRecord.setPropCount("Coin", 800);
                 Host.Run("click MainMenuPanel(Clone)/mainUIContent/scroll/scrollGrid/GardenMode");
                 Host.Run("click TopBarPanel(Clone)/rightPartContent/StartGameBtnPanel/BtnStartGame");
@@ -103,9 +110,13 @@ namespace Game.Tests
                 Host.Run("click PropPanel(Clone)/BtnBuy");
                 Assert.Equal(300, PropRecord.getPropCount("Coin"));
                 Assert.Equal(count + 1, PropRecord.GetItemCount(sprint));
+                Assert.Equal(1, tasks.GetCurrentDailyTask().CollectCount);
             }
             finally
             {
+                tasks.OnRefreshDailyTask(current);
+                UnityEngine.PlayerPrefs.SetInt("PropNum", bought);
+                UnityEngine.PlayerPrefs.SetInt("dailyTaskCollectCount", collected);
                 if (PropRecord.GetItemCount(sprint) > count)
                     PropsStoreManager.Instance.network.OnUsePropRequest(sprint, PropRecord.GetItemCount(sprint) - count);
                 PropRecord.setPropCount("Coin", coins);
