@@ -123,7 +123,7 @@ class MainMenuHandler : BaseHandler
                     PanelManager.Instance.ShowPanel<PropsStorePanel>(PanelType.PropPanel, true);
                 }
             }
-            else if (SceneManager.GetManager.currentSelectMode == MissionType.LEVEL_TYPE)
+            else if (SceneManager.GetManager.currentSelectMode == MissionType.TRADITIONAL_TYPE)
             {
                 LevelPanel.Instance.ShowLevelSelectUI(true);
             }

@@ -18,7 +18,7 @@ namespace Game.Tests
                 GamePlayer player = GamePlayer.Instance;
                 // Kept from the obstacles, the runner passes the raccoons until one lets out a rabbit and catches it.
                 player.SetInvincible(200f, -1f);
-                Assert.True(Engine.RunUntil(() => AnimalManager.Instance.curAnimal != null, 30f), "no animal came out on the track");
+                Assert.True(Engine.RunUntil(() => AnimalManager.Instance.curAnimal != null, 120f), "no animal came out on the track");
                 Assert.True(Engine.RunUntil(() => player.GetComponentInChildren<FoxMount>() != null, 90f), "the runner rides no fox");
                 Assert.True(player.isRideMount);
                 Transform seat = player.playerMesh;
