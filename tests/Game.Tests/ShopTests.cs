@@ -1,6 +1,7 @@
 using Assets.Scripts.Item;
 using Assets.Scripts.Record;
 using Startup;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -112,6 +113,10 @@ namespace Game.Tests
                 Assert.Equal("300", Host.Text("TopBarPanel(Clone)/Currency/Coin/coinValue"));
                 Assert.Equal(count + 1, PropRecord.GetItemCount(sprint));
                 Assert.Equal(1, tasks.GetCurrentDailyTask().CollectCount);
+                // Its back button leaves the store for the main menu.
+                Host.Run("click NotifyPanel(Clone)/mCanfirmBtn");
+                Host.Run("click PropPanel(Clone)/BtnBack");
+                Assert.True(Engine.RunUntil(() => !Host.Shown("PropsStorePanel") && Host.MainMenuShown(), 2f), Host.Screen());
             }
             finally
             {
