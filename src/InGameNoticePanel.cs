@@ -28,6 +28,7 @@ public class InGameNoticePanel : PanelBase
     public UILabel ruyiCoinLabel;               // 如意加成银币
     public UILabel petCoinLabel;                // 宠物加成银币
     public UILabel highScoreLabel;              // 历史最高分
+    public UILabel starLabel;                   // 关卡星级
     public GameObject newRecordMark;            // 新纪录标记
 
     /// <summary>
@@ -90,8 +91,15 @@ public class InGameNoticePanel : PanelBase
         {
             return;
         }
-        SetLabel(scoreLabel, player.Score);
         SetLabel(distanceLabel, Mathf.CeilToInt(player.TrackDistance));
+        // A level's result is the score and stars LevelManager.SetResult kept (none when it failed).
+        if (GameController.Instance.IsInGameMode(MissionType.TRADITIONAL_TYPE))
+        {
+            SetLabel(scoreLabel, TSingleton<LevelManager>.Instance.Score);
+            SetLabel(starLabel, TSingleton<LevelManager>.Instance.Star);
+            return;
+        }
+        SetLabel(scoreLabel, player.Score);
         SetLabel(coinLabel, player.RewardCoins);
         SetLabel(ruyiCoinLabel, player.RuYiRewardCoins);
         SetLabel(petCoinLabel, player.PetRewardCoins);

@@ -36,6 +36,7 @@ namespace Game.Tests
                 }
                 Assert.True(Host.Find(result) != null, Host.Screen());
                 Assert.True(PropRecord.getLevelStar(1) > 0, "no stars in the save");
+                Assert.Equal(PropRecord.getLevelStar(1).ToString(), Host.Text(result + "/starLabel"));
 
                 Host.Run("click " + result + "/BtnBack");
                 Assert.True(Engine.RunUntil(() => Host.Find("LevelPanel(Clone)/mLevelSelect") != null, 30f), Host.Screen());
