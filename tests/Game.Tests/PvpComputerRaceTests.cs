@@ -26,7 +26,11 @@ namespace Game.Tests
                     Assert.Equal(3, pvp.Players.Count);
                     Assert.Equal(coins - PvpJobTests.Fee, PropRecord.getPropCount("Coin"));
 
-                    Assert.True(PvpJobTests.RunUntilOnline(() => Host.Shown("PvPRewardPanel"), 90f), Host.Screen());
+                    // the phone's track ends where the rivals' race does (a track block is 4 units)
+                    Assert.True(PvpJobTests.RunUntilOnline(() => pvp.isPvPFinish, 300f), Host.Screen());
+                    Assert.InRange(GamePlayer.Instance.PVPDistance, pvp.MapDistance * 0.99f, pvp.MapDistance * 1.01f);
+                    Assert.True(InGamePanel.Instance.pvpProgressSlide.value > 0.99f, "the race's progress bar stops short of its end");
+                    Assert.True(PvpJobTests.RunUntilOnline(() => Host.Shown("PvPRewardPanel"), 30f), Host.Screen());
                     Assert.All(pvp.Players.Keys, uid => Assert.True(pvp.playerDic[uid].Distance > 0, "a computer rival did not run"));
                     // the phone's row is the highlighted one
                     int rank = Enumerable.Range(1, 4).Single(r => Host.Find("PvPRewardPanel(Clone)/num" + r + "/container/highLight") != null);

@@ -161,7 +161,7 @@ namespace Game.Tests
 
                     // The game reaches the finish first and is paid for first place; the rivals'
                     // games report theirs later, each with a slightly lower time.
-                    Assert.True(RunUntilOnline(() => Host.Shown("PvPRewardPanel"), 90f), Host.Screen());
+                    Assert.True(RunUntilOnline(() => Host.Shown("PvPRewardPanel"), 300f), Host.Screen());
                     Assert.Equal(coins - Fee + Reward(1), PropRecord.getPropCount("Coin"));
                     float time = pvp.playerDic[GameCenterSDK.Instance.UserID].FinshTime;
                     var ranks = new List<int> { 1 };

@@ -29,10 +29,10 @@ namespace Game.Tests
             PropRecord.SetString("NickName", "Runner");
             try
             {
-                UploadEndlessScore(4321);
+                UploadEndlessScore(9004321); // above what the runs of the other tests score
                 Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/BtnRank");
                 // The player is first on the endless board: the row of rank 1.
-                Assert.True(Engine.RunUntil(() => (Host.Text(Grid + "1/ScoreGardenOBJ/Score") ?? "").EndsWith("4321"), 10f), Host.Screen());
+                Assert.True(Engine.RunUntil(() => (Host.Text(Grid + "1/ScoreGardenOBJ/Score") ?? "").EndsWith("9004321"), 10f), Host.Screen());
                 Assert.EndsWith("Runner", Host.Text(Grid + "1/mNickName"));
 
                 Host.Run("click RankListPanel(Clone)/fightModeToggle");
@@ -52,7 +52,7 @@ namespace Game.Tests
         {
             GameFixture.BackToMainMenu();
             int coins = PropRecord.getPropCount("Coin");
-            UploadEndlessScore(5000);
+            UploadEndlessScore(9005000);
             GameServer.Program.Api.CloseBoards();
 
             // Closing the day's sign-in panel runs the login check.
