@@ -123,7 +123,7 @@ public class AnimalManager : MonoBehaviour
 
     public void DestoryAnimalShadow(Transform tran)
     {
-        this.animalSpawnPool.Despawn(tran, refabShadowPool, true, true);
+        this.animalShadow.Despawn(tran, refabShadowPool, true, true);
     }
 
     public Transform CreateAnimal(AnimalAppearType appearType, Transform borthPos)
