@@ -71,7 +71,7 @@ class AnimationHelper
 					{
 						// m counts rows down from the sheet's top while texture y starts at the
 						// bottom, so both read and write mirror y.
-						texture.SetPixel(n - left, height - m + top, sourceTexture.GetPixel(n, sourceTexture.height - m));
+						texture.SetPixel(n - left, height - 1 - m + top, sourceTexture.GetPixel(n, sourceTexture.height - 1 - m));
 					}
 				}
 				
