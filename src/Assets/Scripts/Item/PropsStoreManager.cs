@@ -418,9 +418,10 @@ namespace Assets.Scripts.Item
 
                 }
 
-                // This is set whenever any auto prop matched, which skips the prompt and the death
-                // below.
-                usePropSucceed = true;
+                // This is set whenever an auto prop effect was applied above, which skips the prompt
+                // and the death below.
+                usePropSucceed = resultData.Count < 3 ||
+                    (resultData.Count == 3 && resultData.ElementAt(0).Value.subclass == ItemDefine.ItemType.Shield);
             }
 
             //已经拥有道具
