@@ -202,11 +202,11 @@ namespace Assets.Scripts.Network.Message
                     {
                         //金币
                         case 0:
-                            score += (int)(pair.num * itemConfig.score);
+                            int goldScore = (int)(pair.num * itemConfig.score * ((100 + roleLevelConfig.gold_a) / 100.0f));
                             silver += pair.num * 1;
-                            // The role bonus multiplies the whole running score, not just this
-                            // item, and truncates the factor: gold_a 50 gives 1.5, cast to 1.
-                            score *= (int)((100 + roleLevelConfig.gold_a) / 100.0f);
+                            // The role bonus multiplies only this item's score, keeping the
+                            // fraction: gold_a 50 gives 1.5.
+                            score += goldScore;
                             break;
                         //红色币
                         case 1:
@@ -387,8 +387,8 @@ namespace Assets.Scripts.Network.Message
                             break;
                     }
                 }
-                // The star is stored even when it is lower than a star already earned.
-                PropRecord.setLevelStar(missionId, data.star);
+                // The star is stored only when it is higher than a star already earned.
+                PropRecord.setLevelStar(missionId, Mathf.Max(lastStar, data.star));
                 PropRecord.addPropCount("Energy", 1);
             }
             TSingleton<LevelManager>.Instance.SetResult(data);
