@@ -57,7 +57,7 @@ namespace Assets.Scripts.Network.Message
             {
                 info.task_id = task.LocalData.id;
                 TaskLeftNum = TSingleton<TaskManager>.Instance.GetLeftNum();
-                TSingleton<TaskManager>.Instance.OnUpdateTargetTask(task, TaskMaxNum - TaskLeftNum);
+                TSingleton<TaskManager>.Instance.OnUpdateTargetTask(task, TaskMaxNum + 1 - TaskLeftNum);
             }
         }
 
