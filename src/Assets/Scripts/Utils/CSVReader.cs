@@ -31,8 +31,8 @@ namespace Assets.Scripts.Utils
             List<Dictionary<string, string>> retDic = new List<Dictionary<string, string>>();
             Dictionary<int, string> keyValue = new Dictionary<int, string>();
             bool isFirst = true;
-            // Splits on the running platform's newline and drops empty lines.
-            string[] lines = text.text.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+            // Splits on CRLF, LF or CR line endings and drops empty lines.
+            string[] lines = text.text.Split(new string[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < lines.Length; i++)
             {
                 if (isFirst == true)
@@ -60,7 +60,9 @@ namespace Assets.Scripts.Utils
             int count = 1;
             while (pos < data.Length)
             {
-                _dictionary.Add(keyValue[count], ParseCSVField(data, ref pos));
+                string field = ParseCSVField(data, ref pos);
+                if (keyValue.ContainsKey(count))
+                    _dictionary.Add(keyValue[count], field);
                 count++;
             }
             return _dictionary;
@@ -73,10 +75,11 @@ namespace Assets.Scripts.Utils
             while (pos < data.Length)
             {
                 string strKey = ParseCSVField(data, ref pos);
-                // A repeated header name is dropped without advancing the index.
+                // A repeated header name is dropped, and its column is skipped in data rows.
                 if (keyValue.ContainsValue(strKey))
                 {
                     Debug.Log("This element with the same key already exists");
+                    index++;
                     continue;
                 }
                 keyValue.Add(index, strKey);
@@ -100,7 +103,7 @@ namespace Assets.Scripts.Utils
             {
                 if (fromPos == data.Length - 1)
                 {
-                    fromPos++;
+                    startSeparatorPosition = fromPos + 1;
                     return "\"";
                 }
                 // For a quoted field, the result is the text between the quotes with each doubled
