@@ -84,15 +84,15 @@ class AttackMissile : MonoBehaviour
             {
                 direction = (target.transform.position - CacheTransform.position).normalized;
                 float dot = Vector3.Dot(transform.forward.normalized, direction);
-                // The turn stops only when the target lies ahead at close to a right angle (dot
-                // from 0 to 0.1); otherwise the missile pitches roateSpeed degrees each frame, a
+                // The turn stops once the target lies within roateSpeed degrees of the heading;
+                // otherwise the missile turns roateSpeed degrees toward it each frame, a
                 // rate that depends on frame rate.
-                if (dot >= 0 && dot <= 0.1f)
+                if (dot >= Mathf.Cos(roateSpeed * Mathf.Deg2Rad))
                 {
                     status = MissileStatus.Attack;
                     transform.forward = direction;
                 }
-                else transform.rotation = transform.rotation * Quaternion.Euler(-roateSpeed, 0, 0);
+                else transform.forward = Vector3.RotateTowards(transform.forward, direction, roateSpeed * Mathf.Deg2Rad, 0f);
                 transform.position += transform.forward * Time.deltaTime * speed;
             }
             else if (status == MissileStatus.Attack)

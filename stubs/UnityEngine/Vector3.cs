@@ -87,6 +87,18 @@ namespace UnityEngine
             return current + d / m * maxDistanceDelta;
         }
 
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            float from = current.magnitude, to = target.magnitude;
+            float m = Mathf.MoveTowards(from, to, maxMagnitudeDelta);
+            if (from < kEpsilon || to < kEpsilon) return MoveTowards(current, target, maxMagnitudeDelta);
+            Vector3 a = current / from, b = target / to;
+            float angle = (float)Math.Acos(Mathf.Clamp(Dot(a, b), -1f, 1f));
+            if (angle <= maxRadiansDelta) return b * m;
+            Vector3 side = Normalize(b - a * Dot(a, b));
+            return (a * Mathf.Cos(maxRadiansDelta) + side * Mathf.Sin(maxRadiansDelta)) * m;
+        }
+
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
