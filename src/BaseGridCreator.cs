@@ -295,6 +295,7 @@ class CardGridCreator : BaseGridCreator {
 	public override void CreateGrids()
 	{	
 		base.CreateGrids();
+		Clear();
 		
 		List<int> itemIdList = ConfigManager.GetItemConfigIdList();
 		foreach (int itemId in itemIdList)
@@ -303,7 +304,7 @@ class CardGridCreator : BaseGridCreator {
 			ItemConfig itemConfig = ItemManager.Instance.GetItemConfig(itemId);
 			if(ItemDefine.GetGeneralItemType((ItemDefine.ItemType)itemConfig.type) == type)
 			{
-				// Adds a child of the template each time; earlier cards are only hidden, not
+				// Adds a child of the template each time; earlier cards are destroyed, not
 				// reused.
 				go = NGUITools.AddChild (gameObject, templatePrefab) as GameObject;
 				AddGrid(go.GetComponent<CardGrid>());
