@@ -139,8 +139,8 @@ public class BossAttackTypeConfig
            {
                transformRoadGapUnitList = GetTransfromRoadGapUnitList();
            }
-           // The unit is read at weight index + 1, so with [2,3,4] weight index 0 gives 3.
-           return transformRoadGapUnitList[randomNum];
+           // The unit is read at the weight index, so with [2,3,4] weight index 0 gives 2.
+           return transformRoadGapUnitList[index];
        }
        return -1;
    }
@@ -158,6 +158,7 @@ public class BossAttackTypeConfig
                position.x = float.Parse(itemGapArray[0]);
                position.y = float.Parse(itemGapArray[1]);
                position.z = float.Parse(itemGapArray[2]);
+               return true;
            }
        }
 
