@@ -20,7 +20,7 @@ public class ChangeObjAlpha : MonoBehaviour {
         {
             // Only the color alpha changes. The material's shader decides whether that shows as
             // transparency.
-            renderer.material.color = new Color(0.1f, 0.1f, 0.1f, 0.1f);
+            renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, 0.1f);
         }
     }
 }
