@@ -252,6 +252,12 @@ public class CheckUpResource
             listening.BeginDownload(state);
             yield return www;
             listening.EndDownload();
+            if (www.error != null)
+            {
+                Debug.Log(name + ":" + www.error);
+                www.Dispose();
+                yield break;
+            }
             assetBundleMager.AddAssetBundleName(www, op._bundleInfo, isLoad);
             if (!isLoad)
             {
@@ -553,6 +559,7 @@ public class CheckUpResource
                 }
                 
                 int index = 0;
+                bool allSucceed = true;
                 foreach (AssetBundleInfo info in download)
                 {
                     Debug.Log("开始下载：" + info._assetBundAllName);
@@ -567,6 +574,7 @@ public class CheckUpResource
                     if (www.error != null)
                     {
                         Debug.Log(info._assetBundAllName + ":" + www.error);
+                        allSucceed = false;
                         ++index;
                         continue;
                     }
@@ -582,7 +590,10 @@ public class CheckUpResource
                         ++index;
                     }
                 }
-                assetBundleMager.SetVersions(serverNewstAssetBundleList._versions);
+                if (allSucceed)
+                {
+                    assetBundleMager.SetVersions(serverNewstAssetBundleList._versions);
+                }
                 if (listening != null)
                 {
                     listening.EndUpdateResource();
