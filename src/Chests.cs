@@ -124,7 +124,7 @@ class Chests : MonoBehaviour
         GeneralItem gItem = gameObject.GetComponent<GeneralItem>();
         if (gItem != null)
         {
-            gItem.PlayAmim("idle", 0f);
+            BackgroundWorker.Instance.StartCoroutine(gItem.PlayAmim("idle", 0f));
             if (gItem.effectObj != null)
             {
                 gItem.effectObj.SetActive(false);
