@@ -37,6 +37,12 @@ public class EconomyPanel : PanelBase
 	
 	public override void OnDestroy(){
 		Instance = null;
+        EntityBaseComponent player = EntityManager.Instance.GetMainPlayerComponent<EntityBaseComponent>();
+        if (player != null)
+        {
+            player.DisconnectProperty("Coin", OnEconomyCoinChange);
+            player.DisconnectProperty("Diamond", OnEconomyDiamodChange);
+        }
 	}
 	
 	/// <summary>
