@@ -43,8 +43,8 @@ class EnergyNetwork:TSingleton<EnergyNetwork>
             else
             {
                 // The timestamp advances by whole intervals only, so any partial progress carries
-                // over. The step here is a literal 600 s.
-                PropRecord.SetString("LastEnergtRecoverTime", (LastEnergtRecoverTime + Addcount * 10 *60).ToString());
+                // over. The step here is needTime.
+                PropRecord.SetString("LastEnergtRecoverTime", (LastEnergtRecoverTime + Addcount * needTime).ToString());
                 // Continuing the example, 600 - (1300 - 1200) = 500 s until the next point.
                 leftTime = (int)(needTime - (currentTime - LastEnergtRecoverTime - Addcount * needTime));
             }
