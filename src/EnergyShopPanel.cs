@@ -109,12 +109,14 @@ internal class EnergyShopPanel : PanelBase
 	
 	public void clearEnergy()
 	{
-		// The list is not emptied here, so destroyed entries stay in it for later AfterTween
+		// The list is emptied here, so no destroyed entries remain for later AfterTween
 		// calls.
 		foreach(Transform child in  energies_List)
 		{
 			Destroy(child.gameObject);
 		}
+		energies_List.Clear();
+		isEnergySpriteFly = false;
 	}
     public void BuyEnergyResponse(int id ,int newVal)
     {
