@@ -207,6 +207,7 @@ public class FlyCurrency : MonoBehaviour
 		pingpongUp = true;
 
 		canCatch = false;
+		isMoveItem = false;
 		// Bob centre is 7 to 8.5 units above the spawn point; e.g. spawn y 1 gives a centre
 		// between 8 and 9.5.
 		pingpongY = v.y + UnityEngine.Random.Range(Y_MIN,Y_MAX);
