@@ -54,18 +54,15 @@ class FrameAnimation3D : FrameAnimationBase
 		bool result = false;
 		if (animStatus == AnimationStatus.Playing)
 		{
-			// After a pause, timing uses the wait already elapsed before pausing rather than the
-			// current time.
+			// After a pause, the wait already elapsed before pausing is carried over and timing
+			// continues from the current time.
 			if (lastPauseTime > float.Epsilon)
 			{
 				float pauseTime = Mathf.Abs (lastPauseTime - lastFrameShowTime);
-				if (framGap - pauseTime <= float.Epsilon)
-				{
-					result = true;
-					lastPauseTime = 0;
-				}
+				lastFrameShowTime = Time.time - pauseTime;
+				lastPauseTime = 0;
 			}
-			else if (Time.time - lastFrameShowTime > framGap)
+			if (Time.time - lastFrameShowTime > framGap)
 			{
 				result = true;
 			}
