@@ -111,11 +111,16 @@ class FrameAnimationNGUI : FrameAnimationBase {
             if (lastPauseTime > Single.Epsilon)
             {
                 // After a pause, the time from the last shown frame to the pause decides whether a
-                // frame is due, and the pause mark is cleared only once it fires.
+                // frame is due; otherwise the remaining gap is carried over and the pause mark is cleared.
                 float theoryIntervalTime = Mathf.Abs(lastPauseTime - lastFrameShowTime);
                 if (framGap - theoryIntervalTime <= Single.Epsilon)
                 {
                     val = true;
+                    lastPauseTime = 0.0f;
+                }
+                else
+                {
+                    lastFrameShowTime = Time.time - theoryIntervalTime;
                     lastPauseTime = 0.0f;
                 }
             }
