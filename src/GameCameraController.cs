@@ -532,6 +532,10 @@ class GameCameraController : MonoBehaviour
                         }
                         // The yaw bound is written as 360 + bossYRotation (310 with defaults)
                         // because localEulerAngles reports yaw in 0..360.
+                        if (yRot <= 180f)
+                        {
+                            yRot += 360f;
+                        }
                         if (yRot < 360f + bossYRotation)
                         {
                             yRot = 360f + bossYRotation;
