@@ -1365,7 +1365,7 @@ internal class GamePlayer : MonoBehaviour
 			{
 				IsOverGround = false;
 			}
-			else if (!IsOverGround && CurrentTrackBlock.FloatingBoardEnable)
+			else if (!IsOverGround && CurrentTrackBlock != null && CurrentTrackBlock.FloatingBoardEnable)
 			{
 				IsOverGround = true;
 			}
@@ -2679,7 +2679,7 @@ internal class GamePlayer : MonoBehaviour
 					isInvincible = false;
 				}
 			}
-			else if (TrackDistance - invincibleStartDistance >= invincibleDuration)
+			else if (TrackDistance - invincibleStartDistance >= invincibleDistance)
 			{
 				isInvincible = false;
 			}
