@@ -519,11 +519,11 @@ class GeneralItem : SpawnBase
     // Show or hide item.
     public void Hide(bool isHide = true, bool isRemove = true)
     {
-        // A child item hides its parent instead of itself, and only the parent's mesh and
-        // colliders change.
+        // A child item forwards the call to its parent instead of acting on itself, and only the
+        // parent's mesh and colliders change.
         if (parentGeneralItem != null)
         {
-            parentGeneralItem.Hide();
+            parentGeneralItem.Hide(isHide, isRemove);
             return;
         }
         
@@ -549,9 +549,9 @@ class GeneralItem : SpawnBase
             {
                 foreach (Collider collider in colliders)
                 {
-                    // Only colliders that are currently enabled are touched. Showing the item
-                    // again does not re-enable colliders switched off by an earlier hide.
-                    if (collider != null && collider.enabled)
+                    // Every collider follows the hide state, so showing the item again
+                    // re-enables colliders switched off by an earlier hide.
+                    if (collider != null)
                     {
                         collider.enabled = !isHide;
                     }
