@@ -67,6 +67,7 @@ class ItemBlockRoot : SpawnBase
 		tBlockRoot.prefabPool = load_prefabs[tFullPath];
 		tBlockRoot.InitItems(contentBlock);
 
+		tItemBlockRoot = tBlockRoot;
 		return tItemBlockRoot;
 	}
 
