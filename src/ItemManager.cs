@@ -278,7 +278,7 @@ class ItemManager : TSingleton<ItemManager>
                         {
                             tFirstFlag = true;
                             TrackBlock te = tb.PreTrackBlock;
-                            while (te != null && te.IsCliffBlock() && te.Ready && !tb.FloatingBoardEnable)
+                            while (te != null && te.IsCliffBlock() && te.Ready && !te.FloatingBoardEnable)
                             {
                                 te.AddGeneralItem(tItemId, TrackBlock.TransformPositionToBlockPosition(te, tPosition));
 
