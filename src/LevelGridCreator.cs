@@ -63,7 +63,7 @@ class LevelGridCreator : BaseGridCreator
             if(oldLevelCount > 0)
             {
                 BaseGrid grid = null;
-                for(int i = 0;i < oldLevelCount - 1;++i)
+                for(int i = levelList.Count;i < levelList.Count + oldLevelCount;++i)
                 {
                     grid = this.GetList()[i];
                     if(grid != null && grid.gameObject.activeSelf)
