@@ -41,10 +41,10 @@ public class MountBase : MonoBehaviour
         GamePlayer.Instance.NormalToOnMountAniDic.Add("jump02", "TudouOn" + name + "_jump_tow");
         GamePlayer.Instance.NormalToOnMountAniDic.Add("roll", "TudouOn" + name + "_goll");
 
-        this.PlayerToMountAniDic.Add("TudouOn" + name + "_run", "run");
-        this.PlayerToMountAniDic.Add("TudouOn" + name + "_jump", "jump");
-        this.PlayerToMountAniDic.Add("TudouOn" + name + "_jump_tow", "jump_tow");
-        this.PlayerToMountAniDic.Add("TudouOn" + name + "_goll", "goll");
+        this.PlayerToMountAniDic["TudouOn" + name + "_run"] = "run";
+        this.PlayerToMountAniDic["TudouOn" + name + "_jump"] = "jump";
+        this.PlayerToMountAniDic["TudouOn" + name + "_jump_tow"] = "jump_tow";
+        this.PlayerToMountAniDic["TudouOn" + name + "_goll"] = "goll";
     }
 
     public virtual void PlayAnimation(String aniName, bool blend = false, bool queue = false, float fadeLength = 0)
