@@ -213,12 +213,13 @@ public class NotifyPanel : PanelBase
     //点击取消对话框
     public void OnCancelClicked()
     {
-        // The cancel callback is cleared after it runs, so repeated cancel clicks fire it only
+        // The cancel callback is cleared before it runs, so repeated cancel clicks fire it only
         // once.
         ShowPanel(false);
         if (OnCancelDelegate != null)
         {
-            OnCancelDelegate(); OnCancelDelegate = null;
+            NotifyDelegate cancel = OnCancelDelegate; OnCancelDelegate = null;
+            cancel();
         }
     }
 
