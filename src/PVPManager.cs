@@ -461,7 +461,7 @@ internal class PvPNetwork
                     }		
                 }
             }
-            catch (NotImplementedException e)
+            catch (Exception e)
             {
                 Log.Warning(e.ToString());
             }
