@@ -192,6 +192,8 @@ public class PanelBase : MonoBehaviour
         else
         {
 
+            visible = false;
+
             // With no tweens, OnTweenFinished never fires, so the queued next panel is shown here
             // instead.
             if (NexPanel != null)//要显示界面的下一个界面
