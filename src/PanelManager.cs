@@ -352,8 +352,9 @@ internal class PanelManager : MonoBehaviour
                 load_list = m_createrole_layout_list;
                 break;
 
-            // Comomon leaves load_list null, and Doload then throws on layoutList.Length.
+            // Comomon has no stage layouts of its own; Doload loads the common layouts.
             case PanelResourceLoadType.Comomon:
+                load_list = new string[0];
                 break;
 
             case PanelResourceLoadType.MainMenu:
