@@ -104,9 +104,9 @@ public class PetController : MonoBehaviour {
 			{
 				int hasTimes = PetManager.Instance.CurSelectPetItem.total_times - PropRecord.getPetUseCount(id);
 			
-				// Num pets may fire only while remaining paid uses exceed this run's uses. UseTime
+				// Num pets may fire only while remaining paid uses exceed this run's unrecorded uses. UseTime
 				// starts at 0 for each new controller.
-				if(hasTimes > UseTime)
+				if(hasTimes > (valueType == PetValueType.Fixed ? UseTime : 0))
 				{
 					if(valueType == PetValueType.Fixed)
 					{
