@@ -220,8 +220,8 @@ internal class PrefabManager : TSingleton<PrefabManager>
     }
 
     /// <summary>
-    /// Returns null for an empty path, for characters, for types with no case here (Boss,
-    /// ItemBlock) and for paths that were never loaded. Callers must handle null.
+    /// Returns null for an empty path, for characters, for types with no case here (Boss)
+    /// and for paths that were never loaded. Callers must handle null.
     /// </summary>
     public PrefabPool GetPrefabPool(PrefabType pType, string fullPath)
     {
@@ -259,6 +259,12 @@ internal class PrefabManager : TSingleton<PrefabManager>
                 if (petPrefabPoolDic.ContainsKey(fullPath))
                 {
                     rstPool = petPrefabPoolDic[fullPath];
+                }
+                break;
+            case PrefabType.ItemBlock:
+                if (itemBlockPrefabPoolDic.ContainsKey(fullPath))
+                {
+                    rstPool = itemBlockPrefabPoolDic[fullPath];
                 }
                 break;
         }
