@@ -48,9 +48,10 @@ class PropGridCreator : BaseGridCreator
 
     public void AdjustPos()
     {
-        // The spring is added only once; sp stays null if the scroll view already carried a
-        // SpringPanel, and Update then reads sp.target.
-        if (uiscrollview.GetComponent<SpringPanel>() == null)
+        // The spring is added only once; a SpringPanel the scroll view already carries is
+        // reused as sp.
+        sp = uiscrollview.GetComponent<SpringPanel>();
+        if (sp == null)
         {
             sp = uiscrollview.gameObject.AddComponent<SpringPanel>();
             sp.target = Vector3.zero;
