@@ -70,7 +70,7 @@ public class PropItems : MonoBehaviour
             ItemName.applyGradient = false;
             ItemName.effectColor = new Color(112 / 255.0f, 70 / 255.0f, 21 / 255.0f);
         }
-        else if (isItemFocus)
+        else if (!isFocus && isItemFocus)
         {
             isItemFocus = false;
             bg.spriteName = "j1";
