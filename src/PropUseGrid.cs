@@ -86,7 +86,7 @@ class PropUseGrid : BaseGrid
 
         foreach (EffectValue effect in effectConfig)
         {
-            EffectEventManager.Instance.TriggerEvent(effect.effectType, effect.value);
+            EffectEventManager.Instance.TriggerEvent(effect.effectType, effect.value + addition);
         }
     }
 
