@@ -100,8 +100,8 @@ public class PvPPanel : PanelBase
     }
 
     /// <summary>
-    /// Returns false once the last slot has passed and the match has been started. updateNode stays
-    /// true, so GoToPVP is called again every frame after that.
+    /// Returns false once the last slot has passed and the match has been started. updateNode is
+    /// cleared, so GoToPVP is called only once.
     /// </summary>
     bool ChangeNode()
     {
@@ -115,6 +115,7 @@ public class PvPPanel : PanelBase
         }
         else
         {
+            updateNode = false;
             GoToPVP();
             return false;
         }
