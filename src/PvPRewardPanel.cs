@@ -77,6 +77,7 @@ public class PvPRewardPanel : PanelBase
 
             // Ranks outside 1..4 all fall back to the fourth grid.
             PvPRewardGrid target = GetGrid(rank - 1);
+            target.container.SetActive(true);
             P2PPlayer player = PVPManager.Instance.GetPlayer(item.uid);
             Log.Error("rank = {0}, name = {1}, dis = {2}", rank, player.NickName, item.distance);
 
@@ -130,8 +131,8 @@ public class PvPRewardPanel : PanelBase
 
             index++;
         }
-        // Unused rows are hidden, for example with 2 results rows 3 and 4 are hidden. Nothing here
-        // shows the used rows again.
+        // Unused rows are hidden, for example with 2 results rows 3 and 4 are hidden. Used rows
+        // are shown again in the loop above.
         for (; index < 4; index++)
         {
             PvPRewardGrid target = GetGrid(index);
