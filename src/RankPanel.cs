@@ -56,13 +56,13 @@ public class RankPanel : PanelBase
     #region 本类公开方法
     public void ClearGrid()
     {
-        for (int i = 0; i < gridParent.transform.childCount; i++)
+        for (int i = gridParent.transform.childCount - 1; i >= 0; i--)
         {
             GameObject t = gridParent.transform.GetChild(i).gameObject;
 
             // The child is detached as well as destroyed, because NGUITools.Destroy is deferred;
-            // detaching also lowers childCount while i keeps rising, so not every child is removed
-            // in one pass.
+            // detaching also lowers childCount, so the loop walks from the last child down
+            // to remove every child in one pass.
             NGUITools.Destroy(t);
 
             t.transform.parent = null;
