@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Scripts.Config;
 using Assets.Scripts.Network.Message;
 using Assets.Scripts.Record;
@@ -111,7 +112,7 @@ public class RankRewardPanel : PanelBase
             itemIcon.GetComponent<UISprite>().spriteName = "common_icon_coin";
             itemAmount.GetComponent<UILabel>().text = "x" + rankResponse.silver;
         }
-        else if (rankResponse.item != null)
+        else if (rankResponse.item != null && rankResponse.item.Any())
         {
             // Only the first item of the reward is shown.
             Item i = rankResponse.item[0];
