@@ -19,7 +19,7 @@ public static class ResMD5
         // throws, the stream is not closed.
         try
         {
-            FileStream fileStream = new FileStream(path, FileMode.Open);
+            FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
             str = EncryptMD5(fileStream);
             fileStream.Close();
         }
