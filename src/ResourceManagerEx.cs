@@ -238,8 +238,10 @@ public class ResourceManagerEx : MonoBehaviour
             {
                 AddResourceToLayer(fileName, obj, layer);
             }
-            // Returns before any listener call; whether the listener hears about an already-open
-            // bundle depends on the bundle manager.
+            // The bundle manager is not called here, so the listener is told loading has ended
+            // before returning.
+            if (listenig != null)
+                listenig.EndLoadResource();
             yield break;
         }
         yield return StartCoroutine(assetBundleMager.LoadAssetBundle(assetinfo._assetBundAllName, listenig));
@@ -299,10 +301,10 @@ public class ResourceManagerEx : MonoBehaviour
                     {
                         AddResourceToLayer(fileName, obj, layer);
                     }
-                    // This runs inside the file loop, so after the first file the bundle is
-                    // already closed and the next GetAssetBundle call sees that.
-                    assetBundleMager.UnloadAssetBundle(assetinfo._assetBundName, false); //用完就 卸载掉 提升内存
                 }
+                // This runs after the file loop, so the bundle is closed only once every file
+                // has been read.
+                assetBundleMager.UnloadAssetBundle(assetinfo._assetBundName, false); //用完就 卸载掉 提升内存
             }
         }
     }
