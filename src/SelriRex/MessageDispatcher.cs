@@ -31,7 +31,7 @@ namespace SelriRex
             {
                 // Handlers are chained in registration order, and Dispatch calls each in turn.
                 // Registering the same handler twice makes it run twice.
-                mHandler = new MessageHandler(handler.Invoke);
+                mHandler = handler;
             }
             else
             {
