@@ -14,10 +14,17 @@ public class SensitiveWordControl : MonoBehaviour
 	}
 
     public bool isNameOk(string name) {
-        // Rejects a name if it appears anywhere inside the word list text; an empty name always
-        // matches and is rejected.
-        if (SensitiveWord.Contains(name)) {
+        // Rejects a name if it contains any word from the word list text; an empty name is
+        // always rejected.
+        if (name.Length == 0) {
             return false;
+        }
+        string[] words = SensitiveWord.Split(new char[] { '\r', '\n', ',', '|' }, System.StringSplitOptions.RemoveEmptyEntries);
+        foreach (string word in words) {
+            string w = word.Trim();
+            if (w.Length > 0 && name.Contains(w)) {
+                return false;
+            }
         }
         return true;
     }
