@@ -56,11 +56,10 @@ class TaskGoalCreator : BaseGridCreator
             if (unuseGridCount > 0)
             {
                 BaseGrid grid = null;
-                // The loop runs to unuseGridCount - 1 and starts at index 0, so it reaches grids
-                // that were just filled above rather than the ones left over.
-                for (int i = 0; i < unuseGridCount - 1; i++)
+                // The leftover grids follow the ones just filled above.
+                for (int i = 0; i < unuseGridCount; i++)
                 {
-                    grid = GetList()[i];
+                    grid = GetList()[taskGoalDataList.Count + i];
                     if (grid != null && grid.gameObject.activeSelf)
                     {
                         grid.gameObject.SetActive(false);
