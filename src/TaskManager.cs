@@ -504,9 +504,9 @@ class TaskManager : TSingleton<TaskManager>
 		                        dailyTask.CollectCount = num;
 		                        PlayerPrefs.SetInt("dailyTaskCollectCount", dailyTask.CollectCount);
 		                        PlayerPrefs.SetInt("GameDistance", num);
-		                        // The total is saved, but completion is still judged by this run's
-		                        // distance alone.
-		                        return goalData.num < GamePlayer.Instance.TrackDistance;
+		                        // The total is saved, and completion is judged by the accumulated
+		                        // distance.
+		                        return goalData.num < num;
 		                    }
 		                    return goalData.num < GamePlayer.Instance.TrackDistance &&
 		                        mType == MissionType.ENDLESS_TYPE;
