@@ -165,9 +165,9 @@ class TaskPanel : PanelBase
         {
             awardGridCreator.CreateGrids(task.LocalData.GetTaskAwardList());
             
-            // UITable repositions itself while enabled, so a manual Reposition is only needed when
-            // it is disabled.
-            if (taskAwardTable != null && !taskAwardTable.enabled)
+            // UITable does not lay out newly created children by itself, so reposition after
+            // creating the grids.
+            if (taskAwardTable != null)
             {
                 taskAwardTable.Reposition();
             }
