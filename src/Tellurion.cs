@@ -110,9 +110,10 @@ class Tellurion : MonoBehaviour {
         }
 
         float deltaValue = -axisIncrement * Damp();
-        // The limits are checked on the local z angle whatever rotateAxis is. Unity gives 0 to
+        // The limits are checked on the local angle about rotateAxis. Unity gives 0 to
         // 360, so values above 300 are taken as negative; for example, 346 becomes -14.
-        float z = cacheTransform.localEulerAngles.z;
+        Vector3 localAngles = cacheTransform.localEulerAngles;
+        float z = rotateAxis == RotateAxis.X ? localAngles.x : (rotateAxis == RotateAxis.Y ? localAngles.y : localAngles.z);
         if (z > 300)
         {
             z -= 360;
@@ -224,7 +225,7 @@ class Tellurion : MonoBehaviour {
                 if (rotateAxis == RotateAxis.X)
                 {
                     //右
-                    deltaValue = touch.deltaPosition.y;
+                    deltaValue = -touch.deltaPosition.y;
                 }
                 else if (rotateAxis == RotateAxis.Y || rotateAxis == RotateAxis.Z)
                 {
