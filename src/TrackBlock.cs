@@ -1291,10 +1291,10 @@ internal class TrackBlock : DynamicBlock
 				list.Add(item);
 			}
 		}
-		// Random.Range with floats and a truncating cast almost never picks the last matching
-		// entry. With an empty list it gives Range(0, -1), which the check below does not cover.
-		int index = (int)UnityEngine.Random.Range(0f, (float)(list.Count - 1));
-		if (index >= 0)
+		// Random.Range with ints excludes the upper bound, so every matching entry can be
+		// picked. With an empty list the check below returns 0.
+		int index = UnityEngine.Random.Range(0, list.Count);
+		if (index < list.Count)
 		{
 			BlockBaseConfig blockBaseConfig = list[index];
 			return blockBaseConfig.id;
@@ -1466,7 +1466,7 @@ internal class TrackBlock : DynamicBlock
 			{
 				// Picks the highest standable item. FloatingBricks count only while they are
 				// active in the hierarchy.
-				if ((generalItem.itemType == ItemDefine.ItemType.Censer || generalItem.itemType == ItemDefine.ItemType.Teapot || generalItem.itemType == ItemDefine.ItemType.FloatingBoard || (generalItem.itemType == ItemDefine.ItemType.FloatingBrick && generalItem.gameObject.activeInHierarchy)) && (result == null || generalItem.transform.position.y > result.position.y))
+				if (!(generalItem == null) && (generalItem.itemType == ItemDefine.ItemType.Censer || generalItem.itemType == ItemDefine.ItemType.Teapot || generalItem.itemType == ItemDefine.ItemType.FloatingBoard || (generalItem.itemType == ItemDefine.ItemType.FloatingBrick && generalItem.gameObject.activeInHierarchy)) && (result == null || generalItem.transform.position.y > result.position.y))
 				{
 					result = generalItem.transform;
 				}
