@@ -63,7 +63,7 @@ class TrackBlockData : MonoBehaviour
         Renderer[] renders = importModel.GetComponentsInChildren<Renderer>();
         if (renders != null)
         {
-            // The list is cleared but never filled. Every renderer found has shadows turned off.
+            // The list is cleared and refilled. Every renderer found has shadows turned off.
             TrackBlockRenderers.Clear();
             foreach (Renderer r in renders)
             {
@@ -73,6 +73,7 @@ class TrackBlockData : MonoBehaviour
                 }
                 r.castShadows = false;
                 r.receiveShadows = false;
+                TrackBlockRenderers.Add(r);
             }
         }
         EstimatedPathLength = 0;
