@@ -67,7 +67,7 @@ class TrackBlockTypeDefine
             choiceString = sKeys[curChoice];				
             return curChoice;
         }
-        var randomNumber = 0;
+        var randomNumber = 0.0f;
 		//清空数列
         float fTemp = 0.0f;
         if (sValues == null)
@@ -77,18 +77,23 @@ class TrackBlockTypeDefine
         sValues.Clear();
 		
         sValues.AddRange(this.Variations.Values);
+        float fTotal = 0.0f;
+        for (int i = 0; i < sValues.Count; i++)
+        {
+            fTotal += sValues[i];
+        }
 
 				
-        // Draws an integer from 0 to 99 against the running sum of the weights, so the weights are
-        // read on a 0-100 scale. It draws again until the pick differs from preChoice.
+        // Draws a number from 0 up to the sum of the weights against the running sum of the weights, so the weights are
+        // read relative to each other. It draws again until the pick differs from preChoice.
         while (preChoice == curChoice)
         {
-            randomNumber = Random.Range(0, 100);
+            randomNumber = Random.Range(0.0f, fTotal);
             fTemp = 0;
             for (int i = 0; i < sValues.Count; i++)
             {
                 fTemp = fTemp + sValues[i];
-                if (randomNumber < (int)fTemp)
+                if (randomNumber < fTemp)
                 {
                     curChoice = i;
                     break;
@@ -97,6 +102,6 @@ class TrackBlockTypeDefine
         }
         
         choiceString = sKeys[curChoice];
-        return 0;
+        return curChoice;
 	}
 }
