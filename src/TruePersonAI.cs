@@ -57,6 +57,8 @@ class TruePersonAI : RoleAI
             mData = destPos;
             // Returning here means the action list of this update is not recorded when a snap is
             // queued.
+            if (!IsInAction())
+                ExcuteActionOver();
             return;
         }
         else
