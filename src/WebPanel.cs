@@ -20,6 +20,8 @@ public class WebPanel : PanelBase
     public override bool ShowPanel(bool canVisible = true, bool isPlayTween = false, int tweengroup = 0)
     {
         bool b = base.ShowPanel(canVisible, isPlayTween, tweengroup);
+        if (canVisible && webview != null)
+            webview.SetVisibility(true);
         return b;
     }
     /// <summary>
