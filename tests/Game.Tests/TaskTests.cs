@@ -52,12 +52,15 @@ namespace Game.Tests
                 Host.Run("click MainMenuPanel(Clone)/mainUIContent/leftBtns/BtnSetting");
                 Host.Run("click SystemSettingsPanel(Clone)/BtnChangeNickName");
 
-                // "admin" is in Config/SensitiveWord.txt.
-                Host.Run("type " + input + " admin");
-                Host.Run("click CreatRolePanel(Clone)/Anchor_Center/CreateRole/BtnOk");
-                Assert.True(Host.Shown("NotifyPanel"), Host.Screen());
-                Assert.Equal(name, PropRecord.GetString("NickName", string.Empty));
-                Host.Run("click NotifyPanel(Clone)/mCanfirmBtn");
+                // "admin" is in Config/SensitiveWord.txt; a name that holds it is refused too.
+                foreach (string refused in new[] { "admin", "admin7" })
+                {
+                    Host.Run("type " + input + " " + refused);
+                    Host.Run("click CreatRolePanel(Clone)/Anchor_Center/CreateRole/BtnOk");
+                    Assert.True(Host.Shown("NotifyPanel"), Host.Screen());
+                    Assert.Equal(name, PropRecord.GetString("NickName", string.Empty));
+                    Host.Run("click NotifyPanel(Clone)/mCanfirmBtn");
+                }
 
                 Host.Run("type " + input + " Rider42");
                 Host.Run("click CreatRolePanel(Clone)/Anchor_Center/CreateRole/BtnOk");
