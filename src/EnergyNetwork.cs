@@ -15,15 +15,16 @@ class EnergyNetwork:TSingleton<EnergyNetwork>
     }
 
     /// <summary>
-    /// Regeneration is capped at 10 here, a literal, not maxEnergyNum. Times are in whole seconds.
+    /// Regeneration is capped at maxEnergyNum. Times are in whole seconds.
     /// </summary>
     public void GetEnergyRequest()
     {
         int energyCount = PropRecord.getPropCount("Energy");
         int needTime = EnergyManager.Instance.needTime;
+        int maxEnergyNum = EnergyManager.Instance.maxEnergyNum;
         int leftTime = 0;
 
-        if (energyCount < 10)
+        if (energyCount < maxEnergyNum)
         {
             string lastTimeStr = PropRecord.GetString("LastEnergtRecoverTime", string.Empty);
             long currentTime = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
@@ -34,9 +35,9 @@ class EnergyNetwork:TSingleton<EnergyNetwork>
             // next interval.
             int Addcount = (int)(currentTime - LastEnergtRecoverTime) / needTime;
             energyCount = energyCount + Addcount;
-            if (energyCount >= 10)
+            if (energyCount >= maxEnergyNum)
             {
-                energyCount = 10;
+                energyCount = maxEnergyNum;
                 leftTime = needTime;
                 PropRecord.SetString("LastEnergtRecoverTime", string.Empty);
             }
