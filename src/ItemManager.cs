@@ -205,7 +205,7 @@ class ItemManager : TSingleton<ItemManager>
         }
         else
         {
-            return tResultList[(int)CoreUtility.Random(0f, tResultList.Count - 1)];
+            return tResultList[CoreUtility.Random(0f, tResultList.Count - 1)];
         }
     }
 
