@@ -1466,7 +1466,7 @@ internal class TrackBlock : DynamicBlock
 			{
 				// Picks the highest standable item. FloatingBricks count only while they are
 				// active in the hierarchy.
-				if (!(generalItem == null) && (generalItem.itemType == ItemDefine.ItemType.Censer || generalItem.itemType == ItemDefine.ItemType.Teapot || generalItem.itemType == ItemDefine.ItemType.FloatingBoard || (generalItem.itemType == ItemDefine.ItemType.FloatingBrick && generalItem.gameObject.activeInHierarchy)) && (result == null || generalItem.transform.position.y > result.position.y))
+				if (generalItem != null && (generalItem.itemType == ItemDefine.ItemType.Censer || generalItem.itemType == ItemDefine.ItemType.Teapot || generalItem.itemType == ItemDefine.ItemType.FloatingBoard || (generalItem.itemType == ItemDefine.ItemType.FloatingBrick && generalItem.gameObject.activeInHierarchy)) && (result == null || generalItem.transform.position.y > result.position.y))
 				{
 					result = generalItem.transform;
 				}
