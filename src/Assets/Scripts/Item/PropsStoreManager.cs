@@ -387,6 +387,7 @@ namespace Assets.Scripts.Item
                 {
                     var item = resultData.ElementAt(0);
                     aplayEffect(item);
+                    usePropSucceed = true;
                 }
                 else if(resultData.Count == 2)
                 {
@@ -401,6 +402,7 @@ namespace Assets.Scripts.Item
                     {
                         aplayEffect(item2);
                     }
+                    usePropSucceed = true;
                 }
                 else if (resultData.Count == 3)
                 {
@@ -412,16 +414,15 @@ namespace Assets.Scripts.Item
                     {
                         aplayEffect(item);
                         aplayEffect(item3);
+                        usePropSucceed = true;
                     }
 
 
 
                 }
 
-                // This is set whenever an auto prop effect was applied above, which skips the prompt
-                // and the death below.
-                usePropSucceed = resultData.Count < 3 ||
-                    (resultData.Count == 3 && resultData.ElementAt(0).Value.subclass == ItemDefine.ItemType.Shield);
+                // usePropSucceed is set only where an effect was applied above; it skips the
+                // prompt and the death below.
             }
 
             //已经拥有道具
