@@ -66,6 +66,7 @@ public class AnimalController : MonoBehaviour
 
     private int curAnimationIndex;
     private bool isBegintorun;
+    private bool isDespawning;
 
     private Transform[] paths = new Transform[0];
 
@@ -90,6 +91,7 @@ public class AnimalController : MonoBehaviour
         this.canCatch = false;
         this.isJump = false;
         this.isBegintorun = false;
+        this.isDespawning = false;
         // Reset differs from the field default of 20, so a pooled animal pulls ahead at player
         // speed plus 10.
         this.addVelocity = 10f;
@@ -136,9 +138,10 @@ public class AnimalController : MonoBehaviour
             pos.x = this.transform.position.x + currentVelocity * Time.smoothDeltaTime;
             this.transform.position = pos;
             // Cleared once 20 units from the player on x in either direction, or after falling
-            // below y -20; the item is still counted as gained.
-            if (Mathf.Abs(GamePlayer.Instance.transform.position.x - this.transform.position.x) >= 20 || this.transform.position.y < -20)
+            // below y -20; the item is still counted as gained, once.
+            if (!isDespawning && (Mathf.Abs(GamePlayer.Instance.transform.position.x - this.transform.position.x) >= 20 || this.transform.position.y < -20))
             {
+                isDespawning = true;
                 StartCoroutine(DespawnObject());
                 GameController.Instance.AddItem((int)this.animalType, 1);
             }
@@ -463,9 +466,9 @@ public class AnimalController : MonoBehaviour
     public void PlayNextAnimation() 
     {
 
-        // Past the last intro clip the run starts; the index is only advanced when a next clip
+        // On the last intro clip the run starts; the index is only advanced when a next clip
         // exists.
-        if (curAnimationIndex >= anisBeforeRun.Length) 
+        if (curAnimationIndex >= anisBeforeRun.Length - 1) 
         {
             isBegintorun = true;
             return;
