@@ -74,7 +74,7 @@ namespace Assets.Scripts.Config
             RecordCSV.ReadFromCsvFileFromResources<int, LevelConfig>(CSVpath + "Level", levelConfig, "id", true);
             RecordCSV.ReadFromCsvFileFromResources<int, MenuConfig>(CSVpath + "Menu", menuConfig, "id", true);
             RecordCSV.ReadFromCsvFileFromResources<int, ZoneConfig>(CSVpath + "Zone", zoneConfig, "id", true);
-            RecordCSV.ReadFromCsvFileFromResources<int, ProvinceConfig>(CSVpath + "Zone", provinceConfig, "id", true);
+            RecordCSV.ReadFromCsvFileFromResources<int, ProvinceConfig>(CSVpath + "Province", provinceConfig, "id", true);
             RecordCSV.ReadFromCsvFileFromResources<int, ItemBlockConfig>(CSVpath + "ItemBlock", itemBlockConfig, "id", true);
             RecordCSV.ReadFromCsvFileFromResources<int, BossConfig>(CSVpath + "Boss", bossConfig, "id", true);
             RecordCSV.ReadFromCsvFileFromResources<int, BossAttackTypeConfig>(CSVpath + "BossAttackType", bossAttackTypeConfig, "id", true);
