@@ -6,12 +6,12 @@ public class CheckResourceListeningMager : ICheckResourceListening
 {
     private List<ICheckResourceListening> listeningList = new List<ICheckResourceListening>();
 
-    private void Add(ICheckResourceListening listening)
+    public void Add(ICheckResourceListening listening)
     {
         listeningList.Add(listening);
     }
 
-    private void Remove(ICheckResourceListening listening)
+    public void Remove(ICheckResourceListening listening)
     {
         listeningList.Remove(listening);
     }

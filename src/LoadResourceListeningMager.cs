@@ -6,12 +6,12 @@ public class LoadResourceListeningMager : ILoadResourceListening
 {
     private List<ILoadResourceListening> listeningList = new List<ILoadResourceListening>();
 
-    private void Add(ILoadResourceListening listening)
+    public void Add(ILoadResourceListening listening)
     {
         listeningList.Add(listening);
     }
 
-    private void Remove(ILoadResourceListening listening)
+    public void Remove(ILoadResourceListening listening)
     {
         listeningList.Remove(listening);
     }
