@@ -85,14 +85,10 @@ class ExcuteEffect
         gamePlayer.SetMaskNotTarget(duration, -1);
     }
 
-    /// <summary>
-    /// Unlike the other meter setters, the distance is passed in the first argument, the same slot
-    /// the duration variant uses.
-    /// </summary>
     public static void SetGiantMeter(float distance)
     {
         GamePlayer gamePlayer = GamePlayer.Instance;
-        gamePlayer.SetChangeScale(distance, -1);
+        gamePlayer.SetChangeScale(-1, distance);
         GameSound.Instance.PlayRoleBuffSound();
     }
     public static void SetGiantDuration(float duration)
