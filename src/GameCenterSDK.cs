@@ -50,9 +50,8 @@ public class GameCenterSDK
                     EntityBaseComponent component = EntityManager.Instance.GetMainPlayerComponent<EntityBaseComponent>();
                     if (component != null)
                     {
-                        // Parsed as uint, so an id above uint range throws here even though UserID
-                        // returns ulong.
-                        component.EntityID = uint.Parse(userid);
+                        // The entity id keeps the low 32 bits, as MainMenuHandler casts UserID.
+                        component.EntityID = (uint)ulong.Parse(userid);
                     }
                 }
                 Log.Error("{0}___userid = {1}", TAG, userid);
