@@ -507,9 +507,7 @@ class GeneralItem : SpawnBase
 
     public static GeneralItem Instantiate(ItemDefine.ItemType iType)
     {
-        GeneralItem generalItem = null;
-        // generalItem is null at this point, so this method throws a NullReferenceException
-        // whenever it is called.
+        GeneralItem generalItem = new GameObject(iType.ToString()).AddComponent<GeneralItem>();
         generalItem.enabled = true;
         generalItem.Reset();
         generalItem.itemType = iType;
