@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -155,9 +156,9 @@ public class BossAttackTypeConfig
            string[] itemGapArray = itemGap.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
            if (itemGapArray.Length == 3)
            {
-               position.x = float.Parse(itemGapArray[0]);
-               position.y = float.Parse(itemGapArray[1]);
-               position.z = float.Parse(itemGapArray[2]);
+               position.x = float.Parse(itemGapArray[0], CultureInfo.InvariantCulture);
+               position.y = float.Parse(itemGapArray[1], CultureInfo.InvariantCulture);
+               position.z = float.Parse(itemGapArray[2], CultureInfo.InvariantCulture);
                return true;
            }
        }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -60,17 +61,16 @@ public class ItemPlaceConfig
 
         List<Vector4> allPosition = new List<Vector4>();
 
-        // float.Parse follows the current culture's decimal separator, so "1.5" depends on the
-        // device locale.
+        // Numbers are read with a dot as the decimal separator, whatever the device locale.
         if (!string.IsNullOrEmpty(position1))
         {
             string[] infoTemp = position1.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 // Type goes through int.Parse, so "1.0" throws here even though w is stored as a
                 // float.
                 placePostion.w = int.Parse(infoTemp[3]);
@@ -84,9 +84,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -98,9 +98,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -112,9 +112,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -126,9 +126,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -140,9 +140,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -154,9 +154,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -168,9 +168,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -182,9 +182,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -196,9 +196,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -210,9 +210,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -224,9 +224,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -238,9 +238,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -252,9 +252,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -266,9 +266,9 @@ public class ItemPlaceConfig
             if (infoTemp != null && infoTemp.Length == 4)
             {
                 Vector4 placePostion = Vector4.zero;
-                placePostion.x = float.Parse(infoTemp[0]);
-                placePostion.y = float.Parse(infoTemp[1]);
-                placePostion.z = float.Parse(infoTemp[2]);
+                placePostion.x = float.Parse(infoTemp[0], CultureInfo.InvariantCulture);
+                placePostion.y = float.Parse(infoTemp[1], CultureInfo.InvariantCulture);
+                placePostion.z = float.Parse(infoTemp[2], CultureInfo.InvariantCulture);
                 placePostion.w = int.Parse(infoTemp[3]);
                 allPosition.Add(placePostion);
             }
@@ -288,7 +288,11 @@ public class ItemPlaceConfig
     {
         // The index is 1-based. Anything outside 1..Count falls back to the first point.
         List<Vector4> placeList = GetPlacePositionList();
-        // With an empty list the fallback still reads element 0, which throws.
+        // With no points at all Vector3.zero is returned, as RandomPosition does.
+        if (placeList.Count == 0)
+        {
+            return Vector3.zero;
+        }
         if (index > placeList.Count || index < 1)
         {
             index = 1;
@@ -361,11 +365,11 @@ public class ItemPlaceConfig
             }
 
             List<Vector3> list = null;
-            // Otherwise only points of type 1 are used. If there are none, Vector3.zero is
+            // Otherwise only the Air points are used. If there are none, Vector3.zero is
             // returned.
-            if (positionPlaceDic.ContainsKey(1))
+            if (positionPlaceDic.ContainsKey((int)PlaceType.Air))
             {
-                list = positionPlaceDic[1];
+                list = positionPlaceDic[(int)PlaceType.Air];
             }
             if (list != null)
             {

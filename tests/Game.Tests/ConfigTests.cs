@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Config;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -35,6 +37,25 @@ namespace Game.Tests
                     foreach (int segment in CoreUtility.ParseStringToIntList(config.trackBlockSegment, new[] { '|' }))
                         Assert.NotNull(ConfigManager.GetTrackBlockSegmentConfig(segment));
                 }
+            }
+        }
+
+        // A track item's placement point (Config/ItemPlace.txt) on a phone whose locale writes a decimal comma.
+        [Fact]
+        public void A_placement_point_reads_its_dot_decimals_in_any_locale_and_a_row_without_points_places_at_the_centre()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Vector3 point = new ItemPlaceConfig { position1 = "0|1.5|-2|1" }.GetPlacePosition(1);
+                Assert.Equal(1.5f, point.y);
+                Assert.Equal(-2f, point.z);
+                Assert.Equal(Vector3.zero, new ItemPlaceConfig { position1 = "0|1" }.GetPlacePosition(1));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

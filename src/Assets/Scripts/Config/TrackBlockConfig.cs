@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -108,9 +109,9 @@ namespace Assets.Scripts.Config
                 if (itemBlockPositionArray != null && itemBlockPositionArray.Length == 3)
                 {
                     success = true;
-                    position.x = float.Parse(itemBlockPositionArray[0]);
-                    position.y = float.Parse(itemBlockPositionArray[1]);
-                    position.z = float.Parse(itemBlockPositionArray[2]);
+                    position.x = float.Parse(itemBlockPositionArray[0], CultureInfo.InvariantCulture);
+                    position.y = float.Parse(itemBlockPositionArray[1], CultureInfo.InvariantCulture);
+                    position.z = float.Parse(itemBlockPositionArray[2], CultureInfo.InvariantCulture);
                 }
             }
 
