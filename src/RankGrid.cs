@@ -67,7 +67,7 @@ class RankGrid : BaseGrid
         {
             rankInfo.info.roleId = PropRecord.getPropCount("Avatar");
             rankInfo.info.level = PropRecord.getRoleLevel(rankInfo.info.roleId);
-            rankInfo.info.petid = PropRecord.getPropCount("Avatar");
+            rankInfo.info.petid = PropRecord.getPropCount("Pet");
             rankInfo.info.petlevel = PropRecord.getPetLevel(rankInfo.info.petid);
         }
 

@@ -26,7 +26,9 @@ namespace Game.Tests
         {
             GameFixture.BackToMainMenu();
             string name = PropRecord.GetString("NickName", string.Empty);
+            int pet = PropRecord.getPropCount("Pet");
             PropRecord.SetString("NickName", "Runner");
+            PropRecord.setPropCount("Pet", 2); // the bird
             try
             {
                 UploadEndlessScore(9004321); // above what the runs of the other tests score
@@ -38,11 +40,14 @@ namespace Game.Tests
                 Host.Run("click RankListPanel(Clone)/fightModeToggle");
                 Engine.Run(2f);
                 Assert.True(Host.Find(Grid + "1") == null, Host.Screen());
+                // The player's own row, off the board, shows the chosen pet's level.
+                Assert.Equal("lv." + PropRecord.getPetLevel(2), Host.Text(Grid + "/Pet/PetLevelBg/mPetLevel"));
                 Host.Run("click RankListPanel(Clone)/gardenModeToggle");
             }
             finally
             {
                 PropRecord.SetString("NickName", name);
+                PropRecord.setPropCount("Pet", pet);
             }
             GameFixture.BackToMainMenu();
         }
