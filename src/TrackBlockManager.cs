@@ -300,7 +300,7 @@ class TrackBlockManager : TSingleton<TrackBlockManager>
         TrackBlockTypeDefine currentTBDefine = GetTrackBlockDefineFromTrackBlockType(currentTBType);
 
         List<TrackBlockTypeDefine> blcokTypeDefines = GetTrackBlockDefineFromStyle(currentTBDefine.Style);
-        TrackBlockTypeDefine nextBlockDefine = blcokTypeDefines[UnityEngine.Random.Range(0, blcokTypeDefines.Count - 1)];
+        TrackBlockTypeDefine nextBlockDefine = blcokTypeDefines[UnityEngine.Random.Range(0, blcokTypeDefines.Count)];
 
         chosenTBType = nextBlockDefine.BlockType;
         return chosenTBType;
@@ -449,11 +449,12 @@ class TrackBlockManager : TSingleton<TrackBlockManager>
         else
         {
             diffList = GetDifficultyWithEnvironmenStyle(EnvironmentDefine.EnvironmentStyle.Normal);
-            // After the one-way list runs out, the index restarts at 0 of the loop list. The
-            // choice is made once, for this call.
+            // After the one-way list runs out, the index restarts at 0 of the loop list, which the
+            // later calls keep to.
             if (diffList != null && diffList.Count > 0 && index >= diffList.Count)
             {
                 index = 0;
+                IsDifficultyLoop = true;
                 diffList = GetLoopDifficultyWithStyle(EnvironmentDefine.EnvironmentStyle.Normal);
             }
         }
